@@ -1,0 +1,44 @@
+using System;
+using BelmeLor;
+
+namespace BelmeLor.Coms.Command
+{
+    public class GetEventLogParamCmd : ComCommand
+    {
+        private static readonly byte cmdID = 0x46;
+
+        public GetEventLogParamCmd()
+        {
+            m_response = new GetEventLogParamRsp();
+        }
+
+        /// <summary>
+        /// The request has no parameters: lead byte 0x17, the command ID, and the CRC over those
+        /// two bytes.
+        /// </summary>
+        public override byte[] Data()
+        {
+            byte[] data = new byte[4];
+
+            data[0] = 0x17;
+            data[1] = cmdID;
+
+            UInt16 crc = DataConv.calcCRC(ref data, 0, data.Length - 2);
+            DataConv.Short2Byte(crc, ref data, data.Length - 2);
+
+            return data;
+        }
+
+        public static byte Command
+        {
+            get { return cmdID; }
+        }
+
+        public override string Name
+        {
+            get { return "Get Event Log Parameters [0x" + cmdID.ToString("X2") + "]"; }
+        }
+
+    }
+
+}
