@@ -8,6 +8,7 @@ using BelmeLor.Coms;
 using BelmeLor.Coms.Inet;
 using BelmeLor.Coms.Serial;
 using BelmeLor.Coms.Internal;
+using EventWaitHandle = BelmeLor.Coms.EventWaitHandle;
 
 namespace BelmeLor
 {

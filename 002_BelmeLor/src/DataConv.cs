@@ -12,6 +12,12 @@ namespace BelmeLor
         private const string _chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz1234567890";
         public static readonly System.DateTime NULL_TIME = new DateTime(1753, 1, 1, 0, 0, 0);
 
+        // Reply status bytes and the CRC preload every frame uses.
+        public const ushort rInitialCRC = 0xFFFF;
+        public const byte rspROK = 0x81;
+        public const byte rspRNOK = 0x82;
+        public const byte rspMaint = 0x83;
+
         //epoch date time
         private static DateTime START_TIME = new DateTime(2000, 1, 1, 0, 0, 0);
 
@@ -398,6 +404,11 @@ namespace BelmeLor
             return sum;
         }
 
+        public static ushort calcCRC(ref byte[] data, int offset, int len)
+        {
+            return calcCRC(ref data, offset, len, rInitialCRC, false);
+        }
+
         public static ushort calcCRC(ref byte[] data, int offset, int len, ushort preload)
         {
             return calcCRC(ref data, offset, len, preload, false);
@@ -456,6 +467,11 @@ namespace BelmeLor
         public static bool checkSum16(ref byte[] data, int len, ushort checksum, byte preload)
         {
             return (calcCheckSum16(ref data, 0, len, preload) == checksum);
+        }
+
+        public static bool checkCRC(ref byte[] data, int length, ushort CRC)
+        {
+            return (calcCRC(ref data, 0, length, rInitialCRC) == CRC);
         }
 
         public static bool checkCRC(ref byte[] data, int length, ushort CRC, ushort preload)

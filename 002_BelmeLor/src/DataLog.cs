@@ -206,7 +206,7 @@ namespace BelmeLor
 
                         abortTries++;
                     }
-                    while ((abortTries < MAX_ABORT_TRIES) && (c.State != Connection.State_t.Inactive));
+                    while ((abortTries < MAX_ABORT_TRIES) && (c.State != Connection.ComState.CLOSED));
 
                     // Every abort failed, so the connection is closed and only the trimmed part is
                     // returned.

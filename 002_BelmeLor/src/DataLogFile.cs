@@ -11,6 +11,10 @@ namespace BelmeLor
     /// </summary>
     public class DataLogFile
     {
+        public DataLogFile(string path) : this(path, false, false) { }
+
+        public DataLogFile(string path, bool oldFormat) : this(path, oldFormat, false) { }
+
         public DataLogFile(string path, bool oldFormat, bool validate)
         {
             byte[] buf = new byte[5];

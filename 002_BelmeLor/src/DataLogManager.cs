@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using BelmeLor.Utility;
 
 
 namespace BelmeLor
@@ -529,7 +528,7 @@ namespace BelmeLor
         /// log, the first matching server log that ends later is returned, which need not be the
         /// latest.
         /// </summary>
-        public ValteFen.DatalogInfo CheckSyncLog(uint unitID, DataLogFile baselog, BelmeLor.ValteFen.DatalogInfo[] serverLogs)
+        public ValteFen.DatalogInfo CheckSyncLog(uint unitID, DataLogFile baselog, ValteFen.DatalogInfo[] serverLogs)
         {
             if (baselog == null)
             {

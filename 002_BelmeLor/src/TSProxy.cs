@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using BelmeLor.Coms;
 using BelmeLor.Coms.Command;
-using BelmeLor.Coms.MessageDefs;
 using System.Net.Sockets;
 using System.Net;
 

@@ -1,5 +1,4 @@
 using System;
-using BelmeLor.Core;
 using BelmeLor;
 
 namespace BelmeLor

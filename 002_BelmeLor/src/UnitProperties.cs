@@ -6,12 +6,9 @@ using System.Net;
 
 using CommonPPC.Localization;
 
-using BelmeLor.Common;
-using BelmeLor.Common.Network;
 
 using BelmeLor.Coms;
 using BelmeLor.Coms.Command;
-using BelmeLor.Coms.MessageDefs;
 
 namespace BelmeLor
 {
@@ -282,7 +279,8 @@ namespace BelmeLor
             AUX_PORT_G20,
             AUX_PORT_TIBBO,
             AUX_PORT_G24,
-            AUX_PORT_RFRELAY
+            AUX_PORT_RFRELAY,
+            AUX_PORT_UNUSED
         }
 
         public enum AUX_MODULE_MODE
@@ -1598,7 +1596,7 @@ namespace BelmeLor
                             if (showProgress)
                                 pg.ProgressControl.UpdateItem(Strings.TSCommon_General, (progressPct++) * 100 / progressMax);
 
-                            var cmd = new GetUnlockStatusCmd((ushort)FEATURE_ID.MMSI);
+                            var cmd = new GetUnlockStatusCmd((byte)FEATURE_ID.MMSI);
                             var rsp = c.sendBlocking(cmd) as GetUnlockStatusRsp;
                             if (rsp != null && rsp.Success)
                             {
@@ -2347,7 +2345,7 @@ namespace BelmeLor
                     {
                         // Settings are written inside a restricted session, released at the end of
                         // this branch while the link is open.
-                        success = SetSession(c, TSProxy.SESSION_STATE.RESTRICTED, TSProxy.SESSION_REASON.SETTING_UPDATE);
+                        success = SetSession(c, MessageDefs.TSProxy.SESSION_STATE.RESTRICTED, MessageDefs.TSProxy.SESSION_REASON.SETTING_UPDATE);
                     }
 
                     if (success && (propMask & UnitProperties.PropertyMask.GENERAL_SETTINGS) != 0)
@@ -2811,7 +2809,7 @@ namespace BelmeLor
                     // The release is sent only while the link is open.
                     if (c.State == Connection.ComState.OPEN)
                     {
-                        success = SetSession(c, TSProxy.SESSION_STATE.NONE, TSProxy.SESSION_REASON.NONE);
+                        success = SetSession(c, MessageDefs.TSProxy.SESSION_STATE.NONE, MessageDefs.TSProxy.SESSION_REASON.NONE);
                     }
                 }
                 else
@@ -2820,7 +2818,7 @@ namespace BelmeLor
                     {
                         // If the unit refuses the restricted session, success is false and every
                         // section below is skipped.
-                        success = SetSession(c, TSProxy.SESSION_STATE.RESTRICTED, TSProxy.SESSION_REASON.SETTING_UPDATE);
+                        success = SetSession(c, MessageDefs.TSProxy.SESSION_STATE.RESTRICTED, MessageDefs.TSProxy.SESSION_REASON.SETTING_UPDATE);
 
                         if (!success && c.State == Connection.ComState.OPEN)
                         {
@@ -3588,7 +3586,7 @@ namespace BelmeLor
                     // change success on this path.
                     if (c.State == Connection.ComState.OPEN)
                     {
-                        SetSession(c, TSProxy.SESSION_STATE.NONE, TSProxy.SESSION_REASON.SETTING_UPDATE);
+                        SetSession(c, MessageDefs.TSProxy.SESSION_STATE.NONE, MessageDefs.TSProxy.SESSION_REASON.SETTING_UPDATE);
                     }
                 }
             }
@@ -3970,13 +3968,13 @@ namespace BelmeLor
 
     #region static
         //========================================
-        public static bool SetSession(Connection c, TSProxy.SESSION_STATE state, TSProxy.SESSION_REASON reason)
+        public static bool SetSession(Connection c, MessageDefs.TSProxy.SESSION_STATE state, MessageDefs.TSProxy.SESSION_REASON reason)
         {
             return SetSession(c, state, reason, true);
         }
 
         //========================================
-        public static bool SetSession(Connection c, TSProxy.SESSION_STATE state, TSProxy.SESSION_REASON reason, bool closeOnError)
+        public static bool SetSession(Connection c, MessageDefs.TSProxy.SESSION_STATE state, MessageDefs.TSProxy.SESSION_REASON reason, bool closeOnError)
         {
             // TSProxy connections manage the session themselves and receive the reason. Direct
             // links send SetSessionCmd, which carries no reason.
@@ -3986,7 +3984,7 @@ namespace BelmeLor
             {
                 // NONE sends (false, false), RESTRICTED sends (true, true), and any other state
                 // sends (true, false).
-                var cmd = new SetSessionCmd((state != TSProxy.SESSION_STATE.NONE), (state == TSProxy.SESSION_STATE.RESTRICTED));
+                var cmd = new SetSessionCmd((state != MessageDefs.TSProxy.SESSION_STATE.NONE), (state == MessageDefs.TSProxy.SESSION_STATE.RESTRICTED));
                 cmd.DisconnectOnError = closeOnError;
                 var rsp = c.sendBlocking(cmd) as GenericRsp;
 
@@ -3997,7 +3995,7 @@ namespace BelmeLor
                 else
                 {
                     // A 200 ms pause follows opening a session; a release returns at once.
-                    if (state != TSProxy.SESSION_STATE.NONE)
+                    if (state != MessageDefs.TSProxy.SESSION_STATE.NONE)
                     {
                         System.Threading.Thread.Sleep(200);
                     }

@@ -220,7 +220,7 @@ namespace BelmeLor.Coms
 
             /// <summary>
             /// PENDING and SUCCESS count up from 0 and failure codes count down from 255, so values
-            /// 2 to 249 match no member.
+            /// 2 to 247 match no member.
             /// </summary>
             public enum RESULT
             {
@@ -231,7 +231,9 @@ namespace BelmeLor.Coms
                 OFFLINE = 253,
                 TIMEOUT = 252,
                 BUSY = 251,
-                ALREADYDONE = 250
+                ALREADYDONE = 250,
+                NET_TUNNEL_DEAUTHORISED = 249,
+                SESSION_INACTIVE = 248
             };
 
             public enum SESSION_REASON

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
-using BelmeLor.Coms.MessageDefs;
 using BelmeLor.Coms.Command;
 
 namespace BelmeLor.Util {

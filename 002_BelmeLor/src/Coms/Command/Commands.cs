@@ -1,6 +1,4 @@
 using System;
-using BelmeLor.Coms.Objects;
-using BelmeLor.Garage;
 
 namespace BelmeLor.Coms.Command
 {

@@ -1,5 +1,4 @@
 using System;
-using BelmeLor.Coms.MessageDefs;
 
 namespace BelmeLor.Coms.Command { 
     /// <summary>

@@ -1,4 +1,3 @@
-using BelmeLor.Dev;
 
 namespace BelmeLor.Coms.Command
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BelmeLor.Coms.MessageDefs;
 
 
 namespace BelmeLor.Coms.Command {

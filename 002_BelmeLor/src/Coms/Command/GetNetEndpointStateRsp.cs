@@ -1,7 +1,5 @@
 using System;
-using BelmeLor.Logging;
 
-using MessageDefs;
 
 namespace BelmeLor.Coms.Command
 {
@@ -14,7 +12,7 @@ namespace BelmeLor.Coms.Command
         private static readonly byte rlen = 46;
         private static readonly int tout = 2000;
 
-        public TSProxy.RESULT ResponseStatus { get; private set; }
+        public MessageDefs.TSProxy.RESULT ResponseStatus { get; private set; }
         public byte SessionState { get; private set; }
         public byte SessionReason { get; private set; }
         public ushort SessionOwner { get; private set; }
@@ -42,12 +40,12 @@ namespace BelmeLor.Coms.Command
                         {
                             success = true;
 
-                            ResponseStatus = (TSProxy.RESULT)(data[2]);
+                            ResponseStatus = (MessageDefs.TSProxy.RESULT)(data[2]);
 
                             // Only a SUCCESS status fills the session fields. On any other status
                             // the method still returns true, and those properties keep their
                             // earlier or default values.
-                            if (ResponseStatus == TSProxy.RESULT.SUCCESS)
+                            if (ResponseStatus == MessageDefs.TSProxy.RESULT.SUCCESS)
                             {
                                 SessionState = data[3];
                                 SessionReason = data[4];

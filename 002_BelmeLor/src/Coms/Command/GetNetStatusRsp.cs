@@ -1,5 +1,4 @@
 using System;
-using BelmeLor.Logging;
 
 namespace BelmeLor.Coms.Command
 {

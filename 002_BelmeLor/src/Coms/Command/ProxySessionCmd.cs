@@ -1,4 +1,3 @@
-using BelmeLor.Coms.MessageDefs;
 namespace BelmeLor.Coms.Command
 {
     /// <summary>
@@ -13,7 +12,7 @@ namespace BelmeLor.Coms.Command
 
         public static byte Command { get { return cmdID; } }
 
-        public ProxySessionCmd(TSProxy.SESSION_STATE state, TSProxy.SESSION_REASON reason)
+        public ProxySessionCmd(MessageDefs.TSProxy.SESSION_STATE state, MessageDefs.TSProxy.SESSION_REASON reason)
             : base()
         {
             // Both enum values are cut to their low byte, because each fills a single frame byte.

@@ -1,4 +1,3 @@
-using BelmeLor.Coms.MessageDefs;
 
 namespace BelmeLor.Coms.Command
 {

@@ -41,8 +41,8 @@ namespace BelmeLor.Coms.Command
           ushort csum;
          // The CRC covers bytes 0 to 6, including byte 6, which stays zero, and goes into bytes 7
          // and 8.
-         csum = BelmeLor.Coms.DataConv.calcCRC(ref b, 0, b.Length - 2, 0xFFFF);
-         BelmeLor.Coms.DataConv.Short2Byte(csum, ref b, b.Length - 2);
+         csum = DataConv.calcCRC(ref b, 0, b.Length - 2, 0xFFFF);
+         DataConv.Short2Byte(csum, ref b, b.Length - 2);
 
          return b;
       }

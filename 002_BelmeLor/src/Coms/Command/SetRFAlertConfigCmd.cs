@@ -31,8 +31,8 @@ namespace BelmeLor.Coms.Command
           ushort csum;
          // The CRC covers bytes 0 to 2 and fills the last two bytes, so any new field needs a
          // longer array.
-         csum = BelmeLor.Coms.DataConv.calcCRC(ref b, 0, b.Length - 2, 0xFFFF);
-         BelmeLor.Coms.DataConv.Short2Byte(csum, ref b, b.Length - 2);
+         csum = DataConv.calcCRC(ref b, 0, b.Length - 2, 0xFFFF);
+         DataConv.Short2Byte(csum, ref b, b.Length - 2);
 
          return b;
       }

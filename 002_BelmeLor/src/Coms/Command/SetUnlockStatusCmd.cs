@@ -42,12 +42,12 @@ namespace BelmeLor.Coms.Command
         };
         // The key must be written before the CRC, which covers bytes 0 to 7 and fills bytes 8 and
         // 9.
-        BelmeLor.Coms.DataConv.Long2Byte(Key, ref b, 4);
+        DataConv.Long2Byte(Key, ref b, 4);
 
          /* Calculate and add CRC */
           ushort csum;
-         csum = BelmeLor.Coms.DataConv.calcCRC(ref b, 0, b.Length - 2, 0xFFFF);
-         BelmeLor.Coms.DataConv.Short2Byte(csum, ref b, b.Length - 2);
+         csum = DataConv.calcCRC(ref b, 0, b.Length - 2, 0xFFFF);
+         DataConv.Short2Byte(csum, ref b, b.Length - 2);
 
          return b;
       }

@@ -1,0 +1,40 @@
+namespace BelmeLor.Coms.Command
+{
+    /// <summary>
+    /// The request has no parameters. It is 4 bytes: source id, command, and a CRC over those two.
+    /// GetConfigMegaRsp parses the reply.
+    /// </summary>
+    public class GetConfigMegaCmd : ComCommand
+    {
+        private static readonly byte cmdID = MessageDefs.Gen3.cmd_GET_CONFIG_MEGA;
+
+
+        public GetConfigMegaCmd()
+        {
+            m_response = new GetConfigMegaRsp();
+        }
+        public override byte[] Data()
+        {
+            byte[] payload = new byte[4];
+            payload[0] = MessageDefs.id_SOURCE_COMMAND;
+            payload[1] = cmdID;
+            ushort crc = (ushort)DataConv.calcCRC(ref payload, 0, payload.Length - 2, 0xFFFF);
+            DataConv.Short2Byte(crc, ref payload, payload.Length - 2);
+            return payload;
+        }
+        public static byte Command
+        {
+            get
+            {
+                return cmdID;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return "Get Config Mega [0x" + cmdID.ToString("X2") + "]";
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+// Stands in for the handheld's Bluetooth stack (InTheHand.Net). There is no radio here: the local
+// address comes from the BT_LOCAL_ADDRESS environment variable (12 hex digits, colons allowed),
+// else it is all zeros, which the app takes as "no address read". Connections are routed over TCP
+// on 127.0.0.1 by BluetoothClient.
+using System;
+
+namespace InTheHand.Net.Bluetooth
+{
+    public sealed class BluetoothRadio
+    {
+        private BluetoothRadio()
+        {
+        }
+
+        public static BluetoothRadio PrimaryRadio
+        {
+            get
+            {
+                return new BluetoothRadio();
+            }
+        }
+
+        public BluetoothAddress LocalAddress
+        {
+            get
+            {
+                string address = Environment.GetEnvironmentVariable("BT_LOCAL_ADDRESS");
+                if (string.IsNullOrEmpty(address))
+                    return new BluetoothAddress(new byte[6]);
+                return BluetoothAddress.Parse(address);
+            }
+        }
+    }
+}
