@@ -22,6 +22,10 @@ namespace BelmeLor
 
         private const int m_bufferSize = 8192;
 
+        /// <summary>
+        /// IRDA, GPRS and BPSTCP name link kinds the firmware writer treats apart. No connect
+        /// method here creates them, so on this library's links they never occur.
+        /// </summary>
         public enum ComType
         {
             NONE,
@@ -29,6 +33,9 @@ namespace BelmeLor
             TCP,
             UDP,
             USB,
+            IRDA,
+            GPRS,
+            BPSTCP,
         }
         public enum ComState
         {

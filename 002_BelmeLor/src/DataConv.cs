@@ -1000,7 +1000,10 @@ namespace BelmeLor
         {
             //Warning ordering must be maintained
             Dry,
-            Wet
+            Wet,
+            // Not a formula: the number of formulas above, used as a modulus when stepping
+            // through them. It stays last.
+            CountST
         }
 
         public static ColdInflFormula decodeColdFormula(int control)

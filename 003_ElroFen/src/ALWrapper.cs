@@ -91,10 +91,10 @@ namespace ElroFen
         const uint BT_MINOR_HS_PROFILE = 0x01;	/* The profile, this device supports, is HS */
 
         /// Protocol Descriptors: OPP, ICMP, BNEP, PPP, RFCOMM, HID, UDP, TCP
-        const uint RFCOMM = 0x0004;
+        const int RFCOMM = 0x0004;
 
         /// RFCOMM ProfileDescription: SPP, DUNP
-        const uint SPP = 0x0006;
+        const int SPP = 0x0006;
 
         /// Common Baudrates
         const uint HCI_BAUDRATE = 115200;
@@ -387,6 +387,103 @@ namespace ElroFen
         {
             return SPP_Close(handle);
 
+        }
+
+        /// <summary>
+        /// One general inquiry of the given duration, kept in the three index-aligned arrays. A
+        /// device already held keeps its slot and its missed count goes back to 0. A new one takes
+        /// the first free slot, with its name if the stack can read it (else null). The last slot
+        /// stays free for BTConnMgr.BT_Connect. Every held device that did not answer has its missed
+        /// count raised by one. A failed inquiry changes nothing and counts in failedSearches.
+        /// setSearch(false) ends the pass where it is.
+        /// </summary>
+        public unsafe void searchDevices(byte duration, ref BT_DEVICE[] devices, ref string[] names, ref int[] timesSinceLastDetected)
+        {
+            // The stack is given room for as many records as there are slots, BT_DEVICE_LEN bytes
+            // each.
+            byte[] found = new byte[devices.Length * BT_DEVICE_LEN];
+            byte count = 0;
+            bool ok;
+
+            if (cancel)
+                return;
+
+            isSearching = true;
+            fixed (byte* foundptr = found)
+            {
+                ok = GAP_InquireAndRetrieveDevices(BT_GIAC, duration, foundptr, (byte)devices.Length, &count);
+            }
+            isSearching = false;
+
+            if (cancel)
+                return;
+
+            if (!ok)
+            {
+                failedSearches++;
+                return;
+            }
+
+            bool[] seen = new bool[devices.Length];
+            for (int n = 0; n < count; n++)
+            {
+                if (cancel)
+                    return;
+
+                BT_DEVICE dev = new BT_DEVICE(ref found, n * BT_DEVICE_LEN);
+
+                int slot = -1;
+                int free = -1;
+                for (int i = 0; i < devices.Length && slot < 0; i++)
+                {
+                    if (devices[i] == null)
+                    {
+                        if (free < 0 && i < devices.Length - 1)
+                            free = i;
+                    }
+                    else if (devices[i].bdAddress[0] == dev.bdAddress[0] && devices[i].bdAddress[1] == dev.bdAddress[1] &&
+                             devices[i].bdAddress[2] == dev.bdAddress[2] && devices[i].bdAddress[3] == dev.bdAddress[3] &&
+                             devices[i].bdAddress[4] == dev.bdAddress[4] && devices[i].bdAddress[5] == dev.bdAddress[5])
+                    {
+                        slot = i;
+                    }
+                }
+
+                if (slot < 0)
+                {
+                    // No free slot left: the device is not kept.
+                    if (free < 0)
+                        continue;
+
+                    slot = free;
+                    devices[slot] = dev;
+                    names[slot] = null;
+
+                    // The name comes back null-terminated in Device_Name, UTF-8 encoded.
+                    Array.Clear(Device_Name, 0, Device_Name.Length);
+                    byte[] device = dev.ToArray();
+                    bool named;
+                    fixed (byte* devptr = device)
+                    fixed (byte* nameptr = Device_Name)
+                    {
+                        named = GAP_GetRemoteDeviceName(devptr, nameptr);
+                    }
+                    if (named)
+                    {
+                        int len = Array.IndexOf(Device_Name, (byte)0);
+                        names[slot] = System.Text.Encoding.UTF8.GetString(Device_Name, 0, (len < 0) ? Device_Name.Length : len);
+                    }
+                }
+
+                seen[slot] = true;
+                timesSinceLastDetected[slot] = 0;
+            }
+
+            for (int i = 0; i < devices.Length; i++)
+            {
+                if (devices[i] != null && !seen[i])
+                    timesSinceLastDetected[i]++;
+            }
         }
 
         public void restart4PwrCycle()

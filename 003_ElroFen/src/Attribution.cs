@@ -1,6 +1,5 @@
 using System.Reflection;
 [assembly: AssemblyCompany ("DORLETRA")]
-[assembly: AssemblyKeyFile ("..\\Release\\ElroFen.snk")]
 [assembly: AssemblyProduct ("Belmelor PPC 2.0")]
 [assembly: AssemblyTrademark ("DORLETRA")]
 [assembly: AssemblyTitle ("Belmelor PPC 2.0")]

@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 using BelmeLor;
 using BelmeLor.Controls;
 using ElroFen.Controls;
+using ButtonWImgBg = ElroFen.Controls.ButtonWImgBg;
 using InTheHand.Net.Sockets;
 
 namespace ElroFen
@@ -884,10 +885,10 @@ namespace ElroFen
 		}
 
 		/// <summary>
-		/// Holds the normal screen orientation on every resize.
+		/// Holds the portrait screen orientation on every resize.
 		/// </summary>
 		private void BTChooser_Resize(object sender, System.EventArgs e) {
-			MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.NORMAL);
+			MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
 		}
 	}
 }

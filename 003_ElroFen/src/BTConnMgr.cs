@@ -177,7 +177,7 @@ namespace ElroFen
                 m_connection.connectRS232(commPortNum, m_speed);
                 m_connection.flush();
 
-                if (!m_connection.State.Equals(Connection.ComState.Connected))
+                if (!m_connection.State.Equals(Connection.ComState.OPEN))
                 {
                     BT_Disconnect();
                     m_connection = null;
@@ -490,7 +490,7 @@ namespace ElroFen
                 // the radio is not powered off.
                 if (m_btClient != null)
                     BTType      = StackType.MSStack;
-                if (m != btRadioMode.radioPowerOff)
+                if (m != btRadioMode.PowerOff)
                     return true;
             }
             catch
@@ -505,7 +505,7 @@ namespace ElroFen
         public bool BT_Close(bool forceRestart4BB)
         {
             // The link is torn down only when a device is set and its port is actually connected.
-            if (connectedDev != null && link != null && link.State == Connection.ComState.Connected)
+            if (connectedDev != null && link != null && link.State == Connection.ComState.OPEN)
                 BT_Disconnect();
 
             Searching = false;
@@ -574,7 +574,7 @@ namespace ElroFen
                                 m_connection.connectRS232((int)ALWrap.outgoingCOMPort, 115200);
                                 m_connection.flush();
 
-                                if (!m_connection.State.Equals(Connection.ComState.Connected))
+                                if (!m_connection.State.Equals(Connection.ComState.OPEN))
                                 {
                                     BT_Disconnect();
                                     m_connection = null;
@@ -655,7 +655,7 @@ namespace ElroFen
                         m_connection.connectStream(new BelmeLor.Coms.Serial.StreamLink(m_btClient.GetStream()));
                         m_connection.flush();
 
-                        if (!m_connection.State.Equals(Connection.ComState.Connected))
+                        if (!m_connection.State.Equals(Connection.ComState.OPEN))
                         {
                             BT_Disconnect();
                             m_connection = null;
@@ -740,7 +740,7 @@ namespace ElroFen
 
         public bool BT_IsConnected()
         {
-            return (m_connection != null && m_connection.State != Connection.ComState.Closed);
+            return (m_connection != null && m_connection.State != Connection.ComState.CLOSED);
         }
         #endregion
 

@@ -139,7 +139,7 @@ namespace ElroFen
         /// </summary>
         public void drawWheel(BelmeLor.Controls.wheelControl ctrl, Graphics BufferedGraphics, Rectangle bounds, bool selected, bool enabled, int wPos)
         {
-            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.BACKGROUND_LIGHT);
+            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.DISABLED);
         }
 
         private void btnMinimize_Click(object sender, EventArgs e)
@@ -204,8 +204,8 @@ namespace ElroFen
 
         private void DatalogBrowser_Resize(object sender, EventArgs e)
         {
-            // Re-applies the left-tilt rotation hold on every resize.
-            BelmeLor.MobileUtils.holdScreenRotation((Form)this, BelmeLor.MobileUtils.ScreenTilt.LEFT_TILT);
+            // Re-applies the portrait rotation hold on every resize.
+            BelmeLor.MobileUtils.holdScreenRotation((Form)this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         protected override void Dispose(bool disposing)

@@ -754,7 +754,7 @@ namespace ElroFen
             // The wheel control draws each wheel and reports taps through these callbacks.
             wheelControl1.drawWh = drawWheel;
             wheelControl1.selection = BelmeLor.Controls.wheelControl.selectionMode.SINGLE;
-            wheelControl1.RTDViewing = BelmeLor.Controls.wheelControl.RTDViewingState.UNKNOWN;
+            wheelControl1.RTDViewing = BelmeLor.Controls.wheelControl.RTDViewingState.Select_Wheel_Position;
             wheelControl1.OnWheelClickHandler = doWheelControlSelection;
 
             whLocation = pnl_WHControl.Location;
@@ -1119,19 +1119,19 @@ namespace ElroFen
         {
             if (!enabled)
             {
-                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.MI_DISABLED);
+                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.DISABLED);
                 return;
             }
             
             if (selected)
             {
-                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.MI_TEXT);
-                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.MI_TEXT);
+                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
+                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
                 return;
             }
             else
             {
-                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.MI_TEXT);
+                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
             }
         }
 
@@ -1189,7 +1189,7 @@ namespace ElroFen
 
         private void DatalogViewerFrm_Resize(object sender, EventArgs e)
         {
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.VERTICAL);
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
             
             // Scales with form width and never drops below 1. Example: 240 px gives 1, 480 px
             // gives 2. The value is pushed to the axes and graph, and setYAxis uses it for the

@@ -489,7 +489,7 @@ namespace ElroFen
         {
             // With no supported stack the user is warned and the application exits before the
             // remaining load steps take effect.
-            if (connMgr.BTType == BTConnMgr.StackType.UnSupported)
+            if (connMgr.BTType == BTConnMgr.StackType.NONE)
             {
                 DialogResult tmpBTError;
 
@@ -516,7 +516,7 @@ namespace ElroFen
             {
                 // A search is stopped only on a supported stack that is currently searching; the
                 // pauses give the stop and the close time to finish before fullscreen ends.
-                if (HomeFrm.instance.connMgr.BTType != BTConnMgr.StackType.UnSupported)
+                if (HomeFrm.instance.connMgr.BTType != BTConnMgr.StackType.NONE)
                 {
                     if (HomeFrm.instance.connMgr.Searching)
                         HomeFrm.instance.connMgr.stopSearch();
@@ -770,8 +770,8 @@ namespace ElroFen
         private void HomeFrm_Resize(object sender, EventArgs e)
         {
             // The rotation hold is applied again on every resize, so any size change is followed
-            // by the bottom-up orientation.
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.BottomUp);
+            // by portrait.
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
     }
 }

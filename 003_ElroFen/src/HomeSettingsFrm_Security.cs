@@ -610,7 +610,7 @@ namespace ElroFen
 
         private void HomeSettingsFrm_Security_Resize(object sender, EventArgs e)
         {
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.NORTH_ZERO);
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
     }
 }

@@ -6,7 +6,6 @@ using InTheHand.Net;
 using InTheHand.Net.Sockets;
 using InTheHand.Net.Bluetooth;
 using BelmeLor.Controls;
-using BelmeLor.Dialogs;
 
 namespace ElroFen
 {
@@ -75,7 +74,7 @@ namespace ElroFen
 
 			// Which branch runs depends on protectedScreens, not on the saved string. The two
 			// conditions are exclusive, so the recommendations never merge with a stored list.
-			if (ScreenSecurity.protectedScreens == ScreenSecurity.Screens.NOTHING)
+			if (ScreenSecurity.protectedScreens == ScreenSecurity.Screens.NONE)
 			{
 				MessageBox.Show("No screens have been password protected.  We have pre-selected a few recommendations...");
 				for (int x = 0; x < screenList.Items.Count; x++)
@@ -99,7 +98,7 @@ namespace ElroFen
 
 			// Checks every item whose tag appears in the saved list. Items not named there stay
 			// unchecked.
-			if (ScreenSecurity.protectedScreens != ScreenSecurity.Screens.NOTHING)
+			if (ScreenSecurity.protectedScreens != ScreenSecurity.Screens.NONE)
 			{
 				String list = BelmeLor.TSSettings.Instance.ScreensProtected;
 				for (int x = 0; x < screenList.Items.Count; x++)
@@ -600,11 +599,11 @@ namespace ElroFen
 		}
 
 		/// <summary>
-		/// Runs on every resize of the VGA layout and asks for the HOR tilt each time.
+		/// Runs on every resize of the VGA layout and asks for portrait each time.
 		/// </summary>
 		private void HomeSettingsFrm_SecurityScreenSelect_Resize(object sender, EventArgs e)
 		{
-			MobileUtils.holdScreenRotation((Form)this, MobileUtils.ScreenTilt.HOR);
+			MobileUtils.holdScreenRotation((Form)this, MobileUtils.ScreenTilt.PORTRAIT);
 		}
 
 		#endregion

@@ -7,12 +7,9 @@ using System.Windows.Forms;
 using InTheHand.Net.Sockets;
 using InTheHand.Net;
 using BelmeLor;
-using BelmeLor.Comms;
-using BelmeLor.Connection;
-using BelmeLor.Utility;
+using static BelmeLor.Connection;
 using BelmeLor.Controls;
 using ElroFen.Controls;
-using BelmeLor.Exceptions;
 
 namespace ElroFen
 {
@@ -65,7 +62,7 @@ namespace ElroFen
                 // outlined, even when selected.
                 if (m_unitProps.WheelRTD == null || m_unitProps.WheelRTD[wPos] == null)
                 {
-                    ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.INACTIVE);
+                    ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.NODATA);
                     return;
                 }
                 else
@@ -77,26 +74,26 @@ namespace ElroFen
                     if (alertLevels != null)
                     {
                         // Level 1 (stale) and level 0 with no transmissions both fall through to
-                        // INACTIVE.
+                        // NODATA.
                         if (alertLevels[wPos] == 4)
                         {
-                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.COMMS_LOSS);
+                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.SENSOR_ERROR);
                         }
                         else if (alertLevels[wPos] == 3)
                         {
-                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.CRITICAL);
+                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.WARNING_L2);
                         }
                         else if (alertLevels[wPos] == 2)
                         {
-                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.SECONDARY);
+                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.WARNING_L1);
                         }
                         else if (alertLevels[wPos] == 0 && m_unitProps.WheelRTD[wPos].txCount > 0)
                         {
-                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.ACTIVE);
+                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.GOOD);
                         }
                         else
                         {
-                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.INACTIVE);
+                            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.NODATA);
                         }
                         // "--" is set only when wheelControl1 is wider than 120. Otherwise
                         // valueText stays empty and the normal reading is shown, while valueUnits
@@ -114,7 +111,7 @@ namespace ElroFen
                     // than 120. For example, width 300 with resizeConstant 2 gives 150.
                     if (ctrl.Size.Width / resizeConstant > 120)
                     {
-                        if (ctrl.RTDViewing == wheelControl.RTDViewingState.PRESSURE)
+                        if (ctrl.RTDViewing == wheelControl.RTDViewingState.Pressure)
                         {
                             if (valueText == "")
                             {
@@ -124,7 +121,7 @@ namespace ElroFen
                                 valueUnits = (BelmeLor.TSSettings.Instance.IsKPA ? "kPa" : "PSI");
                             }
                         }
-                        else if (ctrl.RTDViewing == wheelControl.RTDViewingState.TEMPERATURE)
+                        else if (ctrl.RTDViewing == wheelControl.RTDViewingState.Temperature)
                         {
                             if (valueText == "")
                             {
@@ -204,7 +201,7 @@ namespace ElroFen
                 {
                     if (m_unitProps.WheelRTD == null || m_unitProps.WheelRTD[wPos] == null)
                     {
-                        ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.INACTIVE);
+                        ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
                         return;
                     }
                     else
@@ -213,27 +210,27 @@ namespace ElroFen
                         {
                             if (alertLevels[wPos] == 4)
                             {
-                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.COMMS_LOSS);
+                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.SENSOR_ERROR);
                                 return;
                             }
                             else if (alertLevels[wPos] == 3)
                             {
-                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.CRITICAL);
+                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.WARNING_L2);
                                 return;
                             }
                             else if (alertLevels[wPos] == 2)
                             {
-                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.SECONDARY);
+                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.WARNING_L1);
                                 return;
                             }
                             else if (alertLevels[wPos] == 0 && m_unitProps.WheelRTD[wPos].txCount > 0)
                             {
-                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.ACTIVE);
+                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.GOOD);
                                 return;
                             }
                             else
                             {
-                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.INACTIVE);
+                                ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
                             }
                         }
                     }
@@ -551,7 +548,7 @@ namespace ElroFen
                     // overlap the next tick. Only the success paths turn it back on; every path
                     // that calls reconnect leaves it off.
                     wheelTimer.Enabled = false;
-                    if (m_unitProps != null && HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == BelmeLor.Connection.ComState.LOGGED_ON)
+                    if (m_unitProps != null && HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == BelmeLor.Connection.ComState.OPEN)
                     {
                         // secondCount is incremented on both branches, so ticks 0, 6, 12 and so on
                         // download RTD, and the five ticks between only re-arm and refresh network

@@ -5,7 +5,7 @@ using System.Threading;
 using System.IO;  
 
 using BelmeLor.Coms.Command;
-using BelmeLor.Coms.MessageDefs; 
+using TSProxy = BelmeLor.Coms.MessageDefs.TSProxy; 
 using CommonPPC.Localization; 
 using InTheHand.Net.Sockets;
 
@@ -13,7 +13,6 @@ using BelmeLor.Controls;
 using ElroFen.Controls; 
 using ElroFen.Dialogs;
 using BelmeLor.Util;
-using BelmeLor.Diagnostics;
 using BelmeLor; 
 using ValteFen;
 
@@ -213,7 +212,7 @@ namespace ElroFen
             System.Threading.Thread.Sleep(50);
 
             // The event is injected before the parameters are sent to the unit.
-            EventInjector.InjectMaintModeEvent(HomeFrm.instance.connMgr.link, gpData.MaintenanceMode, EventInjector.EventSource.PPC);
+            EventInjector.InjectMaintModeEvent(HomeFrm.instance.connMgr.link, gpData.MaintenanceMode, EventInjector.EventSource.MobileClient);
             System.Threading.Thread.Sleep(70);
             if (gpData.SendToTarget(HomeFrm.instance.connMgr.link))
             {
@@ -319,7 +318,7 @@ namespace ElroFen
                 }
                 // Writes every property to the unit. On failure the link is re-established and
                 // nothing below runs.
-                if (!m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.EVERYTHING, ref eNum)) 
+                if (!m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.ALL_SETTINGS, out eNum)) 
                 {
                     tsMessage.Show(this, "Error loading settings.", "Error",
                         MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE); 
@@ -385,7 +384,7 @@ namespace ElroFen
                 }
 
                 UnitParams paramsXML = new UnitParams();
-                paramsXML.FromUnitProperties(m_unitProps, UnitParams.UParamVersion.V1);
+                paramsXML.FromUnitProperties(m_unitProps, UnitParams.UParamVersion.VERSION1);
 
                 string f1 = paramsXML.ToXML();
                 string f2 = UnitConfigActive.FromUnitProperties(m_unitProps, true).ToXML();
@@ -487,8 +486,8 @@ namespace ElroFen
 
         /// <summary>
         /// Returns true when the label was filled or the feature does not apply. Returns false on a
-        /// failed query or when the link is not high speed; in the latter case the label keeps its
-        /// old text.
+        /// failed query or when the link is not open; in the latter case the label keeps its old
+        /// text.
         /// </summary>
         private bool UpdateNetworkStatus()
         {
@@ -498,7 +497,7 @@ namespace ElroFen
                 return true;
             }
 
-            if (HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == BelmeLor.Connection.ComState.High_Speed)
+            if (HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == BelmeLor.Connection.ComState.OPEN)
             {
                 // A failed status query must not drop the Bluetooth link.
                 GetNetStatusCmd cmd = new GetNetStatusCmd() { DisconnectOnError = false };
@@ -727,7 +726,7 @@ namespace ElroFen
                         // time elapsed since then. For example, RTC read as 10:00 at a stamp taken
                         // five minutes ago gives 10:05; with a log end of 09:00 that is 1 hour 5
                         // minutes.
-                        TimeSpan timeToCodeClock = this.codeClockNow - m_unitProps.RTCstamp.Value.ToUniversalTime();
+                        TimeSpan timeToCodeClock = codeClockNow - m_unitProps.RTCstamp.Value.ToUniversalTime();
                         timeSinceSync = (m_unitProps.RTC.Value.ToLocalTime() + timeToCodeClock) - dlCurrent.iDataLog.LogInfo.endTime.ToLocalTime();
                         // Counts as current when the log ends within one LogInterval (in minutes)
                         // of the handheld's local time, not the estimated unit time.
@@ -751,8 +750,8 @@ namespace ElroFen
                 tsMessage.Show(this, "The folder \"" + 
                     TSSettings.Instance.LogFolderPath + "\" does not exist for download.  Reset the download location",
                     "Folder error", MessageBoxButtons.OK, tsMessage.WarningLevel.BLUE);
-                // A missing folder puts the unit session into passive mode with an error reason.
-                UnitProperties.SetSession(HomeFrm.instance.connMgr.link, TSProxy.SESSION_STATE.SESSION_PASSIVE, TSProxy.SESSION_REASON.REASON_ERROR);
+                // A missing folder releases the unit session.
+                UnitProperties.SetSession(HomeFrm.instance.connMgr.link, TSProxy.SESSION_STATE.NONE, TSProxy.SESSION_REASON.NONE);
                 return;
             }
             tabSwitch(showTab.DL_PANEL);

@@ -5,8 +5,8 @@ using System.Threading;
 using System.Windows.Forms;
 
 using BelmeLor;
-using BelmeLor.Coms.MessageDefs;
-using BelmeLor.Connection;
+using TSProxy = BelmeLor.Coms.MessageDefs.TSProxy;
+using static BelmeLor.Connection;
 using BelmeLor.Controls;
 using InTheHand.Net.Sockets;
 using InTheHand.Net;
@@ -87,7 +87,7 @@ namespace ElroFen
             downloadDataLog();
 
             // Reopen the download tab only if the link survived the sync.
-            if (HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == ComState.Connected)
+            if (HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == ComState.OPEN)
             {
 
                 tabDLdl_Click(this, EventArgs.Empty);
@@ -119,9 +119,9 @@ namespace ElroFen
                 return;
             }
 
-            // The session stays in download state until it is set back to open at the end, or
-            // until the reconnect.
-            UnitProperties.SetSession(HomeFrm.instance.connMgr.link, TSProxy.SESSION_STATE.SESSION_NORMAL, TSProxy.SESSION_REASON.SESSION_DOWNLOAD);
+            // The datalog-sync session stays open until it is released at the end, or until the
+            // reconnect.
+            UnitProperties.SetSession(HomeFrm.instance.connMgr.link, TSProxy.SESSION_STATE.UNRESTRICTED, TSProxy.SESSION_REASON.DATALOG_SYNC);
 
 
             String header = "Synchonizing datalog...";
@@ -273,7 +273,7 @@ namespace ElroFen
                 }
             }
             // Reconnect after a partial download or a lost link. Otherwise the session is
-            // reopened, and the timers and the viewer button come back on.
+            // released, and the timers and the viewer button come back on.
             if (identicalCopy || HomeFrm.instance.connMgr.link == null)
             {
 
@@ -284,7 +284,7 @@ namespace ElroFen
             }
             else
             {
-                UnitProperties.SetSession(HomeFrm.instance.connMgr.link, TSProxy.SESSION_STATE.SESSION_OPEN, TSProxy.SESSION_REASON.SESSION_NA);
+                UnitProperties.SetSession(HomeFrm.instance.connMgr.link, TSProxy.SESSION_STATE.NONE, TSProxy.SESSION_REASON.NONE);
 
                 wheelTimer.Enabled = clockUpdateOnMinutes.Enabled = true;
                 btnDLViewer.Enabled = true;

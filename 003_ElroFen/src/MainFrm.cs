@@ -10,11 +10,11 @@ using System.Windows.Forms;
 using InTheHand.Net;
 using Microsoft.WindowsCE.Forms;
 using BelmeLor;
-using BelmeLor.Connection;
+using static BelmeLor.Connection;
 using BelmeLor.Controls;
-using BelmeLor.Dialogs;
 using BelmeLor.Util;
 using ElroFen.Controls;
+using ButtonWImgBg = ElroFen.Controls.ButtonWImgBg;
 using wheelControl = BelmeLor.Controls.wheelControl;
 using Timer = System.Windows.Forms.Timer;
 
@@ -22,6 +22,8 @@ using Timer = System.Windows.Forms.Timer;
 
 namespace ElroFen
 {
+    public delegate void StatusEventHandler(eBTCONN_STATUS status);
+
     public partial class MainFrm : TSForm
     {
         #region Constants & Enums
@@ -34,6 +36,10 @@ namespace ElroFen
             DISCONNECTED
         }
 
+        public enum showTab { NONE, PT_PANEL, INFO_PANEL, DL_PANEL, TOOLS_PANEL }
+
+        private const int failedReconnLimit = 3;
+
         #endregion
 
         #region Fields
@@ -43,6 +49,12 @@ namespace ElroFen
         public static BTChooser btChooser;
 
         public bool reloading = false;
+        public static bool is800Res = Screen.PrimaryScreen.Bounds.Height >= 641;
+        public static bool isLockEnabled, isLocked;
+        public static int failedReconnects;
+        public static uint PIN;
+        private bool CONN_FAIL;
+        private int atmoOriginal;
         private static DateTime codeClockNow;
 
         private static ArrayList m_packetList;
@@ -79,20 +91,20 @@ namespace ElroFen
         private string valueText = "";
         private string valueUnits = "";
 
-        private readonly SolidBrush brsGray;
-        private readonly SolidBrush brsW;
-        private readonly SolidBrush brsO;
-        private readonly SolidBrush brsR;
-        private readonly SolidBrush brsGreen;
-        private readonly SolidBrush brsB;
+        private SolidBrush brsGray;
+        private SolidBrush brsW;
+        private SolidBrush brsO;
+        private SolidBrush brsR;
+        private SolidBrush brsGreen;
+        private SolidBrush brsB;
 
         private Color lGreen;
         private Color lOrange;
         private Color lRed;
         private Color lGray;
 
-        private readonly Pen pB;
-        private readonly Pen pG;
+        private Pen pB;
+        private Pen pG;
         private Point origLBLALPress;
         private Point origLBLCold;
         private Point origLBLPress;
@@ -103,7 +115,7 @@ namespace ElroFen
 
         public static WHTemplate wht;
 
-        private wheelControl.RTDViewingState RTDViewingState = wheelControl.RTDViewingState.PRESSURE;
+        private wheelControl.RTDViewingState RTDViewingState = wheelControl.RTDViewingState.Pressure;
 
         private int loadingAnimIDX;
         private bool loadedSuccessfully;
@@ -401,7 +413,7 @@ namespace ElroFen
             {
                 if (failedReconnects < failedReconnLimit)
                 {
-                    if (!HomeFrm.instance.connMgr.BT_Connect(HomeFrm.instance.connMgr.ConnectedDev))
+                    if (!HomeFrm.instance.connMgr.BT_Connect(HomeFrm.instance.connMgr.ConnectedDev, 115200))
                     {
                         if (!BTConnMgr.CancelConnection)
                         {
@@ -473,7 +485,7 @@ namespace ElroFen
 
                 case eBTCONN_STATUS.BT_CONNECTION_COMPLETE:
                     if (HomeFrm.instance.connMgr.BT_IsConnected() && HomeFrm.instance.connMgr.link != null &&
-                        HomeFrm.instance.connMgr.link.State == ComState.CONNECTED)
+                        HomeFrm.instance.connMgr.link.State == ComState.OPEN)
                     {
                         // Clearing the flag stops later failures from being taken as a user
                         // cancel.
@@ -500,23 +512,22 @@ namespace ElroFen
                             m_unitProps = new UnitProperties();
                         }
 
-                        // This first read is limited to serial, name/type, common and aux, with a
-                        // zero PIN. Everything is read only when saved settings are applied.
+                        // This first read takes every settings section, with a zero PIN. The
+                        // screens and the wheel display all work from it.
                         successFulProp =
                             m_unitProps.LoadProps(this, true, HomeFrm.instance.connMgr.link,
-                                UnitProperties.PropertyMask.SERIAL | UnitProperties.PropertyMask.NAME_TYPE |
-                                UnitProperties.PropertyMask.COMMON | UnitProperties.PropertyMask.AUX,
+                                UnitProperties.PropertyMask.ALL_SETTINGS,
                                 0, out m_errorMsg);
 
                         if (successFulProp)
                         {
-                            // The PIN is written only when positive, committing the aux group
-                            // alone.
+                            // The PIN is written only when positive. Only changed general
+                            // settings are committed, which here is the PIN alone.
                             if (PIN > 0)
                             {
-                                m_unitProps.PIN.Value = PIN;
+                                m_unitProps.Pin.Value = (ushort)PIN;
                                 m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                                    UnitProperties.PropertyMask.AUX, out m_errorMsg);
+                                    UnitProperties.PropertyMask.GENERAL_SETTINGS | UnitProperties.PropertyMask.CHANGED_ONLY, out m_errorMsg);
                             }
                         }
                         if (successFulProp)
@@ -534,14 +545,14 @@ namespace ElroFen
 
                                 commitSuccess =
                                     m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                                        UnitProperties.PropertyMask.ALL, out m_errorMsg);
+                                        UnitProperties.PropertyMask.ALL_SETTINGS, out m_errorMsg);
 
                                 if (commitSuccess)
                                 {
                                     saveProps = null;
 
                                     successFulProp = m_unitProps.LoadProps(this, true, HomeFrm.instance.connMgr.link,
-                                        UnitProperties.PropertyMask.ALL, PIN, out m_errorMsg);
+                                        UnitProperties.PropertyMask.ALL_SETTINGS, PIN, out m_errorMsg);
                                 }
 
                                 if (!commitSuccess)
@@ -561,7 +572,7 @@ namespace ElroFen
                             tabSwitch(showTab.PT_PANEL);
 
                             if (wheelControl1 != null)
-                                wheelControl1.RTDViewing = wheelControl.RTDViewingState.PRESSURE;
+                                wheelControl1.RTDViewing = wheelControl.RTDViewingState.Pressure;
 
                             shown = true;
                             clockUpdateOnMinutes.Enabled = true;
@@ -788,13 +799,13 @@ namespace ElroFen
 
                     #region Read RTD and Place Wheel Control
 
-                    if (HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == ComState.CONNECTED)
+                    if (HomeFrm.instance.connMgr.link != null && HomeFrm.instance.connMgr.link.State == ComState.OPEN)
                     {
                         if (m_unitProps.loadRTD(-1, true, HomeFrm.instance.connMgr.link))
                         {
                             updateAlertLevelArray(-1, true);
                             placeWheelControl(activeData);
-                            wheelControl1.selection = wheelControl.selectionMode.ALL;
+                            wheelControl1.selection = wheelControl.selectionMode.RTDVIEWING;
 
                             // Cleared only after the RTD read succeeds, so a failed read repeats
                             // this whole block on the next call.
@@ -874,7 +885,7 @@ namespace ElroFen
 
             // Control enabling is recomputed on every paint from the live link state, overriding
             // what the status handler set.
-            if (HomeFrm.instance.connMgr.BT_IsConnected() && HomeFrm.instance.connMgr.link.State == ComState.CONNECTED)
+            if (HomeFrm.instance.connMgr.BT_IsConnected() && HomeFrm.instance.connMgr.link.State == ComState.OPEN)
             {
                 buttons.setEnabled = tabInfo.Enabled = tabPT.Enabled = tabDL.Enabled = tabTools.Enabled = true;
                 btnLoadSettings.Enabled = btnSaveSettings.Enabled = btnSensorTracker.Enabled = btnMaintMode.Enabled = true;

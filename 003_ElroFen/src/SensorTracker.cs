@@ -654,7 +654,7 @@ namespace ElroFen
         {
             if (incallback == true) return;
             incallback = true;
-            if (owner.State != Connection.ComState.Connected)
+            if (owner.State != Connection.ComState.OPEN)
             {
                 this.Invoke(iCloseForm);
             }
@@ -1156,9 +1156,9 @@ namespace ElroFen
 
             /// <summary>
             /// Files the packet into its sensor's list and into the global ring. Each SensorLists
-            /// entry holds an STRFPacketHead at index 0, followed by the real SensorData packets in
+            /// entry holds an STRFPacketHead at index 0, followed by the real DATA packets in
             /// arrival order. Other packet types only update the header. sListHead stays -1 for a
-            /// null packet, and also for a first-seen sensor whose packet is not SensorData. The
+            /// null packet, and also for a first-seen sensor whose packet is not DATA. The
             /// return value is true for every non-null packet, whether it was stored or not.
             /// </summary>
             static public bool addPacket2Lists(RFPacket incomingPkt, byte atmosphere, out STRFPacketHead sDataHead, out int sListHead)
@@ -1167,7 +1167,7 @@ namespace ElroFen
                 sListHead = -1;
                 if (incomingPkt == null) return false;
                 // The packet is written into the head slot before its type is checked. The head
-                // index only advances for stored SensorData packets, so a non-data packet left in
+                // index only advances for stored DATA packets, so a non-data packet left in
                 // this slot is overwritten by the next arrival.
                 GlobalRFPackets[globalHeadIndex] = incomingPkt;
 
@@ -1184,7 +1184,7 @@ namespace ElroFen
                         sDataHead = (STRFPacketHead)list[0];
                         sDataHead.loadData(incomingPkt, atmosphere);
                         sDataHead.storeData(incomingPkt, atmosphere);
-                        if (incomingPkt.pktType == PacketType.SensorData)// Store data in real packet list
+                        if (incomingPkt.pktType == PacketType.DATA)// Store data in real packet list
                         {
                             SensorLists[i].Add(incomingPkt);
                             ok = true;
@@ -1201,7 +1201,7 @@ namespace ElroFen
                     sDataHead.pktCount = incomingPkt.pktCount;
                     SensorLists[SensorLists.Count - 1].Add((RFPacket)sDataHead);
 
-                    if (incomingPkt.pktType == PacketType.SensorData)
+                    if (incomingPkt.pktType == PacketType.DATA)
                     {
                         SensorLists[SensorLists.Count - 1].Add(incomingPkt);
                         sListHead = SensorLists.Count - 1;
@@ -1268,8 +1268,8 @@ namespace ElroFen
 
                 public int savCount = 0;
                 public int savVersion = 0;
-                public PacketType savPktType = PacketType.Unknown;
-                public sensorMode savMode = sensorMode.NA;
+                public PacketType savPktType = PacketType.UNKNOWN;
+                public sensorMode savMode = sensorMode.UNKNOWN;
 
                 public STRFPacketHead() : base() { }
                 public STRFPacketHead(RFPacket baseData, byte atmosphere, int version)
@@ -1279,8 +1279,8 @@ namespace ElroFen
                 }
                 /// <summary>
                 /// Copies the common fields, plus only the fields that belong to the packet's own
-                /// type. Pressure and temperature therefore keep the last SensorData values while a
-                /// Bootloader or ConfigReply packet is loaded. pktCount is not copied.
+                /// type. Pressure and temperature therefore keep the last DATA values while an
+                /// INDUCED or DIAGNOSTIC packet is loaded. pktCount is not copied.
                 /// </summary>
                 public void loadData(RFPacket baseData, byte atmosphere)
                 {
@@ -1295,7 +1295,7 @@ namespace ElroFen
                     this.plen = baseData.plen;
                     switch (baseData.pktType)
                     {
-                        case PacketType.SensorData:
+                        case PacketType.DATA:
                             this.errAsic = baseData.errAsic;
                             this.errBattCrit = baseData.errBattCrit;
                             this.errGeneral = baseData.errGeneral;
@@ -1305,12 +1305,12 @@ namespace ElroFen
                             this.pres = baseData.pres;
                             this.abs = baseData.abs;
                             break;
-                        case PacketType.Bootloader:
+                        case PacketType.INDUCED:
                             this.firmware = baseData.firmware;
                             this.mode = baseData.mode;
                             this.voltage = baseData.voltage;
                             break;
-                        case PacketType.ConfigReply:
+                        case PacketType.DIAGNOSTIC:
                             this.firmware = baseData.firmware;
                             this.mode = baseData.mode;
                             this.voltage = baseData.voltage;
@@ -1319,16 +1319,16 @@ namespace ElroFen
                 }
                 /// <summary>
                 /// Updates the saved values from the fields loadData just copied. Alert flags are
-                /// latched: once a SensorData packet reports one, the saved flag stays true for the
+                /// latched: once a DATA packet reports one, the saved flag stays true for the
                 /// header's lifetime. This is why a sensor row keeps showing an alert that later
-                /// packets no longer report. savPktType stays SensorData once set; Bootloader and
-                /// ConfigReply packets only fill it while no data packet has been seen.
+                /// packets no longer report. savPktType stays DATA once set; INDUCED and
+                /// DIAGNOSTIC packets only fill it while no data packet has been seen.
                 /// </summary>
                 public void storeData(RFPacket baseData, byte atmosphere)
                 {
                     switch (this.pktType)
                     {
-                        case PacketType.SensorData:
+                        case PacketType.DATA:
                             if (this.errAsic || baseData.errAsic)
                                 this.savErrAsic = true;
                             if (this.errBattCrit || baseData.errBattCrit)
@@ -1340,29 +1340,29 @@ namespace ElroFen
                             this.savTemp = this.temp;
                             this.savPres = this.pres;
                             this.savVersion = this.version;
-                            this.savPktType = PacketType.SensorData;
+                            this.savPktType = PacketType.DATA;
                             break;
-                        case PacketType.Bootloader:
+                        case PacketType.INDUCED:
                             this.savFirmware = this.firmware;
                             this.savVoltage = this.voltage;
                             this.savMode = this.mode;
                             this.savVersion = this.version;
 
-                            // Every Bootloader packet refreshes the induced time and flag.
+                            // Every INDUCED packet refreshes the induced time and flag.
                             this.dtInduced = DateTime.Now;
                             this.wasInduced = true;
-                            if (this.savPktType != PacketType.SensorData)
-                                this.savPktType = PacketType.Bootloader;
+                            if (this.savPktType != PacketType.DATA)
+                                this.savPktType = PacketType.INDUCED;
                             break;
-                        case PacketType.ConfigReply:
+                        case PacketType.DIAGNOSTIC:
 
                             this.savFirmware = this.firmware;
                             this.savVoltage = this.voltage;
                             this.savMode = this.mode;
                             this.savVersion = this.version;
                             this.savTxCount = this.txcount;
-                            if (this.savPktType != PacketType.SensorData)
-                                this.savPktType = PacketType.ConfigReply;
+                            if (this.savPktType != PacketType.DATA)
+                                this.savPktType = PacketType.DIAGNOSTIC;
                             break;
                     }
                     // Both sums add the header's own pktCount on each call, not the incoming
@@ -1404,7 +1404,7 @@ namespace ElroFen
         { 
             // Disabling the timer first keeps CloseForm from running on every later tick. The 400
             // ms interval bounds how long a dropped link or a hidden form goes unnoticed.
-            if (!this.Visible || HomeFrm.instance.connMgr.link.State != Connection.ComState.Connected)
+            if (!this.Visible || HomeFrm.instance.connMgr.link.State != Connection.ComState.OPEN)
             {
                 tmrCheckConn.Enabled = false;
                 CloseForm();
@@ -1416,7 +1416,7 @@ namespace ElroFen
         /// </summary>
         private void SensorTracker_Resize(object sender, EventArgs e)
         {
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.LeftUp);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
 
     }

@@ -39,11 +39,11 @@ namespace ElroFen
             // top-to-bottom order in both layouts.
             MainFrm.m_unitProps.UserModeVal.Value = 0; // Setup
             string errStr = null;
-            // The mask limits the commit to USER_MODE plus VALID_FIELDS, so no other pending
-            // property values go out with it. The fixed message below is shown, not errStr.
+            // The mask limits the commit to the changed display settings, so pending values of
+            // other sections do not go out with it. The fixed message below is shown, not errStr.
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                UnitProperties.PropertyMask.USER_MODE | 
-                UnitProperties.PropertyMask.VALID_FIELDS, ref errStr))
+                UnitProperties.PropertyMask.DISPLAY_SETTINGS | 
+                UnitProperties.PropertyMask.CHANGED_ONLY, out errStr))
             {
                 tsMessage.Show(this, "Error setting new display unit access levels.", "Error",
                     MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
@@ -64,8 +64,8 @@ namespace ElroFen
             MainFrm.m_unitProps.UserModeVal.Value = 2; // monitor
             string errStr = null;
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                UnitProperties.PropertyMask.USER_MODE | 
-                UnitProperties.PropertyMask.VALID_FIELDS, ref errStr))
+                UnitProperties.PropertyMask.DISPLAY_SETTINGS | 
+                UnitProperties.PropertyMask.CHANGED_ONLY, out errStr))
             {
                 tsMessage.Show(this, "Error setting new display unit access levels.", "Error",
                     MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
@@ -82,8 +82,8 @@ namespace ElroFen
             MainFrm.m_unitProps.UserModeVal.Value = 1; // basic
             string errStr = null;
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                UnitProperties.PropertyMask.USER_MODE | 
-                UnitProperties.PropertyMask.VALID_FIELDS, ref errStr))
+                UnitProperties.PropertyMask.DISPLAY_SETTINGS | 
+                UnitProperties.PropertyMask.CHANGED_ONLY, out errStr))
             {
                 tsMessage.Show(this, "Error setting new display unit access levels.", "Error",
                     MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
@@ -117,8 +117,8 @@ namespace ElroFen
         private void SettingsDisplayFrm_AccessDialog_Resize(object sender, EventArgs e)
         {
             // Runs on every resize, including the one caused by maximising, so the form stays in
-            // the NORMAL tilt.
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.NORMAL);
+            // portrait.
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         /// <summary> 

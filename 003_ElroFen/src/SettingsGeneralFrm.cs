@@ -761,9 +761,9 @@ namespace ElroFen
             // Set name of the unit!
             String nameOffThere = MainFrm.m_unitProps.Name.Value;
 
-            // Rotation is held at Rot0 before the text input dialog opens. The large layout's
-            // Resize handler holds Rot1 instead.
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Rot0);
+            // Landscape is held before the text input dialog opens, since that keyboard is wider
+            // than tall. The large layout's Resize handler holds portrait again.
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.LANDSCAPE);
 
             // This flag is set immediately before every child dialog in this form, so keep that
             // order when adding dialogs.
@@ -778,7 +778,8 @@ namespace ElroFen
                 // Doubling & makes a label show a literal ampersand instead of a mnemonic
                 // underline. The raw text goes into the unit properties and the doubled text goes
                 // to MainFrm.setName. The comparison checks the doubled text against the stored
-                // raw name, so a name containing & is committed even when it is unchanged.
+                // raw name, so a name containing & reaches CommitProps even when it is unchanged;
+                // the commit then sends nothing, as the name's Changed flag stays clear.
                 String tmpUnitName = dlgCapt.returnText.Replace("&", "&&");
                 
                 if (tmpUnitName != nameOffThere)
@@ -788,8 +789,8 @@ namespace ElroFen
                     MainFrm.m_unitProps.Name.Value = dlgCapt.returnText;
                     String errMsg = null;
                     if (MainFrm.m_unitProps.CommitProps(this, true,
-                         HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.DEFAULT | BelmeLor.UnitProperties.PropertyMask.BasicSettings,
-                         ref errMsg))
+                         HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.GENERAL_SETTINGS,
+                         out errMsg))
                     {
                         MainFrm.setName(tmpUnitName);    
                         this.btnName.BtnText = MainFrm.m_unitProps.Name.Value;
@@ -892,7 +893,7 @@ namespace ElroFen
                 MainFrm.m_unitProps.RelayMode.Value = dlg.returnVal;
                 String errMsg = null;
                 if (!MainFrm.m_unitProps.CommitProps(this, true,
-                     HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.DEFAULT | BelmeLor.UnitProperties.PropertyMask.BasicSettings, ref errMsg))
+                     HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.GENERAL_SETTINGS, out errMsg))
                 {
                     ElroFen.Controls.tsMessage.Show(this, "Error setting new relay mode.",
                         "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
@@ -929,11 +930,11 @@ namespace ElroFen
             }
             String errMsg = null;
             
-            // Below protocol 8192 the whole BasicParams block is sent; from 8192 on, only the
-            // alert-notification field is sent.
+            // Only changed values are sent. Below protocol 8192 the alert-notification field is
+            // written with the display settings; from 8192 on, with the data-logging settings.
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                BelmeLor.UnitProperties.PropertyMask.DEFAULT
-                | (MainFrm.m_unitProps.Protocol.Value < 8192 ? BelmeLor.UnitProperties.PropertyMask.BasicParams : BelmeLor.UnitProperties.PropertyMask.DisplayAlertNotifications), ref errMsg))
+                BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY
+                | (MainFrm.m_unitProps.Protocol.Value < 8192 ? BelmeLor.UnitProperties.PropertyMask.DISPLAY_SETTINGS : BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS), out errMsg))
                 ElroFen.Controls.tsMessage.Show(this, "Error setting display unit alert notification setting.",
                     "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
         }
@@ -952,11 +953,12 @@ namespace ElroFen
             // encoded.
             btnColdFormula.BtnText = BelmeLor.DataConv.decodeColdFormula(MainFrm.m_unitProps.ColdConfig.Value).ToString();
             String errMsg = "";
-            // Below protocol 8192 the whole BasicParams block is sent; from 8192 on, only the
-            // ColdConfig field is sent.
+            // Only changed values are sent. From protocol 8192 on, ColdConfig is written with the
+            // wheel settings. Below 8192 the unit has no cold-formula setting, so the commit sends
+            // only changed display settings, as for the alert toggle, and the formula stays local.
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-                BelmeLor.UnitProperties.PropertyMask.DEFAULT
-                | (MainFrm.m_unitProps.Protocol.Value < 8192 ? BelmeLor.UnitProperties.PropertyMask.BasicParams : BelmeLor.UnitProperties.PropertyMask.ColdConfig), ref errMsg))
+                BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY
+                | (MainFrm.m_unitProps.Protocol.Value < 8192 ? BelmeLor.UnitProperties.PropertyMask.DISPLAY_SETTINGS : BelmeLor.UnitProperties.PropertyMask.WHEEL_SETTINGS), out errMsg))
                 ElroFen.Controls.tsMessage.Show(this, "Error setting Cold Formula setting.",
                     "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
         }
@@ -980,7 +982,7 @@ namespace ElroFen
         {
             // Only the large layout wires this handler, so the compact layout never re-holds
             // rotation on resize.
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Rot1);
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         private void label12_ParentChanged(object sender, EventArgs e)

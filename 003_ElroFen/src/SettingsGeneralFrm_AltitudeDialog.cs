@@ -577,16 +577,17 @@ namespace ElroFen {
 			bool ret = true;
 			string errorMessage;
 
-			// Both masks are always sent, so the auto flag and the pressure are committed
-			// together.
-			ret = MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.ATMOSPHERE_COMP_AUTO |
-									  UnitProperties.PropertyMask.ATMOSPHERE, out errorMessage);
+			// The data-logging section carries the auto flag and the pressure. They are sent only
+			// when changed, which is why the auto toggle marks its flag changed.
+			ret = MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.CHANGED_ONLY |
+									  UnitProperties.PropertyMask.DATALOG_SETTINGS, out errorMessage);
 			if (chkAuto.Checked) {
 				// Waits 200 ms after the commit before reading back. The read-back only happens in
-				// auto mode and only if the commit succeeded.
+				// auto mode and only if the commit succeeded. Units with auto compensation report the
+				// pressure in the general section.
 				Thread.Sleep(200);
 				if (ret) {
-					ret = MainFrm.m_unitProps.LoadProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.ATMOSPHERE,
+					ret = MainFrm.m_unitProps.LoadProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.GENERAL_SETTINGS,
 														(uint)MainFrm.PIN, out errorMessage);
 				}
 			}
@@ -605,7 +606,7 @@ namespace ElroFen {
 		/// Wired only by InitializeComponent800. The compact layout has no Resize handler.
 		/// </summary>
 		private void SettingsGeneralFrm_AltitudeDialog_Resize(object sender, System.EventArgs e) {
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Rel90);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
 		}
 	}
 }

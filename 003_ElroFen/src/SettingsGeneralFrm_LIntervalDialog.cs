@@ -407,12 +407,12 @@ namespace ElroFen
 			// the commit succeeds.
 			MainFrm.m_unitProps.LogInterval.Value = 0;
 			String status = null;
-			// Only the properties named in the mask are committed to the unit over the current
+			// Only the changed data-logging settings are committed to the unit over the current
 			// connection link. Each handler passes the same mask, so a change here must be made in
 			// all five.
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-					BelmeLor.UnitProperties.PropertyMask.MEASURED | BelmeLor.UnitProperties.PropertyMask.LOG_INTERVAL,
-					ref status))
+					BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS,
+					out status))
 			{
 				tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				// Setting DialogResult closes the modal dialog. The caller tells the three
@@ -432,8 +432,8 @@ namespace ElroFen
 			MainFrm.m_unitProps.LogInterval.Value = 60;
 			String status = null;
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-					BelmeLor.UnitProperties.PropertyMask.MEASURED | BelmeLor.UnitProperties.PropertyMask.LOG_INTERVAL,
-					ref status))
+					BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS,
+					out status))
 			{
 				tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				DialogResult = DialogResult.Retry;
@@ -451,8 +451,8 @@ namespace ElroFen
 			MainFrm.m_unitProps.LogInterval.Value = 15;
 			String status = null;
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-					BelmeLor.UnitProperties.PropertyMask.MEASURED | BelmeLor.UnitProperties.PropertyMask.LOG_INTERVAL,
-					ref status))
+					BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS,
+					out status))
 			{
 				tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				DialogResult = DialogResult.Retry;
@@ -469,8 +469,8 @@ namespace ElroFen
 			MainFrm.m_unitProps.LogInterval.Value = 30;
 			String status = null;
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-					BelmeLor.UnitProperties.PropertyMask.MEASURED | BelmeLor.UnitProperties.PropertyMask.LOG_INTERVAL,
-					ref status))
+					BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS,
+					out status))
 			{
 				tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				DialogResult = DialogResult.Retry;
@@ -487,8 +487,8 @@ namespace ElroFen
 			MainFrm.m_unitProps.LogInterval.Value = 120;
 			String status = null;
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-					BelmeLor.UnitProperties.PropertyMask.MEASURED | BelmeLor.UnitProperties.PropertyMask.LOG_INTERVAL,
-					ref status))
+					BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS,
+					out status))
 			{
 				tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				DialogResult = DialogResult.Retry;
@@ -513,8 +513,8 @@ namespace ElroFen
 			MainFrm.m_unitProps.LogInterval.Value = 240;
 			String status = null;
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-					BelmeLor.UnitProperties.PropertyMask.MEASURED | BelmeLor.UnitProperties.PropertyMask.LOG_INTERVAL,
-					ref status))
+					BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY | BelmeLor.UnitProperties.PropertyMask.DATALOG_SETTINGS,
+					out status))
 			{
 				tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				DialogResult = DialogResult.Retry;

@@ -399,7 +399,7 @@ namespace ElroFen
 
         public void drawWheel(BelmeLor.Controls.wheelControl ctrl, Graphics BufferedGraphics,  Rectangle bounds,  bool selected,  bool enabled, int wPos)
         {
-             ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.cNEUTRAL);
+             ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
         }
 
         private void btnBack_click(object sender, EventArgs e)
@@ -431,7 +431,7 @@ namespace ElroFen
         private void SettingsImportExportDialog_Resize(object sender, EventArgs e)
         {
 			// This keeps the screen vertical whenever the form is resized.
-			MobileUtils.holdScreenRotation( this, MobileUtils.ScreenTilt.VERTICAL );
+			MobileUtils.holdScreenRotation( this, MobileUtils.ScreenTilt.PORTRAIT );
         }
     }
 }

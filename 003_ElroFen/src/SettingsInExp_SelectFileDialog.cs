@@ -6,6 +6,7 @@ using System.ComponentModel;
 using ElroFen.Dialogs;
 using BelmeLor;
 using ElroFen.Controls;
+using ButtonWImgBg = ElroFen.Controls.ButtonWImgBg;
 using BelmeLor.Controls;
 using ValteFen;
 using System.IO;
@@ -382,7 +383,7 @@ namespace ElroFen
         /// </summary>
         public void drawWheel(wheelControl ctrl, Graphics BufferedGraphics, Rectangle bounds, bool selected, bool enabled, int wPos)
         {
-            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.GRAY);
+            ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.NODATA);
         }
 
         private void btnMinimize_Click(object sender, EventArgs e)
@@ -429,7 +430,7 @@ namespace ElroFen
         private void SettingsInExp_SelectFileDialog_Resize(object sender, EventArgs e)
         {
             // Rotation is locked again on every resize.
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.LOCKED_IN);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
 	}
 }

@@ -489,7 +489,7 @@ namespace ElroFen
 		{
 			ElroFen.Dialogs.TextAZInputDialog inputForm = new ElroFen.Dialogs.TextAZInputDialog("APN Name", 20, MainFrm.m_unitProps.ApnName.Value);
 			BelmeLor.Fullscreen.openingNewForm = true;
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Portrait);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.LANDSCAPE);
 			if (inputForm.ShowDialog(this) == DialogResult.Yes)
 			{
 				this.btnAPN.BtnText = inputForm.returnText;
@@ -499,7 +499,7 @@ namespace ElroFen
 		{
 			ElroFen.Dialogs.TextAZInputDialog inputForm = new ElroFen.Dialogs.TextAZInputDialog("User Name", 20, MainFrm.m_unitProps.ApnUsername.Value);
 			BelmeLor.Fullscreen.openingNewForm = true;
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Portrait);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.LANDSCAPE);
 			if (inputForm.ShowDialog(this) == DialogResult.Yes)
 			{
 				this.btnUser.BtnText = inputForm.returnText;
@@ -509,7 +509,7 @@ namespace ElroFen
 		{
 			ElroFen.Dialogs.TextAZInputDialog inputForm = new ElroFen.Dialogs.TextAZInputDialog("Password", 20, MainFrm.m_unitProps.ApnPassword.Value);
 			BelmeLor.Fullscreen.openingNewForm = true;
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Portrait);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.LANDSCAPE);
 			if (inputForm.ShowDialog(this) == DialogResult.Yes)
 			{
 				this.btnPassword.BtnText = inputForm.returnText;
@@ -548,9 +548,7 @@ namespace ElroFen
 			MainFrm.m_unitProps.ApnRoam.Value = this.btnRoaming.BtnText=="Enabled";
 			string error = null;
 			if (MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, 
-				(BelmeLor.UnitProperties.PropertyMask.NET_PORT | BelmeLor.UnitProperties.PropertyMask.APN_NAME 
-				| BelmeLor.UnitProperties.PropertyMask.APN_ROAM | BelmeLor.UnitProperties.PropertyMask.APN_USERNAME 
-				| BelmeLor.UnitProperties.PropertyMask.APN_PASSWD), ref error) == false)
+				(BelmeLor.UnitProperties.PropertyMask.NETWORK_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY), out error) == false)
 			{
 				ElroFen.Controls.tsMessage.Show(this, "Error writing cellular setting.",
 							"Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.BLUE);
@@ -565,7 +563,7 @@ namespace ElroFen
 
 		private void SettingsNetworkFrm_CellProperties_Resize(object sender, EventArgs e)
 		{
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.AutoTilt);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
 		}
 	}
 }

@@ -185,7 +185,7 @@ namespace ElroFen
                 Dialogs.TextAZInputDialog formTemp2 = new ElroFen.Dialogs.TextAZInputDialog(
                     "Server Address", 40, MainFrm.m_unitProps.RegHost.Value);
                 Fullscreen.openingNewForm = true;
-                MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.Fullscreen);
+                MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.LANDSCAPE);
                 if (DialogResult.OK == formTemp2.ShowDialog(this))
                 {
                     btnServerAddress.BtnText = formTemp2.returnText;
@@ -289,7 +289,7 @@ namespace ElroFen
             // All edited values are written to m_unitProps before this call. A false result means
             // the unit did not take the settings, so the dialog closes with Abort instead of OK.
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, 
-                (BelmeLor.UnitProperties.PropertyMask)32831, ref strTemp))
+                (BelmeLor.UnitProperties.PropertyMask)32831, out strTemp))
             {
                 tsMessage.Show(this, "Error setting server registration settings.", "Error"
                  , MessageBoxButtons.OK, tsMessage.WarningLevel.BLUE);
@@ -322,7 +322,7 @@ namespace ElroFen
         }
         private void SettingsNetworkRegistrationDialog_Resize(object sender, EventArgs e)
         {
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.Force);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
     }
 }

@@ -634,7 +634,7 @@ namespace ElroFen
         {
             // Hardware or aux module values that are not valid are replaced by 0 before matching.
             return ff.MatchImageList(unitProps.Hardware.Valid ? unitProps.Hardware.Value.Short : (ushort)0,
-                                     unitProps.AuxModule.Valid ? unitProps.AuxModule.Value : (BelmeLor.UnitProperties.AUX_MODULE)0,
+                                     unitProps.AuxModule.Valid ? (BelmeLor.UnitProperties.AUX_MODULE)unitProps.AuxModule.Value : (BelmeLor.UnitProperties.AUX_MODULE)0,
                                     false);
         }
 
@@ -761,7 +761,7 @@ namespace ElroFen
                     while (BelmeLor.FirmwareComm.WriteImageChunk(c, proto, imgSelect,
                                                       ref image, offset, i, ipd, packetSz, false, largePacketSupport) == -1)
                     {
-                        if (--retry > 0 && c.State == BelmeLor.Connection.ComState.CONNECTED)
+                        if (--retry > 0 && c.State == BelmeLor.Connection.ComState.OPEN)
                         { ipd += 50; }
                         else
                         { return false; }
@@ -786,13 +786,13 @@ namespace ElroFen
             // sent if VERIFY gets no successful GenericRsp.
             CommandBinImageCmd ci = new CommandBinImageCmd(
                                                 imgSelect,
-                                                CommandBinImageCmd.BinImageCommand.VERIFY);
+                                                CommandBinImageCmd.BinImageCommand.BINIMAGE_VERIFY);
             GenericRsp gr = c.sendBlocking(ci) as GenericRsp;
             if (gr == null || !gr.Success) { return false; }
 
             ci = new CommandBinImageCmd(
                                                 imgSelect,
-                                                CommandBinImageCmd.BinImageCommand.PROGRAM);
+                                                CommandBinImageCmd.BinImageCommand.BINIMAGE_PROGRAM);
             gr = c.sendBlocking(ci) as GenericRsp;
             if (gr == null || !gr.Success) { return false; }
 
@@ -1114,7 +1114,7 @@ namespace ElroFen
         private void SettingsProgramFirmware_Resize(object sender, EventArgs e)
         {
             // Only the 800 layout wires this handler.
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.HORIZONTAL);
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         private delegate void pcFinishItem(string a, bool b, string c);

@@ -194,9 +194,9 @@ namespace ElroFen
                 pressSlider1.LimitLow2 = wheelData.lpa2;
 
 
-                pressSlider1.SMode = PTSlider.SliderMode.PRESSURE;
+                pressSlider1.SMode = PTSlider.SliderMode.PTSLIDER_PRESSURE;
                 // Only the unit flag is set here. The raw limits assigned above are not converted.
-                pressSlider1.SUnits = BelmeLor.TSSettings.Instance.IsKPA ? PTSlider.SliderUnits.KPA : PTSlider.SliderUnits.PSI;
+                pressSlider1.SUnits = BelmeLor.TSSettings.Instance.IsKPA ? PTSlider.SliderUnits.PTSLIDER_KPA_C : PTSlider.SliderUnits.PTSLIDER_PSI_F;
 
                 // On the older protocol temperature has no lower band. The range starts at
                 // wheelMinHTA and extends above wheelMaxHTA by the maximum temperature offset.
@@ -238,8 +238,8 @@ namespace ElroFen
                 tempSlider1.LimitHigh2 = wheelData.hta2;
                 tempSlider1.LimitHigh = wheelData.hta1;
 
-                tempSlider1.SMode = PTSlider.SliderMode.TEMP;
-                tempSlider1.SUnits = BelmeLor.TSSettings.Instance.IsCelsius ? PTSlider.SliderUnits.CELSIUS : PTSlider.SliderUnits.FAHRENHEIT;
+                tempSlider1.SMode = PTSlider.SliderMode.PTSLIDER_TEMPERATURE;
+                tempSlider1.SUnits = BelmeLor.TSSettings.Instance.IsCelsius ? PTSlider.SliderUnits.PTSLIDER_KPA_C : PTSlider.SliderUnits.PTSLIDER_PSI_F;
                 
             }
             catch(Exception)
@@ -336,22 +336,22 @@ namespace ElroFen
             switch (mnuOption)
             {
                 case 0:
-                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LIMITHIGH2, value + (metric ? 0 : 1));
+                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.HIGH2, value + (metric ? 0 : 1));
                     break;
                 case 1:
-                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LIMITHIGH, value + (metric ? 0 : 1));
+                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.HIGH1, value + (metric ? 0 : 1));
                     break;
                 case 2:
-                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LIMITLOW, value + (metric ? 0 : 1));
+                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LOW1, value + (metric ? 0 : 1));
                     break;
                 case 3:
-                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LIMITLOW2, value + (metric ? 0 : 1));
+                    pressSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LOW2, value + (metric ? 0 : 1));
                     break;
                 case 4:
-                    tempSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LIMITHIGH, value + (metric ? 1 : 4));
+                    tempSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.HIGH1, value + (metric ? 1 : 4));
                     break;
                 case 5:
-                    tempSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.LIMITHIGH2, value + (metric ? 1 : 4));
+                    tempSlider1.adjustSliderFromOutside(PTSlider.SliderHandleDragged.HIGH2, value + (metric ? 1 : 4));
                     break;
             }
         }
@@ -485,7 +485,7 @@ namespace ElroFen
         /// </summary>
         private void SettingsWheelCalibrationFrm_Resize(object sender, EventArgs e)
         {
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.VERTICALLY);
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         protected override void Dispose(bool disposing)

@@ -281,7 +281,7 @@ namespace ElroFen
                 
                 // The commit runs after the in-memory value and the button text have changed. If
                 // it fails, both keep the new value and the screen aborts.
-                if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.LOG_INTERVAL | UnitProperties.PropertyMask.LOG_DISTANCE, out errMsg))
+                if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.DATALOG_SETTINGS | UnitProperties.PropertyMask.CHANGED_ONLY, out errMsg))
                 {
                     tsMessage.Show(this, "Error setting new log interval.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
                     this.DialogResult = DialogResult.Abort;
@@ -314,7 +314,7 @@ namespace ElroFen
                     btnTempAlert.BtnText = "Enabled";
                     MainFrm.m_unitProps.TemperatureAlertsEnabled.Value = true;
                 }
-                if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.LOG_INTERVAL | UnitProperties.PropertyMask.LOG_DISTANCE, out errMsg)) {
+                if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.DATALOG_SETTINGS | UnitProperties.PropertyMask.CHANGED_ONLY, out errMsg)) {
                     tsMessage.Show(this, "Error Enabling / Disabling the temperature alert.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
                     this.DialogResult = DialogResult.Abort;
                 }
@@ -349,7 +349,7 @@ namespace ElroFen
 
         private void SettingsWheelFrm_Resize(object sender, EventArgs e)
         {
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.AS_IS);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
 
         }
     }

@@ -5,6 +5,7 @@ using BelmeLor.Coms;
 using BelmeLor.Coms.Command;
 using BelmeLor.Controls;
 using ElroFen.Controls;
+using ButtonWImgBg = ElroFen.Controls.ButtonWImgBg;
 using ElroFen.Dialogs;
 
 namespace ElroFen
@@ -997,10 +998,10 @@ namespace ElroFen
 			
 			string strWrit = null;
 
-			// Only the wheel data and utility properties are written. On failure the form closes
+			// Only the changed wheel settings are written, i.e. the wheels flagged above. On failure the form closes
 			// with Retry, which btnCalibrate_Click in turn passes on to its own caller.
 			if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link,
-				BelmeLor.UnitProperties.PropertyMask.WIT_MEGA | BelmeLor.UnitProperties.PropertyMask.UTIL_PROP, ref strWrit))
+				BelmeLor.UnitProperties.PropertyMask.WHEEL_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY, out strWrit))
 			{
 				tsMessage.Show(this, "Error writing wheel status.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				this.DialogResult = DialogResult.Retry;
@@ -1121,7 +1122,7 @@ namespace ElroFen
 		{
 			// Resize, Activated and Deactivate are all wired in the 800 layout. The 320 layout
 			// wires only Load and Deactivate.
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.Degrees90);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
 		}
 		#endregion
 
@@ -1138,11 +1139,12 @@ namespace ElroFen
 		/// <param name="wPos">The wheel position</param>
 		public void drawWheel(wheelControl ctrl, Graphics BufferedGraphics, Rectangle bounds, bool selected, bool enabled, int wPos)
 		{
-            // Disabled wheels get the dark fill and enabled wheels the light one.
+            // Disabled wheels get the light DISABLED fill, under dark numbers, and enabled wheels
+            // the dark NODATA fill, under light numbers.
             if(!enabled)
-                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.DKGRAY);
+                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.DISABLED);
             else
-                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.LTGRAY);
+                ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.NODATA);
 
 			// Position numbers are drawn when TemplateType[0] is 1 or the template's larger side
 			// is under 6. The text is centred: x = left + width/2 - textWidth/2, and the top
@@ -1158,9 +1160,9 @@ namespace ElroFen
 			if (selected)
 			{
                 if(!enabled)
-                    ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.DKGRAY);
+                    ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.DISABLED);
                 else
-                    ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.LTGRAY);
+                    ctrl.drawWheelOL(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.NODATA);
 			}
 		}
 		#endregion
@@ -1176,11 +1178,11 @@ namespace ElroFen
 		{
 			// The list is focused first so selecting rows from a control click shows on the list.
 			this.wheelList.Focus();
-			// Acts only in NORMAL selection mode. Each Checked assignment raises the list's
+			// Acts only in SINGLE selection mode, the control's default here. Each Checked assignment raises the list's
 			// ItemCheck, which rebuilds strPosns and checkedWheels.
 			for (int i = 0; i < in_selectedWheels.Length; i++)
 			{
-				if (this.wheelControl1.selection == BelmeLor.Controls.wheelControl.selectionMode.NORMAL)
+				if (this.wheelControl1.selection == BelmeLor.Controls.wheelControl.selectionMode.SINGLE)
 				{
 					if (in_selectedWheels[i] && !this.wheelList.Items[i].Checked)
 					{

@@ -115,9 +115,9 @@ namespace ElroFen
                 MainFrm.m_unitProps.TemplateChanged.Value = true;
                 MainFrm.m_unitProps.TemplateType[0].Value = 0;
                 string errorStr = "";
-				// Writes to the unit over the current connection, masked to clear the wheel
+				// Writes to the unit over the current connection, masked to the wheel
 				// template. On failure the dialog closes with Abort and whTemplate is set to "".
-				if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.ClearWheelTemplate, ref errorStr))
+				if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.WHEEL_TEMPLATE, out errorStr))
                 {
                     tsMessage.Show(this, "Error writing wheel template.", "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
                     this.DialogResult = DialogResult.Abort;
@@ -145,7 +145,7 @@ namespace ElroFen
         {
             // Keeps the dialog upright when it is resized. Only the larger layout hooks this
             // handler.
-            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.UPRIGHT);
+            BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
         #endregion
 

@@ -166,7 +166,7 @@ namespace ElroFen
 
 		public void DrawWheel(BelmeLor.Controls.wheelControl ctrl, Graphics BufferedGraphics, Rectangle whBounds, bool selected, bool enabled, int templatePosition)
 		{
-			ctrl.fillWheelBG(BufferedGraphics, templatePosition, whBounds, BelmeLor.Controls.wheelControl.wheelColor.Inactive);
+			ctrl.fillWheelBG(BufferedGraphics, templatePosition, whBounds, BelmeLor.Controls.wheelControl.wheelColor.NODATA);
 		}
 
 		private void whtList_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -258,7 +258,7 @@ namespace ElroFen
 				((System.ComponentModel.Component)(this.templateList)).Dispose();
 				((System.ComponentModel.Component)(this.templateList)).Dispose();
 				string msg = null;
-				if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.TEMPLATE_CHANGED, ref msg))
+				if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.WHEEL_TEMPLATE, out msg))
 				{
 					ElroFen.Controls.tsMessage.Show(this, "Error writing wheel template.", "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
 					base.DialogResult = DialogResult.Abort;

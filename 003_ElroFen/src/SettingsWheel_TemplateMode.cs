@@ -326,7 +326,7 @@ namespace ElroFen
         private void SettingsWheel_TemplateMode_Resize(object sender, EventArgs e)
         {
             // This runs on every resize of the form, not once.
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.ANY);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace ElroFen
         private void HomeSettingsFrm_UnitMeasurement_Resize(object sender, EventArgs e)
         {
             // Wired only by InitializeComponent800; the compact layout never subscribes to Resize.
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.Landscape);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         protected override void Dispose(bool disposing)

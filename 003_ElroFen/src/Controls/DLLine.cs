@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using BelmeLor.DataLogCore;
+using static BelmeLor.DataLogCore;
 
 namespace ElroFen.Controls
 {

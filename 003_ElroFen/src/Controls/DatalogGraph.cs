@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Diagnostics;
 
-using BelmeLor.DataLogCore;
+using static BelmeLor.DataLogCore;
 using BelmeLor.DataGraph;
 using DataConv = BelmeLor.DataConv;
 using BelmeLor;
@@ -26,7 +26,7 @@ namespace ElroFen.Controls
         private Bitmap BackBuffer;
         private Graphics bGFX;
 
-        public GraphingPeriod graphPeriod = GraphingPeriod.period_1Day;
+        public GraphingPeriod graphPeriod = GraphingPeriod.oneDay;
 
         private List<DLLine> lines = new List<DLLine>();
         private List<DLLegend> legends = new List<DLLegend>();

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.ComponentModel;
 
 using BelmeLor;
+using TimeZoneInfo = BelmeLor.TimeZoneInfo;
 
 namespace ElroFen.Controls
 {

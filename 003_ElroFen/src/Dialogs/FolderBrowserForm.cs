@@ -8,8 +8,6 @@ using System.IO;
 
 using ElroFen.Controls;
 using BelmeLor.Controls;
-using BelmeLor.GFX;
-using BelmeLor.Database;
 
 #endregion
 
@@ -517,7 +515,7 @@ namespace ElroFen.Dialogs {
 		private void btnNewFldr_Click(object sender, EventArgs e) {
 			// Landscape is forced for the text input dialog. FolderBrowserForm_Resize sets
 			// portrait again on the next resize.
-			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.LANDSCAPE_FORCED);
+			BelmeLor.MobileUtils.holdScreenRotation(this, BelmeLor.MobileUtils.ScreenTilt.LANDSCAPE);
 			TextAZInputDialog id = new TextAZInputDialog("New Folder", 20, "", "New Folder", "Are you want to create this new folder?");
 			BelmeLor.Fullscreen.openingNewForm = true;
 			// A folder is created only when the answer is Yes and the name is not empty. It goes

@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace ElroFen.Dialogs
 {
     /// <summary>
-    /// The explicit values 0 to 9 stay fixed if members are reordered.
+    /// The explicit values 0 to 10 stay fixed if members are reordered. HEX_CAPS_ONLY is hex
+    /// input in capital letters only, beside the plain HEX_NUMBER.
     /// </summary>
     public enum Restriction_mode
     {
@@ -16,6 +17,7 @@ namespace ElroFen.Dialogs
         PASSWORD_DONT_SHOW_DISABLE_CHK=6,
         TEMPERATURE=7,
         FOUR_OCTET=8,
-        HEX_NUMBER=9
+        HEX_NUMBER=9,
+        HEX_CAPS_ONLY=10
     };
 }

@@ -416,11 +416,11 @@ namespace ElroFen.Dialogs
 
         /// <summary>
         /// Rotating the screen resizes a maximized form. Re-applying the hold on every Resize
-        /// therefore pulls the screen back to LandscapeNormal after any turn.
+        /// therefore pulls the screen back to portrait after any turn.
         /// </summary>
         private void SettingsGeneralFrm_AuxMode_Resize(object sender, EventArgs e)
         {
-            BelmeLor.MobileUtils.holdScreenRotation((Form)this, BelmeLor.MobileUtils.ScreenTilt.LandscapeNormal);
+            BelmeLor.MobileUtils.holdScreenRotation((Form)this, BelmeLor.MobileUtils.ScreenTilt.PORTRAIT);
         }
 
 

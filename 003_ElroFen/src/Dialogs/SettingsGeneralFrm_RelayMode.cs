@@ -81,8 +81,8 @@ namespace ElroFen.Dialogs
 
 		private void SettingsGeneralFrm_RelayMode_Resize(object sender, EventArgs e)
 		{
-			// Runs on every resize, so the no-tilt hold is applied again after each layout change.
-			MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.NoTilt);
+			// Runs on every resize, so the portrait hold is applied again after each layout change.
+			MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
 		}
 
 		protected override void Dispose( bool disposing )

@@ -358,9 +358,9 @@ namespace ElroFen.Dialogs
 
             string estr;
             // Only the network property group is committed.
-            if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.NETWORK_PROPS, out estr))
+            if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.NETWORK_SETTINGS, out estr))
             {
-                tsMessage.Show(this, "Error writing network properties.", "Error");
+                tsMessage.Show(this, "Error writing network properties.", "Error", tsMessage.WarningLevel.RED);
                 // On failure the unit's properties are restored over the same link. The dialog
                 // returns Abort, so the caller can tell a failed write from Cancel.
                 Magic.RestoreProps(HomeFrm.instance.connMgr.link);

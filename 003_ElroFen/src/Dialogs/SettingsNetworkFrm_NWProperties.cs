@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BelmeLor;
 using ElroFen.Controls;
 using BelmeLor.Controls;
-using BelmeLor.Exceptions;
 
 
 namespace ElroFen.Dialogs
@@ -587,7 +586,7 @@ namespace ElroFen.Dialogs
         }
 
         /// <summary>
-        /// Stores all four values and marks each as changed, then commits the network group to the
+        /// Stores all four values and marks each as changed, then commits the changed network settings to the
         /// unit over the current link. Everything must be stored before CommitProps, because the
         /// commit runs after these assignments.
         /// </summary>
@@ -607,7 +606,7 @@ namespace ElroFen.Dialogs
             String errorMessage;
             // If the commit fails, the new values stay in m_unitProps with Changed still true. The
             // technician sees a warning, and the dialog closes with Retry instead of Yes.
-            if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.NET_PROPS, out errorMessage))
+            if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.NETWORK_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY, out errorMessage))
             {
                 tsMessage.Show(this, "Error writing network properties.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
                 // Setting DialogResult closes the modal form, so the warning must be shown first
@@ -623,11 +622,11 @@ namespace ElroFen.Dialogs
         }
 
         /// <summary>
-        /// Runs on every resize of the tall layout, passing NO_CHANGE to holdScreenRotation.
+        /// Runs on every resize of the tall layout, holding portrait through holdScreenRotation.
         /// </summary>
         private void SettingsNetworkFrm_NWProperties_Resize(object sender, EventArgs e)
         {
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.NO_CHANGE);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
 
     }

@@ -295,10 +295,10 @@ namespace ElroFen.Dialogs
 			// restore the previous value in this handler.
 			MainFrm.m_unitProps.RegMode.Value = (int)RegistrationMode.Disabled;
 			string error;
-			// The mask limits the commit to the registration-mode property over the home screen's
-			// connection link. The error text returned in error is not shown to the user; the user
-			// only sees the generic message below.
-			if(!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.UNITPROP_REGMODE, out error))
+			// The mask limits the commit to the changed network settings, here the registration
+			// mode, over the home screen's connection link. The error text returned in error is not
+			// shown to the user; the user only sees the generic message below.
+			if(!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.NETWORK_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY, out error))
 			{
 				tsMessage.Show(this, "Error setting new registration mode.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				// Setting DialogResult on a modal form closes it. Retry tells the caller that the
@@ -317,7 +317,7 @@ namespace ElroFen.Dialogs
 			// Same sequence as the Disabled handler, with the registrations-only value.
 			MainFrm.m_unitProps.RegMode.Value = (int)RegistrationMode.RegistrationsOnly;
 			string error;
-			if(!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.UNITPROP_REGMODE, out error))
+			if(!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.NETWORK_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY, out error))
 			{
 				tsMessage.Show(this, "Error setting new registration mode.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				Fullscreen.DontDeactivate = true;
@@ -334,7 +334,7 @@ namespace ElroFen.Dialogs
 			// Same sequence as the Disabled handler, with the registrations-and-alerts value.
 			MainFrm.m_unitProps.RegMode.Value = (int)RegistrationMode.MonitoringAndRegistration;
 			string error;
-			if(!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.UNITPROP_REGMODE, out error))
+			if(!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.NETWORK_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY, out error))
 			{
 				tsMessage.Show(this, "Error setting new registration mode.", "Error", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
 				DialogResult = DialogResult.Retry;

@@ -501,8 +501,8 @@ namespace ElroFen.Dialogs
         private bool isClosing = false;
         private void TextInputDialog_Resize(object sender, EventArgs e)
         {
-            // The left tilt is held on every resize while the dialog is open.
-            if (!isClosing) MobileUtils.holdScreenRotation( this, MobileUtils.ScreenTilt.LEFT);
+            // Landscape is held on every resize while the dialog is open.
+            if (!isClosing) MobileUtils.holdScreenRotation( this, MobileUtils.ScreenTilt.LANDSCAPE);
         }
 
 
@@ -515,7 +515,7 @@ namespace ElroFen.Dialogs
         private void TextAZInputDialog_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // This is set before anything else so that a Resize fired while closing does not hold
-            // the left tilt again.
+            // landscape again.
             isClosing = true;
 
             // Only the outer dialog restores portrait. A child closing first leaves its parent

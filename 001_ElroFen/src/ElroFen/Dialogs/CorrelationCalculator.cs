@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Drawing.Imaging;
 using ElroFen.Controls;//Necessary for using Controls on the Pocket PC
+using ButtonWImgBg = ElroFen.Controls.ButtonWImgBg;
 using BelmeLor; //Necessary for the using the forms of cold pressure calculations
 using Microsoft.Win32;
 using System.Windows.Forms;
@@ -701,7 +702,7 @@ namespace ElroFen.Dialogs
         /// </summary>
         private void CorrelationCalculator_Resize(object sender, EventArgs e)
         {
-            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.West);
+            MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.PORTRAIT);
         }
 
         protected override void Dispose(bool disposing)
