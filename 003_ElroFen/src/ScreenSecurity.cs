@@ -151,7 +151,7 @@ namespace ElroFen
                 TSSettings.Instance.ScreenPassword);
 
             // Only a Yes result unlocks and starts the five-minute window.
-            if (dlgPassword.ShowDialog(owner) == DialogResult.Yes)
+            if (dlgPassword.ShowDialog(owner) == DialogResult.Yes && dlgPassword.returnText == TSSettings.Instance.ScreenPassword)
             {
                 passwordTimedOut = false;
                 tmrPasswordTimeout.Enabled = true;

@@ -122,7 +122,7 @@ namespace ElroFen
             // Allows at most 5 digits in the range 0-15000, starting from the unit's current port.
             // The value is only sent to the unit from btnOK_click.
             Dialogs.TextInputDialog frmTemp2 = new ElroFen.Dialogs.TextInputDialog("Server Port", 5, Dialogs.Restriction_mode.UNSIGNED_INT, false, 0, 15000, MainFrm.m_unitProps.RegPort.Value.ToString());
-            if (DialogResult.OK == frmTemp2.ShowDialog(this))
+            if (DialogResult.Yes == frmTemp2.ShowDialog(this))
             {
                 btnPort.BtnText = frmTemp2.returnText;
             }
@@ -175,7 +175,7 @@ namespace ElroFen
             { 
                 Dialogs.TextInputDialog frmTemp2 = new ElroFen.Dialogs.TextInputDialog("Server Address", 3, Dialogs.Restriction_mode.FOUR_OCTET, false, 0, 255, MainFrm.m_unitProps.RegHost.Value);
                 Fullscreen.openingNewForm = true;
-                if (DialogResult.OK == frmTemp2.ShowDialog(this))
+                if (DialogResult.Yes == frmTemp2.ShowDialog(this))
                 {
                     btnServerAddress.BtnText = frmTemp2.returnText;
                 }
@@ -186,7 +186,7 @@ namespace ElroFen
                     "Server Address", 40, MainFrm.m_unitProps.RegHost.Value);
                 Fullscreen.openingNewForm = true;
                 MobileUtils.holdScreenRotation(this, MobileUtils.ScreenTilt.LANDSCAPE);
-                if (DialogResult.OK == formTemp2.ShowDialog(this))
+                if (DialogResult.Yes == formTemp2.ShowDialog(this))
                 {
                     btnServerAddress.BtnText = formTemp2.returnText;
                 }

@@ -146,7 +146,7 @@ namespace ElroFen.Controls
 		public void resetVScrollBarHeight()
 		{
 			VScrollBar.LargeChange = 4; 
-			VScrollBar.Maximum = -1;
+			VScrollBar.Maximum = 0;
 			VScrollBar.Visible = false;
 			VScrollBar.Refresh();
 		}

@@ -366,8 +366,8 @@ namespace ElroFen.Controls
 			this.offScreen	= new System.Drawing.Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 			this.gOScreen	= System.Drawing.Graphics.FromImage (this.OffScreen);
 			// Items added later do not change Maximum until the next resize. An empty list gives
-			// -1.
-			this.vs.Maximum = this.items.Count - 1;
+			// 0, so the scroll position never drops below the first item.
+			this.vs.Maximum = Math.Max(0, this.items.Count - 1);
 
 			this.rConst = Math.Max(1, (this.Width / 230));		//<-- Dynamic value for later drawing size specifications
 

@@ -109,7 +109,7 @@ namespace ElroFen.Controls
         /// </summary>
         public void resetVScrollBarHeight()
         {
-            ((ScrollBar)this.VScrollBar).Maximum = -1;
+            ((ScrollBar)this.VScrollBar).Maximum = 0;
             ((Control)this.VScrollBar).Visible = false;
             ((Control)this.VScrollBar).Refresh();
         }

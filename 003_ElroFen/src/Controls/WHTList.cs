@@ -115,7 +115,7 @@ namespace ElroFen.Controls
 
 		public void resetVScrollBarHeight() {
 			((ScrollBar)this.VScrollBar).LargeChange = 4;
-			((ScrollBar)this.VScrollBar).Maximum = -1; //setting the maximum resets the thumbsize
+			((ScrollBar)this.VScrollBar).Maximum = 0; //setting the maximum resets the thumbsize
 			this.VScrollBar.Visible = false;
 			this.VScrollBar.Refresh();
 

@@ -148,7 +148,7 @@ namespace ElroFen.Controls
 			redraw = true;
 		}
 		public void resetVScrollBarHeight() {
-			VScrollBar.Maximum=-1;
+			VScrollBar.Maximum=0;
 		}
 		protected int drawCount {
 			get {
