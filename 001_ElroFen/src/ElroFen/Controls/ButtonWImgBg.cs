@@ -401,7 +401,8 @@ namespace ElroFen.Controls
                 }
             }
 
-            if (Enabled)
+            // A button without a disabled image keeps its normal look, as PPCToolTipButton does.
+            if (Enabled || bmpDis == null)
             {
                 // A replacement image, once set, is drawn in place of every enabled look. The
                 // disabled look ignores it.

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests.Program
+{
+    /// <summary>
+    /// Sets up the main program as its Main does, on settings of its own, and answers its modal
+    /// messages for a test.
+    /// </summary>
+    public static class App
+    {
+        public static readonly Assembly Exe = typeof(ElroFen.HomeFrm).Assembly;
+
+        static App()
+        {
+            string reg = Path.Combine(Path.GetTempPath(), "tests-registry-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", reg);
+            BelmeLor.Controls.PPCToolTipButton.setTSPPCAssemblyReference(Exe);
+            ElroFen.Controls.tsMessage.setTSPPCAssemblyReference(Exe);
+        }
+
+        public static void Init()
+        {
+        }
+
+        /// <summary>
+        /// Answers the next message box that opens on this thread, and records its text.
+        /// </summary>
+        public static Func<string> Answer(DialogResult answer)
+        {
+            string seen = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is ElroFen.Controls.tsMessage && f.Visible)
+                    {
+                        timer.Stop();
+                        seen = string.Join("|", Texts(f));
+                        f.DialogResult = answer;
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            return () => seen;
+        }
+
+        static System.Collections.Generic.IEnumerable<string> Texts(Control c)
+        {
+            foreach (FieldInfo fi in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                if (fi.FieldType == typeof(string) && fi.GetValue(c) != null)
+                    yield return (string)fi.GetValue(c);
+            yield return c.Text;
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+    }
+}
