@@ -757,7 +757,10 @@ namespace ElroFen
         {
             ElroFen.Dialogs.CorrelationCalculator aDlg = new ElroFen.Dialogs.CorrelationCalculator();
             Fullscreen.openingNewForm = true;  //this is added for test purpose
-            aDlg.ShowDialog(this);
+            // Retry is the calculator's confirmed Exit; the application ends here, in this
+            // form's own loop.
+            if (aDlg.ShowDialog(this) == DialogResult.Retry)
+                System.Windows.Forms.Application.Exit();
         }
 
         private void btnDLBrowser_Click(object sender, EventArgs e)

@@ -17,9 +17,16 @@ namespace InTheHand.Net.Sockets
     {
         // How long a search probes one unit's port.
         private const int ProbeTimeoutMs = 200;
-        // A search takes at least this long; callers take a quicker return as the stack not having
-        // searched at all.
-        private const int MinSearchMs = 100;
+        // A search lasts as long as a radio's inquiry, BT_INQUIRY_MS milliseconds (10.24 s when unset, the inquiry length of a radio),
+        // and never under 100 ms: callers take a quicker return as the stack not having searched.
+        private static int MinSearchMs
+        {
+            get
+            {
+                int ms;
+                return Math.Max(100, int.TryParse(Environment.GetEnvironmentVariable("BT_INQUIRY_MS"), out ms) ? ms : 10240);
+            }
+        }
         // How often a waiting Connect looks at haltConnection and updates secondsWaited.
         private const int WaitStepMs = 100;
 
@@ -77,7 +84,8 @@ namespace InTheHand.Net.Sockets
                 }
             }
 
-            while (m_continueSearching && (DateTime.Now - start).TotalMilliseconds < MinSearchMs)
+            int searchMs = MinSearchMs;
+            while (m_continueSearching && (DateTime.Now - start).TotalMilliseconds < searchMs)
                 Thread.Sleep(10);
 
             return (BluetoothDeviceInfo[])found.ToArray(typeof(BluetoothDeviceInfo));

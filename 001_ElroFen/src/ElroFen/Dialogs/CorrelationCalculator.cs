@@ -198,7 +198,13 @@ namespace ElroFen.Dialogs
             {
                 arrows.Images.Clear();
                 BelmeLor.Fullscreen.StopFSOnForm(this);
-                Application.Exit();
+                // Shown modally, from the home screen, the form ends its own loop with Retry and
+                // the owner exits. Under Mono, Application.Exit inside a nested modal loop closes
+                // every form but leaves the owner's loop, and so the program, running.
+                if (this.Modal)
+                    this.DialogResult = System.Windows.Forms.DialogResult.Retry;
+                else
+                    Application.Exit();
 
 
             }
@@ -366,12 +372,13 @@ namespace ElroFen.Dialogs
             {
                 tempVal = DataConv.CorrelateTemperature(iCoFormula, presVal, coldVal, baseTemp);
 
-                // Temperature results are accepted in 0..320, so the position 320 - tempVal always
-                // stays within the slider's Maximum of 330.
-                if (tempVal < 0 || tempVal > 320)
+                // The position is written so that sliderTemp_ValueChanged, which subtracts
+                // LargeChange when it reads it back, shows and keeps this same tempVal. Results
+                // above 320 - LargeChange have no such position.
+                if (tempVal < 0 || tempVal > 320 - sliderTemp.LargeChange)
                     this.lblTemp.Text = " N/A";
                 else
-                    this.sliderTemp.Value = 320 - tempVal;
+                    this.sliderTemp.Value = 320 - tempVal - sliderTemp.LargeChange;
             }
         }
 
@@ -409,10 +416,10 @@ namespace ElroFen.Dialogs
             {
                 tempVal = DataConv.CorrelateTemperature(iCoFormula, presVal, coldVal, baseTemp);
 
-                if (tempVal < 0 || tempVal > 320)
+                if (tempVal < 0 || tempVal > 320 - sliderTemp.LargeChange)
                     this.lblTemp.Text = " N/A";
                 else
-                    this.sliderTemp.Value = 320 - tempVal;
+                    this.sliderTemp.Value = 320 - tempVal - sliderTemp.LargeChange;
 
             }
         }
