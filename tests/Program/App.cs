@@ -21,8 +21,13 @@ namespace Tests.Program
             ElroFen.Controls.tsMessage.setTSPPCAssemblyReference(Exe);
         }
 
+        /// <summary>
+        /// Also takes in what an earlier test's Application.Exit left queued, so that it can't end
+        /// this test's first dialog.
+        /// </summary>
         public static void Init()
         {
+            Application.DoEvents();
         }
 
         /// <summary>
