@@ -344,12 +344,12 @@ namespace ElroFen
                 
                 strSettingsFiles[j] = sb[j].ToString();
 
-                // The marker is 13 characters, hence the +13: the text before it is parsed as
+                // The marker is 14 characters, hence the +14: the text before it is parsed as
                 // UnitParams and the text after it as the unit config. A file without the marker
                 // gives -1 here, and Substring then throws outside the try below.
-                int splitPoint = strSettingsFiles[j].IndexOf("123KEELING123");
+                int splitPoint = strSettingsFiles[j].IndexOf("123PELROLIA123");
                 String decryptedParams = strSettingsFiles[j].Substring(0, splitPoint);
-                String decryptedConfig = strSettingsFiles[j].Substring(splitPoint + 13, strSettingsFiles[j].Length - splitPoint - 13);
+                String decryptedConfig = strSettingsFiles[j].Substring(splitPoint + 14, strSettingsFiles[j].Length - splitPoint - 14);
 
                 // The config is tried as UnitConfigActive2 first, then as UnitConfigActive. The
                 // params are parsed again in the catch, so if UnitParams itself fails to parse,

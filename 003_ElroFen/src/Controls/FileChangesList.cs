@@ -375,8 +375,8 @@ namespace ElroFen.Controls
                 vs.LargeChange = this.items.Count;
             }
 
-            // An empty list gives -1.
-            vs.Maximum = items.Count - 1;
+            // An empty list gives 0, so the scroll position never drops below the first item.
+            vs.Maximum = Math.Max(0, items.Count - 1);
 
             // A width of 480 gives 2 here.
             rConst = Math.Max(1, Width / 230);
