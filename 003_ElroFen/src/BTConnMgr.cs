@@ -926,9 +926,10 @@ namespace ElroFen
                 }
 
                 // Rebuilds both joined strings from the arrays left after the removal, keeping
-                // names and addresses paired by index.
+                // names and addresses paired by index; removing the last unit leaves them empty.
                 if (found)
                 {
+                    strDeviceAddrs  = strDeviceNames = "";
                     if (deviceAddrs.Length > 0)
                     {
                         strDeviceAddrs  = deviceAddrs[0];

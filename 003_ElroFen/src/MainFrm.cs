@@ -873,9 +873,11 @@ namespace ElroFen
         {
             if (!doneResize)
             {
-                // Width is scaled in steps of 220 pixels, with a minimum of 1. For example, 480
-                // gives 2 and 240 gives 1.
-                resizeConstant = Math.Max(1, Width/220);
+                // The layouts are drawn for a 240-wide screen and the system scales them to the
+                // screen's dots per inch, so the 240-wide bottom bar shows the scale in steps of
+                // 220 pixels, with a minimum of 1: 480 gives 2 and 240 gives 1. The form's own
+                // width would overstate it where the system does not scale (a 96-dpi desktop).
+                resizeConstant = Math.Max(1, buttons.Width/220);
                 if (resizeConstant != 1 && wheelControl1 != null)
                 {
                     WHCtlRestore();

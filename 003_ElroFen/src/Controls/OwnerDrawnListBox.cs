@@ -161,6 +161,13 @@ namespace ElroFen.Controls
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			// A touch screen reports moves only while pressed; a desktop pointer passing over the
+			// list with no button down is no drag and must not scroll it.
+			if(e.Button == MouseButtons.None)
+			{
+				base.OnMouseMove(e);
+				return;
+			}
 			// Clamping y to 0..Height stops a drag outside the control from scrolling past that
 			// edge.
 			Point pt = new Point(e.X, Math.Max(0, Math.Min(this.Height, e.Y)));

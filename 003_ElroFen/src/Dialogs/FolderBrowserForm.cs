@@ -448,12 +448,12 @@ namespace ElroFen.Dialogs {
             // string for the directory manager of the PPC - don't worry, tn still gets its original full path!
             string path = trimmedPath(tn.FullPath);
             // Only the root trims to an empty string.
-            if (path == "") path = @"\"; // so directory methods can be used after being cleaned
+            if (path == "") path = Path.DirectorySeparatorChar.ToString(); // so directory methods can be used after being cleaned
             tn.Nodes.Clear();
             foreach (string subdir in Directory.GetDirectories(path)) {
                 TreeNode tnFileFolder = new TreeNode();
-                // get the name of the folder that is inbetween the last two backslashes and add that as the name
-                tnFileFolder.Text = subdir.Substring(subdir.LastIndexOf(@"\") + 1, subdir.Length - (subdir.LastIndexOf(@"\") + 1));
+                // get the name of the folder, the last part of its path, and add that as the name
+                tnFileFolder.Text = Path.GetFileName(subdir);
                 // Folders with the Temporary attribute get the card icon. All others keep the tree
                 // default, index 0.
                 if ((new DirectoryInfo(subdir).Attributes & FileAttributes.Temporary) == FileAttributes.Temporary) {
