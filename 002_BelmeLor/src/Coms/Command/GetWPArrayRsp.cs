@@ -44,40 +44,11 @@ namespace BelmeLor.Coms.Command
 
             if (data[0] == DataConv.rspROK)
             {
-                int offset = 2;
+                // From protocol 0x202A on, the first byte of each record is the top byte of a 24-bit
+                // ID. Older protocols still send the byte, so records stay 16 bytes apart either way.
                 for (int loop = 0; loop < 8; loop++)
                 {
-                    wheelData[loop] = new GetWPMegaRsp.WPData();
-
-                    uint iid = 0;
-                    // From protocol 0x202A on, the first byte of each record is the top byte of a
-                    // 24-bit ID. Older protocols still send the byte, so the offset advances
-                    // either way.
-                    if(protocol >= 0x202A)
-                        iid = (uint) data[offset] << 16;
-
-                    offset++;
-                    iid |= DataConv.Byte2Short(ref data, offset);
-                    offset += 2;
-                    wheelData[loop].sid = DataConv.ID2Str(iid);
-                    // Bits 0x80, 0x40 and 0x20 of the flag byte become 0 or 1 values.
-                    wheelData[loop].en = ((data[offset] & 0x80) != 0x00) ? (byte)1 : (byte)0;
-                    wheelData[loop].rfaen = ((data[offset] & 0x40) != 0x00) ? (byte)1 : (byte)0;
-                    wheelData[loop].rfrelay = ((data[offset] & 0x20) != 0x00) ? (byte)1 : (byte)0;
-                    offset++;
-                    // The trim is signed, so 0xFF reads as -1.
-                    wheelData[loop].ptrim = (sbyte)data[offset++];
-
-                    // alarm thresholds
-                    wheelData[loop].hpa1 = data[offset++];
-                    wheelData[loop].hpa2 = data[offset++];
-                    wheelData[loop].lpa1 = data[offset++];
-                    wheelData[loop].lpa2 = data[offset++];
-                    wheelData[loop].hta1 = data[offset++];
-                    wheelData[loop].hta2 = data[offset++];
-
-                    // The last 5 bytes of each record are skipped, keeping records 16 bytes apart.
-                    offset += 5;
+                    wheelData[loop] = GetWPMegaRsp.WPData.FromRecord(ref data, 2 + loop * 16, protocol >= 0x202A);
                 }
                 success = true;
             }

@@ -1,3 +1,5 @@
+using System;
+
 namespace BelmeLor.Coms.Command
 {
     /// <summary>
@@ -83,6 +85,57 @@ namespace BelmeLor.Coms.Command
                     RFRChanged = src.RFRChanged;
                 }
             }
+
+            /// <summary>
+            /// Reads the 16-byte wheel record at offset: [0] top byte of a 24-bit ID, read only with
+            /// longId, [1..2] the low 16 bits, [3] flags (en 0x80, rfaen 0x40, rfrelay 0x20),
+            /// [4] signed trim, [5..10] hpa1, hpa2, lpa1, lpa2, hta1, hta2, [11..15] unused.
+            /// </summary>
+            public static WPData FromRecord(ref byte[] data, int offset, bool longId)
+            {
+                WPData w = new WPData();
+                uint iid = longId ? (uint)data[offset] << 16 : 0;
+                iid |= DataConv.Byte2Short(ref data, offset + 1);
+                w.sid = DataConv.ID2Str(iid);
+                w.en = ((data[offset + 3] & 0x80) != 0x00) ? (byte)1 : (byte)0;
+                w.rfaen = ((data[offset + 3] & 0x40) != 0x00) ? (byte)1 : (byte)0;
+                w.rfrelay = ((data[offset + 3] & 0x20) != 0x00) ? (byte)1 : (byte)0;
+                // The trim is signed, so 0xFF reads as -1.
+                w.ptrim = (sbyte)data[offset + 4];
+                w.hpa1 = data[offset + 5];
+                w.hpa2 = data[offset + 6];
+                w.lpa1 = data[offset + 7];
+                w.lpa2 = data[offset + 8];
+                w.hta1 = data[offset + 9];
+                w.hta2 = data[offset + 10];
+                return w;
+            }
+
+            /// <summary>
+            /// Writes this wheel as a 16-byte record at offset of a cleared buffer, in the layout
+            /// FromRecord reads. Only the low 24 bits of sid are sent; a null or non-hex sid leaves
+            /// the 3 ID bytes zero. 0x20 goes into the first of the last 5 bytes, the rest stay zero.
+            /// </summary>
+            public void ToRecord(ref byte[] buffer, int offset)
+            {
+                UInt32 sid;
+                if (this.sid != null && UInt32.TryParse(this.sid, System.Globalization.NumberStyles.HexNumber, null, out sid))
+                {
+                    buffer[offset] = (byte)(sid >> 16);
+                    DataConv.Short2Byte((UInt16)(sid & 0xFFFF), ref buffer, offset + 1);
+                }
+                buffer[offset + 3] |= (byte)((en != 0) ? 0x80 : 0x00);
+                buffer[offset + 3] |= (byte)((rfaen != 0) ? 0x40 : 0x00);
+                buffer[offset + 3] |= (byte)((rfrelay != 0) ? 0x20 : 0x00);
+                buffer[offset + 4] = (byte)ptrim;
+                buffer[offset + 5] = (byte)hpa1;
+                buffer[offset + 6] = (byte)hpa2;
+                buffer[offset + 7] = (byte)lpa1;
+                buffer[offset + 8] = (byte)lpa2;
+                buffer[offset + 9] = (byte)hta1;
+                buffer[offset + 10] = (byte)hta2;
+                buffer[offset + 11] = 0x20;
+            }
         }
 
         /// <summary>
@@ -119,34 +172,11 @@ namespace BelmeLor.Coms.Command
 
             if (data[0] == DataConv.rspROK)
             {
-                int offset = 2;
+                // The legacy units use 16-bit IDs, so the first byte of each record (the top byte of
+                // a 24-bit ID on newer protocols) is skipped.
                 for (int loop = 0; loop < 6; loop++)
                 {
-                    wheelData[loop] = new WPData();
-
-                    // The legacy units use 16-bit IDs, so the first byte of each record (the top
-                    // byte of a 24-bit ID on newer protocols) is skipped.
-                    offset++;
-                    uint iid = DataConv.Byte2Short(ref data, offset);
-                    offset += 2;
-                    wheelData[loop].sid = DataConv.ID2Str(iid);
-                    // Bits 0x80, 0x40 and 0x20 of the flag byte become 0 or 1 values.
-                    wheelData[loop].en = ((data[offset] & 0x80) != 0x00) ? (byte)1 : (byte)0;
-                    wheelData[loop].rfaen = ((data[offset] & 0x40) != 0x00) ? (byte)1 : (byte)0;
-                    wheelData[loop].rfrelay = ((data[offset] & 0x20) != 0x00) ? (byte)1 : (byte)0;
-                    offset++;
-                    wheelData[loop].ptrim = (sbyte)data[offset++];
-
-                    // alarm thresholds
-                    wheelData[loop].hpa1 = data[offset++];
-                    wheelData[loop].hpa2 = data[offset++];
-                    wheelData[loop].lpa1 = data[offset++];
-                    wheelData[loop].lpa2 = data[offset++];
-                    wheelData[loop].hta1 = data[offset++];
-                    wheelData[loop].hta2 = data[offset++];
-
-                    // The last 5 bytes of each record are skipped, keeping records 16 bytes apart.
-                    offset += 5;
+                    wheelData[loop] = WPData.FromRecord(ref data, 2 + loop * 16, false);
                 }
                 success = true;
             }

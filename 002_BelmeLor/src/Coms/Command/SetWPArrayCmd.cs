@@ -49,54 +49,8 @@ namespace BelmeLor.Coms.Command
             {
                 buffer[2 + i] = wheelPos[i];
 
-                UInt32 sid = 0;
-
-                bool ret;
-
-                try
-                {
-                    // Null or non-hex text throws here and is caught, leaving the 3 sid bytes
-                    // zero.
-                    sid = UInt32.Parse(wheelInfo[i].sid, System.Globalization.NumberStyles.HexNumber);
-                    ret = true;
-                }
-                catch (Exception)
-                {
-                    ret = false;
-                }
-
-                if (wheelInfo[i].sid != null && ret != false)
-                {
-                    // Only the low 24 bits are sent: bits 16 to 23 first, then the low 16 bits. A
-                    // sid above 0xFFFFFFFF never reaches here, because Parse throws.
-                    buffer[bpos++] = (byte)(sid >> 16);
-                    DataConv.Short2Byte((UInt16)(sid & 0xFFFF), ref buffer, bpos);
-                    bpos += 2;
-                }
-                else
-                {
-                    bpos += 3;
-                }
-
-                // Flags share one byte (en 0x80, rfaen 0x40, rfrelay 0x20). OR-ing relies on the
-                // buffer having been cleared.
-                buffer[bpos] |= (byte)((wheelInfo[i].en != 0) ? 0x80 : 0x00);
-                buffer[bpos] |= (byte)((wheelInfo[i].rfaen != 0) ? 0x40 : 0x00);
-                buffer[bpos] |= (byte)((wheelInfo[i].rfrelay != 0) ? 0x20 : 0x00);
-                bpos++;
-
-                buffer[bpos++] = (byte)wheelInfo[i].ptrim;
-                buffer[bpos++] = (byte)wheelInfo[i].hpa1;
-                buffer[bpos++] = (byte)wheelInfo[i].hpa2;
-                buffer[bpos++] = (byte)wheelInfo[i].lpa1;
-                buffer[bpos++] = (byte)wheelInfo[i].lpa2;
-                buffer[bpos++] = (byte)wheelInfo[i].hta1;
-                buffer[bpos++] = (byte)wheelInfo[i].hta2;
-                // 0x20 goes into the first of the last 5 record bytes, and the remaining four stay
-                // zero.
-                buffer[bpos] = 0x20;
-                
-                bpos += 5;
+                wheelInfo[i].ToRecord(ref buffer, bpos);
+                bpos += 16;
             }
 
             ushort crc = DataConv.calcCRC(ref buffer, 0, buffer.Length - 2, 0xFFFF);
