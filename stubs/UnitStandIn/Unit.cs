@@ -62,11 +62,25 @@ namespace UnitStandIn
 
         partial void RegisterLog();
 
+        // Further parts of the stand-in, each in a file of its own, add their commands here.
+        partial void RegisterVehicle();
+        partial void RegisterWheels();
+        partial void RegisterNetwork();
+        partial void RegisterFirmware();
+        partial void RegisterTracker();
+        partial void RegisterEventLog();
+
         public Unit(string name, string bluetoothName, string bluetoothAddress, uint serial)
         {
             InitState(name, bluetoothName, bluetoothAddress, serial);
             RegisterCore();
             RegisterLog();
+            RegisterVehicle();
+            RegisterWheels();
+            RegisterNetwork();
+            RegisterFirmware();
+            RegisterTracker();
+            RegisterEventLog();
         }
 
         /// <summary>
