@@ -314,7 +314,6 @@ namespace UnitStandIn
             Register(0x91, 10, 4, SetNetDevParam);
             Register(0x6A, 4, 30, GetNetservParam);
             Register(0x6B, 30, 4, SetNetservParam);
-            Register(0x8C, 4, 50, GetNetStatus);
             Register(0x49, 6, 100, GetVehicleParam);
             Register(0x4A, 100, 4, SetVehicleParam);
             Register(0x4B, 12, 132, GetWPArray);
@@ -717,26 +716,6 @@ namespace UnitStandIn
                 dhcpEnabled = (req[27] != 0);
             }
             return Reply(req[1], true, null, 4);
-        }
-
-        // Registration and cellular status: with no network interface nothing is registered or
-        // attached. [40..43] the unit's address.
-        private byte[] GetNetStatus(byte[] req)
-        {
-            byte[] f = new byte[50];
-            lock (Sync)
-            {
-                f[6] = 0;
-                PutU16(f, 7, 0);
-                PutText(f, 9, 12, netInterface == 0 ? "No network" : "Idle");
-                f[22] = 0;
-                f[23] = 0;
-                f[38] = 0;
-                if (netInterface != 0)
-                    Array.Copy(netIP, 0, f, 40, 4);
-                f[47] = 0;
-            }
-            return Seal(f, req[1], true);
         }
 
         // ---- vehicle template and wheel settings ----
