@@ -78,9 +78,9 @@ namespace ElroFen
             Dialogs.SettingsNetworkRegistrationFrm_RegMode formTemp = new Dialogs.SettingsNetworkRegistrationFrm_RegMode();
             Fullscreen.openingNewForm = true;
             formTemp.ShowDialog(this);
-            if (formTemp.DialogResult == DialogResult.OK)
+            if (formTemp.DialogResult == DialogResult.Yes)
             {
-                // The mode is read back from m_unitProps after OK, so the mode dialog's result is
+                // The mode is read back from m_unitProps after Yes, so the mode dialog's result is
                 // whatever it stored there. The font size goes back to 12 because mode 3 shrinks
                 // it to 10.
                 switch (MainFrm.m_unitProps.RegMode.Value)
