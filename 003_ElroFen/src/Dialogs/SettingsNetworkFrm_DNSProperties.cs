@@ -331,12 +331,12 @@ namespace ElroFen.Dialogs
         {
             try
             {
-                dPrimary = MainFrm.m_unitProps.DNSPrimary.Value;
+                dPrimary = (byte[])MainFrm.m_unitProps.DNSPrimary.Value.Clone();
                 btnPrimary.BtnText = dPrimary[0].ToString("0") + "." + dPrimary[1].ToString("0") + "." + dPrimary[2].ToString("0") + "." + dPrimary[3].ToString("0");
                 btnPrimary.Invalidate();
                 // Read only after the primary succeeds. A failure above leaves the secondary
                 // unread.
-                dSecondary = MainFrm.m_unitProps.DNSSecondary.Value;
+                dSecondary = (byte[])MainFrm.m_unitProps.DNSSecondary.Value.Clone();
                 btnSecondary.BtnText = dSecondary[0].ToString("0") + "." + dSecondary[1].ToString("0") + "." + dSecondary[2].ToString("0") + "." + dSecondary[3].ToString("0");
                 btnSecondary.Invalidate();
             }

@@ -480,9 +480,9 @@ namespace ElroFen.Dialogs
         {
             try
             {
-                ipAddy = MainFrm.m_unitProps.NetIP.Value;
-                gateway = MainFrm.m_unitProps.NetGateway.Value;
-                subnet = MainFrm.m_unitProps.NetMask.Value;
+                ipAddy = (byte[])MainFrm.m_unitProps.NetIP.Value.Clone();
+                gateway = (byte[])MainFrm.m_unitProps.NetGateway.Value.Clone();
+                subnet = (byte[])MainFrm.m_unitProps.NetMask.Value.Clone();
                 listenPort = MainFrm.m_unitProps.NetPort.Value;
                 btnIPAddy.BtnText = "" + ipAddy[0] + "." + ipAddy[1] + "." + ipAddy[2] + "." + ipAddy[3];
                 btnGateway.BtnText = "" + gateway[0] + "." + gateway[1] + "." + gateway[2] + "." + gateway[3];
@@ -524,7 +524,7 @@ namespace ElroFen.Dialogs
         private void btnGateway_Click(object sender, EventArgs e)
         {
             string ingateway = gateway[0] + "." + gateway[1] + "." + gateway[2] + "." + gateway[3];
-            TextInputDialog Addy = new TextInputDialog("Primary DNS", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, ingateway);
+            TextInputDialog Addy = new TextInputDialog("Gateway", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, ingateway);
 
             BelmeLor.Fullscreen.openingNewForm = true;
             if (Addy.ShowDialog(this) == DialogResult.Yes)
@@ -545,7 +545,7 @@ namespace ElroFen.Dialogs
         private void btnSubnet_Click(object sender, EventArgs e)
         {
             string insubnet = subnet[0] + "." + subnet[1] + "." + subnet[2] + "." + subnet[3];
-            TextInputDialog Addy = new TextInputDialog("Primary DNS", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, insubnet);
+            TextInputDialog Addy = new TextInputDialog("Subnet Mask", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, insubnet);
 
             BelmeLor.Fullscreen.openingNewForm = true;
             if (Addy.ShowDialog(this) == DialogResult.Yes)
@@ -592,8 +592,8 @@ namespace ElroFen.Dialogs
         /// </summary>
         private void btnOK_click(object sender, EventArgs e)
         {
-            // Arrays are reference types, so the unit properties receive the same array objects
-            // this dialog edited, not copies made here.
+            // The dialog edits copies of the unit's arrays, so only OK hands them to the unit
+            // properties.
             MainFrm.m_unitProps.NetIP.Value = ipAddy;
             MainFrm.m_unitProps.NetIP.Changed = true;
             MainFrm.m_unitProps.NetGateway.Value = gateway;
