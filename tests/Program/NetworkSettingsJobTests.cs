@@ -395,28 +395,55 @@ namespace Tests.Program
             }
         }
 
+        /// <summary>The Info tab after a status tick: its status text, and the signal meter's reading when shown.</summary>
+        static string[] Status(MainFrm main)
+        {
+            typeof(MainFrm).GetField("secondCount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, 1);
+            App.Call(main, "wheelTimer_Tick", main, EventArgs.Empty);
+            var rssi = App.Field<RSSICtrl>(main, "iGSMRSSI");
+            return new[] { App.Field<Label>(main, "iNetStatusLabel").Text, rssi.Visible ? rssi.SigVal : null };
+        }
+
         [Fact]
         public void TheInfoTabShowsTheUnitsRegistrationCellularStateSignalAndMessage()
         {
             using (var unit = new StandIn("NW15", "00:11:22:33:15:11", "--aux", "cellular"))
             using (var home = Home(unit))
             {
-                string status = null, signal = null;
-                bool bar = false;
+                string[] disabled = null, registered = null;
                 Search(home, unit, main =>
                 {
                     App.Call(main, "tabInfo_Click", main, EventArgs.Empty);
-                    typeof(MainFrm).GetField("secondCount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, 1);
-                    App.Call(main, "wheelTimer_Tick", main, EventArgs.Empty);
-                    status = App.Field<Label>(main, "iNetStatusLabel").Text;
-                    var rssi = App.Field<RSSICtrl>(main, "iGSMRSSI");
-                    bar = rssi.Visible;
-                    signal = rssi.SigVal;
+                    disabled = Status(main);
+                    UnitProperties props = MainFrm.m_unitProps;
+                    props.RegMode.Value = (int)UnitProperties.RegistrationMode.RegModeIntervalOnly;
+                    props.RegPort.Value = 9000;
+                    props.RegHost.Value = "10.20.30.40";
+                    string msg;
+                    props.CommitProps(home.connMgr.link, UnitProperties.PropertyMask.NETWORK_SETTINGS | UnitProperties.PropertyMask.CHANGED_ONLY, out msg);
+                    registered = Status(main);
                     Disconnect(main);
                 });
-                Assert.Equal("Disabled\r\nRegistered, home [LOCAL]->A\r\nIdle", status);
-                Assert.True(bar);
-                Assert.EndsWith("dBm", signal);
+                Assert.Equal("Disabled\r\nRegistered, home [LOCAL]->A\r\nIdle", disabled[0]);
+                Assert.EndsWith("dBm", disabled[1]);
+                Assert.Equal("Registered\r\nServer 10.20.30.40\r\nRegistered, home [LOCAL]->A\r\nOnline", registered[0]);
+            }
+        }
+
+        [Fact]
+        public void AUnitWithoutANetworkModuleHasNoNetworkStatus()
+        {
+            using (var unit = new StandIn("NW15B", "00:11:22:33:15:12"))
+            using (var home = Home(unit))
+            {
+                string[] status = null;
+                Search(home, unit, main =>
+                {
+                    App.Call(main, "tabInfo_Click", main, EventArgs.Empty);
+                    status = Status(main);
+                    Disconnect(main);
+                });
+                Assert.Equal("N/A", status[0]);
             }
         }
     }
