@@ -1,8 +1,12 @@
 // Stand-in for SerialPorts.SerialPort, the Win32/CE serial-port wrapper's port class, with the
-// members SerialComLink calls. The work is handed on to System.IO.Ports.SerialPort.
+// members SerialComLink calls. The work is handed on to System.IO.Ports.SerialPort, or to a
+// PlainDevice for a device that it cannot open (a pseudo-terminal).
+// The environment variable SERIAL_PORTS maps Win32 port names to devices of this machine, as
+// "COM7=/tmp/ttyUnit;COM8=/dev/ttyUSB0"; a name it does not list is opened as it is.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Threading;
 
 namespace SerialPorts
@@ -58,11 +62,25 @@ namespace SerialPorts
         /// </summary>
         public bool OpenRS232(string name, bool overlapped)
         {
-            System.IO.Ports.SerialPort port = new System.IO.Ports.SerialPort(name.TrimEnd(':'));
+            string device = Device(name.TrimEnd(':'));
+            System.IO.Ports.SerialPort port = new System.IO.Ports.SerialPort(device);
+            PlainDevice plain = null;
 
             try
             {
                 port.Open();
+            }
+            catch (IOException)
+            {
+                try
+                {
+                    plain = new PlainDevice(device);
+                }
+                catch (Exception ex)
+                {
+                    m_fault = ex.Message;
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -70,7 +88,7 @@ namespace SerialPorts
                 return false;
             }
 
-            m_handle = OpenPort.Add(port);
+            m_handle = OpenPort.Add(port, plain);
             return true;
         }
 
@@ -87,7 +105,10 @@ namespace SerialPorts
             m_handle = IntPtr.Zero;
             try
             {
-                p.Port.Close();
+                if (p.Plain != null)
+                    p.Plain.Close();
+                else
+                    p.Port.Close();
             }
             catch (Exception ex)
             {
@@ -106,6 +127,10 @@ namespace SerialPorts
                 m_fault = OpenPort.NotOpen;
                 return false;
             }
+
+            // A plain device has no modem lines.
+            if (p.Plain != null)
+                return true;
 
             try
             {
@@ -134,7 +159,10 @@ namespace SerialPorts
 
             try
             {
-                p.Port.DiscardInBuffer();
+                if (p.Plain != null)
+                    p.Plain.Discard();
+                else
+                    p.Port.DiscardInBuffer();
             }
             catch (Exception ex)
             {
@@ -163,8 +191,13 @@ namespace SerialPorts
 
             try
             {
-                p.Port.WriteTimeout = total == 0 ? Timeout.Infinite : (int)Math.Min(int.MaxValue, total);
-                p.Port.Write(buffer, 0, (int)len);
+                if (p.Plain != null)
+                    p.Plain.Write(buffer, (int)len);
+                else
+                {
+                    p.Port.WriteTimeout = total == 0 ? Timeout.Infinite : (int)Math.Min(int.MaxValue, total);
+                    p.Port.Write(buffer, 0, (int)len);
+                }
                 sent = len;
             }
             catch (TimeoutException)
@@ -212,6 +245,15 @@ namespace SerialPorts
                     if (wait == 0)
                         break;
 
+                    if (p.Plain != null)
+                    {
+                        int n = p.Plain.Read(buffer, (int)read, (int)(len - read), (int)Math.Min(int.MaxValue, wait));
+
+                        if (n == 0)
+                            break;
+                        read += (uint)n;
+                        continue;
+                    }
                     p.Port.ReadTimeout = (int)Math.Min(int.MaxValue, wait);
                     read += (uint)p.Port.Read(buffer, (int)read, (int)(len - read));
                 }
@@ -226,11 +268,30 @@ namespace SerialPorts
             }
             return true;
         }
+
+        // The device that SERIAL_PORTS maps a port name to, or the name itself.
+        private static string Device(string name)
+        {
+            string map = Environment.GetEnvironmentVariable("SERIAL_PORTS");
+
+            if (map != null)
+            {
+                foreach (string entry in map.Split(';'))
+                {
+                    int eq = entry.IndexOf('=');
+
+                    if (eq > 0 && string.Equals(entry.Substring(0, eq).Trim(), name, StringComparison.OrdinalIgnoreCase))
+                        return entry.Substring(eq + 1).Trim();
+                }
+            }
+            return name;
+        }
     }
 
     /// <summary>
     /// The ports open in this process, by handle, so that Win32DCB and Win32Tmout find a port by
-    /// its handle as the Win32 calls do. Each keeps the timeouts last set on it.
+    /// its handle as the Win32 calls do. Each keeps the timeouts last set on it. Plain is set for a
+    /// device that System.IO.Ports could not open; Port is then unused.
     /// </summary>
     internal class OpenPort
     {
@@ -240,20 +301,22 @@ namespace SerialPorts
         private static int s_lastHandle;
 
         internal readonly System.IO.Ports.SerialPort Port;
+        internal readonly PlainDevice Plain;
         internal readonly Win32Tmout Timeouts = new Win32Tmout();
 
-        private OpenPort(System.IO.Ports.SerialPort port)
+        private OpenPort(System.IO.Ports.SerialPort port, PlainDevice plain)
         {
             Port = port;
+            Plain = plain;
         }
 
-        internal static IntPtr Add(System.IO.Ports.SerialPort port)
+        internal static IntPtr Add(System.IO.Ports.SerialPort port, PlainDevice plain)
         {
             lock (s_ports)
             {
                 IntPtr handle = new IntPtr(++s_lastHandle);
 
-                s_ports.Add(handle, new OpenPort(port));
+                s_ports.Add(handle, new OpenPort(port, plain));
                 return handle;
             }
         }

@@ -54,6 +54,10 @@ namespace SerialPorts
                 return false;
             }
 
+            // A plain device's line is set by its other end: the settings are kept as given.
+            if (p.Plain != null)
+                return true;
+
             System.IO.Ports.SerialPort port = p.Port;
 
             BaudRate = port.BaudRate;
@@ -92,6 +96,9 @@ namespace SerialPorts
                 m_fault = OpenPort.NotOpen;
                 return false;
             }
+
+            if (p.Plain != null)
+                return true;
 
             System.IO.Ports.SerialPort port = p.Port;
             bool rtsFlow = (Bitfield & fOutxCtsFlow) != 0 || (Bitfield & fRtsControlMask) == RTS_CONTROL_HANDSHAKE;
