@@ -49,11 +49,12 @@ namespace BelmeLor
             return Connect(address, port, targetID, owner, client, timeoutcomp, wsProxy, null);
         }
         /// <summary>
-        /// Only the tunnel request is sent here. A non-null token selects the SetupNetTunnel2Cmd
-        /// form.
+        /// Opens the TCP link to the server at address and port, then asks it for the tunnel. A
+        /// non-null token selects the SetupNetTunnel2Cmd form.
         /// </summary>
         public Coms.MessageDefs.TSProxy.RESULT Connect(IPAddress address, int port, uint targetID, string owner, string client, int timeoutcomp, System.Net.IWebProxy wsProxy, byte[] token)
         {
+            connectTCP(address, port, false);
             return SetupTunnel(targetID, owner, client, timeoutcomp, token);
         }
 
