@@ -11,7 +11,9 @@ namespace SerialPorts
 {
     internal class PlainDevice
     {
-        private readonly FileStream m_stream;
+        // One stream for each way: a FileStream is not safe for a read and a write at once.
+        private readonly FileStream m_in;
+        private readonly FileStream m_out;
         private readonly Queue<byte> m_received = new Queue<byte>();
         private bool m_ended;
 
@@ -20,7 +22,8 @@ namespace SerialPorts
         /// </summary>
         internal PlainDevice(string path)
         {
-            m_stream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            m_in = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            m_out = new FileStream(path, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
 
             Thread reader = new Thread(Receive);
             reader.IsBackground = true;
@@ -34,7 +37,7 @@ namespace SerialPorts
 
             try
             {
-                while ((n = m_stream.Read(chunk, 0, chunk.Length)) > 0)
+                while ((n = m_in.Read(chunk, 0, chunk.Length)) > 0)
                 {
                     lock (m_received)
                     {
@@ -84,8 +87,8 @@ namespace SerialPorts
 
         internal void Write(byte[] buffer, int count)
         {
-            m_stream.Write(buffer, 0, count);
-            m_stream.Flush();
+            m_out.Write(buffer, 0, count);
+            m_out.Flush();
         }
 
         /// <summary>
@@ -101,7 +104,8 @@ namespace SerialPorts
 
         internal void Close()
         {
-            m_stream.Close();
+            m_out.Close();
+            m_in.Close();
         }
     }
 }
