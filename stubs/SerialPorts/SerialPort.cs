@@ -72,6 +72,7 @@ namespace SerialPorts
             }
             catch (IOException)
             {
+                // Mono's SerialPort cannot open a pseudo-terminal (PlainDevice.cs says why).
                 try
                 {
                     plain = new PlainDevice(device);
