@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -376,6 +377,49 @@ namespace Tests.Program
                 Assert.True(back);
                 Assert.Contains("Several connection attempts have been made.", asked());
                 Assert.False(home.connMgr.BT_IsConnected());
+                home.connMgr.stopSearch();
+            }
+        }
+
+        [Fact]
+        public void ASyncCutOffMidDownloadSavesTheWholeRecordTimesItGotAndReconnects()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "tests-logs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(folder);
+            TSSettings.Instance.LogFolderPath = folder;
+            using (var unit = new StandIn("CJ16", "00:11:22:33:16:01", "--log-interval", "1"))
+            using (var link = new CutLink(unit))
+            using (var home = Home())
+            {
+                Environment.SetEnvironmentVariable("BT_DEVICES", link.Device);
+                Func<string> partial = null, asked = null;
+                uint onUnit = 0;
+                string name = null;
+                bool tab = true;
+                Search(home, unit, main =>
+                {
+                    System.Threading.Thread.Sleep(4000);
+                    App.Call(main, "tabDLdl_Click", main, EventArgs.Empty);
+                    DataLog.LogRange r = new DataLog().dev_logRange(home.connMgr.link, MainFrm.m_unitProps);
+                    onUnit = DataLog.LogRange.range(r.rangeStart, r.rangeEnd, r.maxLogs);
+                    partial = App.Answer(DialogResult.OK);
+                    // The unit stops after the replies before the packets (4 + 32 + 4 bytes), three
+                    // packets of eight records (133 bytes each) and part of the fourth.
+                    link.CutAfter(40 + 3 * 133 + 60);
+                    App.Call(main, "btnDLdl_Click", main, EventArgs.Empty);
+                    name = Field<Label>("lblName").Text;
+                    tab = Field<ElroFen.Controls.ButtonWImgBg>("tabDL").Enabled;
+                    asked = App.Answer(DialogResult.No);
+                });
+                Assert.Contains("Unable to retrieve all log data. Downloaded parts have been saved.", partial());
+                // 24 records came, ten to a time; the two whole times are kept.
+                var saved = new DataLogFile(Directory.GetFiles(folder, "*.tm2").Single());
+                Assert.Equal(20u, saved.iDataLog.LogInfo.logCount);
+                Assert.True(onUnit > 32);
+                Assert.Equal("Disconnected", name);
+                Assert.False(tab);
+                Assert.Contains("Several connection attempts have been made.", asked());
+                Assert.Null(home.connMgr.link);
                 home.connMgr.stopSearch();
             }
         }
