@@ -269,28 +269,52 @@ namespace Tests.Program
         }
 
         [Fact]
-        public void WithNoFolderSetTheBrowserAsksForOneAndKeepsTheChoice()
+        public void WithNoFolderSetTheBrowserAsksForOneNewFolderMakesOneAndTheChoiceIsKept()
         {
             App.Init();
-            string parent = Folder();
-            Directory.CreateDirectory(Path.Combine(parent, "picked"));
+            // Away from the temporary folder, whose subfolders come and go while the tree reads them.
+            string parent = Path.Combine(Path.GetDirectoryName(typeof(App).Assembly.Location), "tests-logs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(parent);
             string shown = parent.Replace(Path.DirectorySeparatorChar, '\\');
             TSSettings.Instance.LogFolderPath = "";
 
+            // Past the limit every modal form is cancelled, so a broken job ends the test.
+            DateTime limit = DateTime.Now.AddSeconds(30);
+            var watchdog = new System.Windows.Forms.Timer { Interval = 200 };
+            watchdog.Tick += delegate
+            {
+                if (DateTime.Now > limit)
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        f.DialogResult = DialogResult.Cancel;
+            };
+            watchdog.Start();
+
             var asked = App.Answer(DialogResult.Yes);
+            Func<string> confirmed = null;
+            // On the small screen the new-folder dialog hands the typing to a copy of itself that it owns.
+            OnForm<ElroFen.Dialogs.TextAZInputDialog>(d => Screen.PrimaryScreen.Bounds.Height >= 641 || d.Owner is ElroFen.Dialogs.TextAZInputDialog, d =>
+            {
+                App.Field<TextBox>(d, "txtResults").Text = "made";
+                confirmed = App.Answer(DialogResult.Yes);
+                App.Call(d, "btnOk_click", d, EventArgs.Empty);
+            });
             OnForm<Form>(f => f.GetType().Name == "FolderBrowserForm", f =>
             {
-                f.GetType().GetProperty("SelectedPath").SetValue(f, shown + "picked");
+                f.GetType().GetProperty("SelectedPath").SetValue(f, shown.TrimEnd('\\'));
+                App.Call(f, "btnNewFldr_Click", f, EventArgs.Empty);
                 App.Call(f, "btnOk_Click", f, EventArgs.Empty);
             });
             using (var browser = new DatalogBrowser())
             {
+                watchdog.Stop();
                 Assert.Contains("The datalog download folder was not set.", asked());
-                Assert.True(Directory.Exists(Path.Combine(parent, "picked")));
-                Assert.Equal(shown + "picked\\", TSSettings.Instance.LogFolderPath);
+                Assert.Contains("Are you want to create this new folder?", confirmed());
+                Assert.True(Directory.Exists(Path.Combine(parent, "made")));
+                Assert.Equal(shown + "made\\", TSSettings.Instance.LogFolderPath);
             }
             typeof(TSSettings).GetField("logFolderPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TSSettings.Instance, null);
-            Assert.Equal(shown + "picked\\", TSSettings.Instance.LogFolderPath);
+            Assert.Equal(shown + "made\\", TSSettings.Instance.LogFolderPath);
+            Directory.Delete(parent, true);
         }
     }
 }
