@@ -930,11 +930,11 @@ namespace ElroFen
 					// VERIFY THAT WID ISN"T ALREADY USED!!!!!
 					if (wid.returnText == "")
 						return;
-					// The target is left unchanged when the reply matches the ID column of any
-					// row, including its own, and only while the target wheel is enabled.
+					// The target is left unchanged when the reply matches the ID of an enabled
+					// row (disabled rows show no ID).
 					for (int i = 0; i < this.wheelList.Items.Count; i++)
 					{
-						if (wheelList.Items[i].SubItems[1].Text == wid.returnText && (this.enabledWheels[wheelChecked]))
+						if (wheelList.Items[i].SubItems[1].Text == wid.returnText && (this.enabledWheels[i]))
 							return;
 					}
 					
