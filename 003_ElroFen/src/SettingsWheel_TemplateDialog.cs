@@ -204,8 +204,10 @@ namespace ElroFen
 					else if (this.tIndex == 4)
 						wht = BelmeLor.WheelTemplates.WH222;
 					else if (this.tIndex == 5)
-						wht = BelmeLor.WheelTemplates.WH244;
+						wht = BelmeLor.WheelTemplates.WH242;
 					else if (this.tIndex == 6)
+						wht = BelmeLor.WheelTemplates.WH244;
+					else if (this.tIndex == 7)
 						wht = BelmeLor.WheelTemplates.WH444;
 					wht.templateID = 1;
 					this.strTemplate = wht.templateName;
