@@ -137,10 +137,12 @@ namespace ElroFen
                 lblTemp.Text = "Temp. Alerts " + (BelmeLor.TSSettings.Instance.IsCelsius ? "(C)" : "(F)");
 
                 // set up all boundaries
-                pressSlider1.resizeConstant = this.Width / 220;
-                // Integer division: a 240-wide form gives 1, 480 gives 2, and anything under 220
-                // gives 0.
-                tempSlider1.resizeConstant = this.Width / 220;
+                pressSlider1.resizeConstant = this.pnlOuter.Width / 220;
+                // The layouts are drawn for a 240-wide screen and the system scales them to its
+                // dots per inch, so the 238-wide outer panel gives the scale: 1, or 2 at twice
+                // the dots. The form's own width would overstate it where nothing scales (a
+                // 96-dpi desktop).
+                tempSlider1.resizeConstant = this.pnlOuter.Width / 220;
                 
                 // On the older protocol the slider runs past the high and low limits by the
                 // maximum pressure offset. For example, with MinHPA 40, MaxHPA 100 and
