@@ -59,8 +59,10 @@ namespace ElroFen
                 valueText = "";
 
                 // This returns before the outline step, so a wheel without RTD data is never
-                // outlined, even when selected.
-                if (m_unitProps.WheelRTD == null || m_unitProps.WheelRTD[wPos] == null)
+                // outlined, even when selected. A new template's smaller RTD array can be in place
+                // while this control still shows the old one: on X the screen is painted as the
+                // settings screens close, before populateFields places the new control.
+                if (m_unitProps.WheelRTD == null || wPos >= m_unitProps.WheelRTD.Length || m_unitProps.WheelRTD[wPos] == null)
                 {
                     ctrl.fillWheelBG(BufferedGraphics, wPos, bounds, wheelControl.wheelColor.NODATA);
                     return;
