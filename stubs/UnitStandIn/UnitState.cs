@@ -761,13 +761,37 @@ namespace UnitStandIn
         }
 
         // The layout of the 0x49 reply. Refused when the vehicles hold no position or more than
-        // the unit can.
+        // the unit can. Another layout than the one held starts afresh, as the handheld takes it:
+        // every position disabled, without a sensor, at the default thresholds, and the data log
+        // erased.
         private byte[] SetVehicleParam(byte[] req)
         {
             if (req[4] == 0 || req[4] + req[5] + req[6] > MaxWheelPos)
                 return Reply(req[1], false, null, 4);
             lock (Sync)
             {
+                bool changed = false;
+                for (int i = 0; i < TemplateArea; i++)
+                    changed |= template[i] != req[40 + i];
+                for (int v = 0; v < 3; v++)
+                    changed |= vehicleSize[v] != req[4 + v] || vehicleFormat[v] != req[7 + v];
+                if (changed)
+                {
+                    for (int p = 0; p < MaxWheelPos; p++)
+                    {
+                        WheelSetting w = new WheelSetting();
+                        w.Hpa1 = defHP1;
+                        w.Hpa2 = defHP2;
+                        w.Lpa1 = defLP1;
+                        w.Lpa2 = defLP2;
+                        w.Hta1 = defHT1;
+                        w.Hta2 = defHT2;
+                        wheels[p] = w;
+                    }
+                    logCount = 0;
+                    logPtr = 0;
+                    logGen = Clock;
+                }
                 for (int v = 0; v < 3; v++)
                 {
                     vehicleSize[v] = req[4 + v];
