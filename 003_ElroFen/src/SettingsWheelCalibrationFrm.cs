@@ -200,6 +200,9 @@ namespace ElroFen
                 // Only the unit flag is set here. The raw limits assigned above are not converted.
                 pressSlider1.SUnits = BelmeLor.TSSettings.Instance.IsKPA ? PTSlider.SliderUnits.PTSLIDER_KPA_C : PTSlider.SliderUnits.PTSLIDER_PSI_F;
 
+                // The mode is set before initializeVariables, which lays the bar out for it.
+                tempSlider1.SMode = PTSlider.SliderMode.PTSLIDER_TEMPERATURE;
+
                 // On the older protocol temperature has no lower band. The range starts at
                 // wheelMinHTA and extends above wheelMaxHTA by the maximum temperature offset.
                 if (MainFrm.m_unitProps.Protocol.Value < 8192)
@@ -240,7 +243,6 @@ namespace ElroFen
                 tempSlider1.LimitHigh2 = wheelData.hta2;
                 tempSlider1.LimitHigh = wheelData.hta1;
 
-                tempSlider1.SMode = PTSlider.SliderMode.PTSLIDER_TEMPERATURE;
                 tempSlider1.SUnits = BelmeLor.TSSettings.Instance.IsCelsius ? PTSlider.SliderUnits.PTSLIDER_KPA_C : PTSlider.SliderUnits.PTSLIDER_PSI_F;
                 
             }
