@@ -409,7 +409,9 @@ namespace BelmeLor.Controls
 
       protected override void OnPaint(PaintEventArgs pe)
 		{
-			if (!Enabled)
+			// A disabled slider is hidden. Mono also disables the form while a modal dialog
+			// it owns is open (a Manual entry), which must not hide it.
+			if (!Enabled && FindForm().Enabled)
 			{
 				Visible = false;
 			}
