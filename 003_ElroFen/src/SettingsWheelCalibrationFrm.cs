@@ -137,10 +137,12 @@ namespace ElroFen
                 lblTemp.Text = "Temp. Alerts " + (BelmeLor.TSSettings.Instance.IsCelsius ? "(C)" : "(F)");
 
                 // set up all boundaries
-                pressSlider1.resizeConstant = this.Width / 220;
-                // Integer division: a 240-wide form gives 1, 480 gives 2, and anything under 220
-                // gives 0.
-                tempSlider1.resizeConstant = this.Width / 220;
+                pressSlider1.resizeConstant = this.pnlOuter.Width / 220;
+                // The layouts are drawn for a 240-wide screen and the system scales them to its
+                // dots per inch, so the 238-wide outer panel gives the scale: 1, or 2 at twice
+                // the dots. The form's own width would overstate it where nothing scales (a
+                // 96-dpi desktop).
+                tempSlider1.resizeConstant = this.pnlOuter.Width / 220;
                 
                 // On the older protocol the slider runs past the high and low limits by the
                 // maximum pressure offset. For example, with MinHPA 40, MaxHPA 100 and
@@ -198,6 +200,9 @@ namespace ElroFen
                 // Only the unit flag is set here. The raw limits assigned above are not converted.
                 pressSlider1.SUnits = BelmeLor.TSSettings.Instance.IsKPA ? PTSlider.SliderUnits.PTSLIDER_KPA_C : PTSlider.SliderUnits.PTSLIDER_PSI_F;
 
+                // The mode is set before initializeVariables, which lays the bar out for it.
+                tempSlider1.SMode = PTSlider.SliderMode.PTSLIDER_TEMPERATURE;
+
                 // On the older protocol temperature has no lower band. The range starts at
                 // wheelMinHTA and extends above wheelMaxHTA by the maximum temperature offset.
                 if (MainFrm.m_unitProps.Protocol.Value < 8192)
@@ -238,7 +243,6 @@ namespace ElroFen
                 tempSlider1.LimitHigh2 = wheelData.hta2;
                 tempSlider1.LimitHigh = wheelData.hta1;
 
-                tempSlider1.SMode = PTSlider.SliderMode.PTSLIDER_TEMPERATURE;
                 tempSlider1.SUnits = BelmeLor.TSSettings.Instance.IsCelsius ? PTSlider.SliderUnits.PTSLIDER_KPA_C : PTSlider.SliderUnits.PTSLIDER_PSI_F;
                 
             }
