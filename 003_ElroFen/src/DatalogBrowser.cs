@@ -282,6 +282,7 @@ namespace ElroFen
             this.Text = "BelmeLor Mobile";
             this.WindowState = FormWindowState.Maximized;
             this.Resize += new EventHandler(this.DatalogBrowser_Resize);
+            this.Load += new EventHandler(this.DatalogBrowser_Load);
             this.panel4.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             ((Control)this).ResumeLayout(false);

@@ -223,6 +223,15 @@ namespace Tests.Program
             Func<bool> asked = Prompt("2468");
             Assert.True(LogFolder());
             Assert.True(asked());
+            // The data-log browser, ticked above, asks too.
+            Lock();
+            asked = Prompt("2468");
+            using (var browser = new DatalogBrowser())
+            {
+                browser.Show();
+                Assert.True(asked());
+                Assert.Equal(DialogResult.None, browser.DialogResult);
+            }
 
             // Turning it off asks for no password.
             Lock();
