@@ -70,6 +70,10 @@ namespace UnitStandIn
         partial void RegisterTracker();
         partial void RegisterEventLog();
 
+        // Called after each client is gone, with the listener; the firmware part restarts the
+        // unit here after a reset.
+        partial void Restart(TcpListener listener);
+
         public Unit(string name, string bluetoothName, string bluetoothAddress, uint serial)
         {
             InitState(name, bluetoothName, bluetoothAddress, serial);
@@ -165,6 +169,7 @@ namespace UnitStandIn
                 }
                 s.Close();
                 ClientGone();
+                Restart(listener);
             }
         }
 

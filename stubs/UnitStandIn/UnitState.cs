@@ -12,7 +12,8 @@ namespace UnitStandIn
         // Versions are TMSVersion words: hardware nibble, major nibble, minor byte. Hardware 8 is
         // a second-generation unit (not 4, so the extended target, FMI and UPS reads stay off).
         private const ushort Protocol = 0x2083;
-        private const ushort FirmwareVersion = 0x8412;
+        // The firmware part changes the firmware version when the unit restarts into a new image.
+        private ushort firmwareVersion = 0x8412;
         private const ushort BootVersion = 0x8103;
         private const ushort HardwareVersion = 0x8200;
         private const ushort DisplayFirmwareVersion = 0x7105;
@@ -345,7 +346,7 @@ namespace UnitStandIn
         private byte[] GetTarget(byte[] req)
         {
             byte[] f = new byte[14];
-            PutU16(f, 2, FirmwareVersion);
+            PutU16(f, 2, firmwareVersion);
             PutU16(f, 4, BootVersion);
             PutU16(f, 6, HardwareVersion);
             PutU32(f, 8, serial);
