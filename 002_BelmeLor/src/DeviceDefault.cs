@@ -45,10 +45,11 @@ namespace BelmeLor
                     d[2] = (byte)imageSelect;
                     DataConv.Short2Byte(dataAddress, ref d, 3);
                     // A short final chunk copies only the remaining bytes and leaves the rest
-                    // zero; e.g. a 300-byte image at offset 264 copies 36 bytes and pads 96.
-                    // offset must not exceed data.Length.
-                    Array.Copy(dataBytes, dataOffset, d, 5,
-                        Math.Min(BIN_CHUNKSIZE, dataBytes.Length - dataOffset));
+                    // zero; e.g. a 300-byte image at offset 264 copies 36 bytes and pads 96. A
+                    // part that starts past the end of the data is all zeros.
+                    if (dataOffset < dataBytes.Length)
+                        Array.Copy(dataBytes, dataOffset, d, 5,
+                            Math.Min(BIN_CHUNKSIZE, dataBytes.Length - dataOffset));
 
                     // Every request ends with a CRC over all bytes but the last two, seeded
                     // 0xffff; it must be computed after the payload is complete.

@@ -61,8 +61,7 @@ namespace BelmeLor
 
         /// <summary>
         /// Returns the next chunk index, 0xFFFF after the final chunk, or -1 on failure or when
-        /// there is nothing left to write. The image buffer must hold at least offset + byteEnd
-        /// bytes.
+        /// there is nothing left to write.
         /// </summary>
         public static int WriteImageChunk(Connection c, ushort protocol, int imgSelect, ref byte[] image, int offset, int chunk, int ippDelay, int chunkParts, bool forcerase, bool lps)
         {
@@ -101,8 +100,9 @@ namespace BelmeLor
             }
 
             // The CRC covers the whole chunk and is computed before any write, so it can be
-            // compared with the unit's own section CRC.
-            ushort crc = DataConv.calcCRC(ref image, offset + byteStart, chunkParts*PART_SIZE);
+            // compared with the unit's own section CRC. The last chunk of the last image can run
+            // past the end of the file; those bytes count as 0, as WriteBinImageCmd sends them.
+            ushort crc = DataConv.calcCRC(ref image, offset + byteStart, chunkParts*PART_SIZE, DataConv.rInitialCRC, true);
 
             // The unit's section CRC is checked first. If it already matches, the chunk is skipped
             // without writing.
