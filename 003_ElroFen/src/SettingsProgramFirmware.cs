@@ -560,10 +560,9 @@ namespace ElroFen
                         // unless ShowHWTestBuilds is set.
                         if (BelmeLor.TSSettings.Instance.ShowHWTestBuilds || aFFM.filepath.IndexOf("hwtestbuild") < 0)
                         {
-                            // Text after the last backslash, e.g. "\\App\\Firmware\\a.bin" gives
-                            // "a.bin"; with no backslash the whole path is kept.
-                            string shortFileName = pic.Substring(pic.LastIndexOf("\\") + 1,
-                                    pic.Length - pic.LastIndexOf("\\") - 1);
+                            // The name without its folder, e.g. "a.bin"; the system may separate
+                            // them with '/' rather than a backslash.
+                            string shortFileName = Path.GetFileName(pic);
 
                             // Combo item and FWMergedList entry are added together so their
                             // indexes stay aligned.

@@ -1,0 +1,215 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BelmeLor;
+using BelmeLor.Coms;
+using ElroFen;
+using Tests.Unit;
+using Xunit;
+
+namespace Tests.Program
+{
+    /// <summary>
+    /// Settings > Program Firmware against the unit stand-in, with firmware files made here to the
+    /// merged file format that FirmwareFileMerged reads.
+    /// </summary>
+    public class FirmwareJobTests
+    {
+        // ---- firmware files ----
+
+        static void PutBE(byte[] b, int offset, int value)
+        {
+            b[offset] = (byte)(value >> 8);
+            b[offset + 1] = (byte)value;
+        }
+
+        static void PutLE(byte[] b, int offset, int value)
+        {
+            for (int i = 0; i < 4; i++)
+                b[offset + i] = (byte)(value >> (8 * i));
+        }
+
+        static ushort Crc(byte[] b, int offset, int length)
+        {
+            return DataConv.calcCRC(ref b, offset, length, 0xFFFF);
+        }
+
+        /// <summary>
+        /// An image: its CRC (big-endian) over the bytes after it, the hardware range, and for a
+        /// main image the application version and the version from which the unit keeps its settings.
+        /// </summary>
+        static byte[] Image(int size, ushort minHW, ushort maxHW, ushort appl, ushort retainGlobal)
+        {
+            var image = new byte[size];
+            for (int i = 32; i < size; i++)
+                image[i] = (byte)(i * 7 + appl);
+            PutBE(image, 2, minHW);
+            PutBE(image, 4, maxHW);
+            PutBE(image, 6, appl);
+            PutBE(image, 29, retainGlobal);
+            PutBE(image, 0, Crc(image, 2, size - 2));
+            return image;
+        }
+
+        /// <summary>
+        /// The 256-byte descriptor (CRC and length little-endian, "BSMT", format 1, the image count,
+        /// the change log's place, 16 bytes per image from 32: hardware type, format 0 main / 1
+        /// supplementary, select, offset and size), the images, then the change log.
+        /// </summary>
+        static byte[] FirmwareFile(params byte[][] images)
+        {
+            byte[] log = System.Text.Encoding.ASCII.GetBytes("<html><body>Changes</body></html>");
+            int length = 256 + images.Sum(i => i.Length) + log.Length;
+            var file = new byte[length];
+            System.Text.Encoding.ASCII.GetBytes("BSMT").CopyTo(file, 6);
+            file[10] = 1;
+            file[11] = (byte)images.Length;
+            int offset = 256;
+            for (int n = 0; n < images.Length; n++)
+            {
+                int entry = 32 + 16 * n;
+                file[entry] = 8;
+                file[entry + 1] = (byte)(n == 0 ? 0 : 1);
+                file[entry + 2] = (byte)n;
+                PutLE(file, entry + 4, offset);
+                PutLE(file, entry + 8, images[n].Length);
+                images[n].CopyTo(file, offset);
+                offset += images[n].Length;
+            }
+            PutLE(file, 12, offset);
+            PutLE(file, 16, log.Length);
+            log.CopyTo(file, offset);
+            PutLE(file, 2, length);
+            ushort crc = Crc(file, 2, length - 2);
+            file[0] = (byte)crc;
+            file[1] = (byte)(crc >> 8);
+            return file;
+        }
+
+        /// <summary>
+        /// A file for the stand-in's hardware (0x8200) with firmware 8-4.21, which keeps the unit's
+        /// settings only from itself on, and a supplementary image.
+        /// </summary>
+        static byte[] Firmware8421()
+        {
+            return FirmwareFile(Image(5000, 0x8000, 0x82FF, 0x8415, 0x8415), Image(700, 0x7000, 0x70FF, 0x7106, 0));
+        }
+
+        static string AppFolder(params Tuple<string, byte[]>[] files)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "tests-firmware-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Firmware"));
+            foreach (var f in files)
+                File.WriteAllBytes(Path.Combine(folder, "Firmware", f.Item1), f.Item2);
+            return folder + Path.DirectorySeparatorChar;
+        }
+
+        // ---- driving the program ----
+
+        /// <summary>
+        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops
+        /// too); past the time limit every modal form is cancelled instead, so a broken job ends the test.
+        /// </summary>
+        static void When(Func<bool> condition, Action act)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(60);
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                if (condition())
+                {
+                    timer.Stop();
+                    act();
+                }
+                else if (DateTime.Now > limit)
+                {
+                    timer.Stop();
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f.Modal)
+                            f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+        }
+
+        static T Opened<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+        }
+
+        static UnitProperties Load(Connection c)
+        {
+            var props = new UnitProperties();
+            string msg;
+            Assert.True(props.LoadProps(c, UnitProperties.PropertyMask.ALL_SETTINGS, 0, out msg), msg);
+            return props;
+        }
+
+        [Fact]
+        public void AFirmwareFileIsProgrammedAndAfterTheRestartTheUnitRunsItWithItsSettingsKept()
+        {
+            App.Init();
+            TSSettings.Instance.AppFolderPath = AppFolder(Tuple.Create("fw8421.bin", Firmware8421()));
+            using (var unit = new StandIn("FW12", "00:11:22:33:12:12"))
+            {
+                Environment.SetEnvironmentVariable("BT_DEVICES", unit.Device);
+                Environment.SetEnvironmentVariable("BT_INQUIRY_MS", "300");
+                using (var home = new HomeFrm())
+                {
+                    home.Show();
+                    string listed = null, build = null, current = null;
+                    UnitProperties after = null;
+                    When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible &&
+                               App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList").Items.Cast<string[]>().Any(r => r[0] == "1online"), () =>
+                    {
+                        var devices = App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList");
+                        devices.SelectedIndex = devices.Items.Cast<string[]>().ToList().FindIndex(r => r[0] == "1online");
+                        App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
+                    });
+                    When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<System.Windows.Forms.Timer>(MainFrm.instance, "wheelTimer").Enabled, () =>
+                    {
+                        var main = (MainFrm)MainFrm.instance;
+                        string msg;
+                        MainFrm.m_unitProps.WheelInfo[0].hpa1 = 151;
+                        Assert.True(MainFrm.m_unitProps.CommitProps(home.connMgr.link, UnitProperties.PropertyMask.WHEEL_SETTINGS, out msg), msg);
+
+                        When(() => Opened<SettingsFrm>() != null, () =>
+                            App.Call(Opened<SettingsFrm>(), "btnFirmware_Click", Opened<SettingsFrm>(), EventArgs.Empty));
+                        When(() => Opened<SettingsProgramFirmware>() != null, () =>
+                        {
+                            var fw = Opened<SettingsProgramFirmware>();
+                            listed = App.Field<ComboBox>(fw, "iFirmwareCombo").Text;
+                            build = App.Field<ComboBox>(fw, "iBuildCombo").Text;
+                            typeof(SettingsProgramFirmware).GetField("seconds", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fw, 6);
+                            When(() => App.Field<Label>(fw, "msgBox").Text == "Firmware updated successfully.", () =>
+                            {
+                                current = App.Field<Label>(fw, "lblCurrent").Text;
+                                after = Load(home.connMgr.link);
+                                fw.DialogResult = DialogResult.OK;
+                                Opened<SettingsFrm>().DialogResult = DialogResult.OK;
+                            });
+                            App.Answer(DialogResult.Yes);
+                            App.Call(fw, "btnProgram_Click", fw, EventArgs.Empty);
+                        });
+                        App.Call(main, "buttons_settingsClick", main, EventArgs.Empty);
+
+                        App.Answer(DialogResult.Yes);
+                        App.Call(main, "buttons_disconnectedClick", main, EventArgs.Empty);
+                    });
+                    App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
+                    home.connMgr.stopSearch();
+
+                    Assert.Equal("fw8421.bin", listed);
+                    Assert.StartsWith("8-4.21", build);
+                    Assert.Equal("8-4.21", current);
+                    Assert.Equal("8-4.21", after.Firmware.Value.ToString());
+                    Assert.Equal(151, after.WheelInfo[0].hpa1);
+                }
+            }
+        }
+    }
+}
