@@ -77,7 +77,8 @@ namespace ElroFen
         BelmeLor.FirmwareFileMerged programmingFFI;
 
         /// <summary>
-        /// Set by firmware selection when keep-settings is in effect; read by secTimer_Tick.
+        /// Set by firmware selection when keep-settings is in effect, and from the box again when
+        /// Program is confirmed; read by secTimer_Tick.
         /// </summary>
         private bool reloadSettings = false;
 
@@ -1000,6 +1001,8 @@ namespace ElroFen
                 // doProgrammerHelper cannot change during the write.
                 btnBack.Enabled = false;
                 this.iFirmwareCombo.Enabled = false;
+                // The box can have changed since the selection; it is read before it is disabled.
+                reloadSettings = iKeepSettings.Enabled && iKeepSettings.Checked;
                 this.iKeepSettings.Enabled = false;
 
                 this.iFirmwareCombo.Enabled = false;
@@ -1161,8 +1164,8 @@ namespace ElroFen
                     //this was added to reset hte BT manager to the latest parameters
                     if (iKeepSettings.Enabled && iKeepSettings.Checked)
                     {
-                        // reloadSettings is set to true only here. It makes secTimer rebuild the
-                        // saved properties and offer Reconnect when reconnection fails.
+                        // Program takes reloadSettings from the box again. It makes secTimer
+                        // rebuild the saved properties and offer Reconnect when reconnection fails.
                         reloadSettings = true;
                     }
 

@@ -149,6 +149,66 @@ namespace Tests.Program
             return props;
         }
 
+        /// <summary>
+        /// Home > Vehicle Search connects the unit; its first wheel's high-pressure level is set to
+        /// 151; Settings > Firmware programs the file with Keep Settings as given and waits out the
+        /// restart. Returns what the screen listed and showed, and the unit's settings after it.
+        /// </summary>
+        static Tuple<string, string, string, UnitProperties> Program(StandIn unit, bool keep)
+        {
+            App.Init();
+            Environment.SetEnvironmentVariable("BT_DEVICES", unit.Device);
+            Environment.SetEnvironmentVariable("BT_INQUIRY_MS", "300");
+            using (var home = new HomeFrm())
+            {
+                home.Show();
+                string listed = null, build = null, current = null;
+                UnitProperties after = null;
+                When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible &&
+                           App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList").Items.Cast<string[]>().Any(r => r[0] == "1online"), () =>
+                {
+                    var devices = App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList");
+                    devices.SelectedIndex = devices.Items.Cast<string[]>().ToList().FindIndex(r => r[0] == "1online");
+                    App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
+                });
+                When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<System.Windows.Forms.Timer>(MainFrm.instance, "wheelTimer").Enabled, () =>
+                {
+                    var main = (MainFrm)MainFrm.instance;
+                    string msg;
+                    MainFrm.m_unitProps.WheelInfo[0].hpa1 = 151;
+                    Assert.True(MainFrm.m_unitProps.CommitProps(home.connMgr.link, UnitProperties.PropertyMask.WHEEL_SETTINGS, out msg), msg);
+
+                    When(() => Opened<SettingsFrm>() != null, () =>
+                        App.Call(Opened<SettingsFrm>(), "btnFirmware_Click", Opened<SettingsFrm>(), EventArgs.Empty));
+                    When(() => Opened<SettingsProgramFirmware>() != null, () =>
+                    {
+                        var fw = Opened<SettingsProgramFirmware>();
+                        listed = App.Field<ComboBox>(fw, "iFirmwareCombo").Text;
+                        build = App.Field<ComboBox>(fw, "iBuildCombo").Text;
+                        App.Field<CheckBox>(fw, "iKeepSettings").Checked = keep;
+                        // The countdown before reconnecting, 55 seconds, is cut short.
+                        typeof(SettingsProgramFirmware).GetField("seconds", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fw, 6);
+                        When(() => App.Field<Label>(fw, "msgBox").Text == "Firmware updated successfully.", () =>
+                        {
+                            current = App.Field<Label>(fw, "lblCurrent").Text;
+                            after = Load(home.connMgr.link);
+                            fw.DialogResult = DialogResult.OK;
+                            Opened<SettingsFrm>().DialogResult = DialogResult.OK;
+                        });
+                        App.Answer(DialogResult.Yes);
+                        App.Call(fw, "btnProgram_Click", fw, EventArgs.Empty);
+                    });
+                    App.Call(main, "buttons_settingsClick", main, EventArgs.Empty);
+
+                    App.Answer(DialogResult.Yes);
+                    App.Call(main, "buttons_disconnectedClick", main, EventArgs.Empty);
+                });
+                App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
+                home.connMgr.stopSearch();
+                return Tuple.Create(listed, build, current, after);
+            }
+        }
+
         [Fact]
         public void AFirmwareFileIsProgrammedAndAfterTheRestartTheUnitRunsItWithItsSettingsKept()
         {
@@ -156,59 +216,68 @@ namespace Tests.Program
             TSSettings.Instance.AppFolderPath = AppFolder(Tuple.Create("fw8421.bin", Firmware8421()));
             using (var unit = new StandIn("FW12", "00:11:22:33:12:12"))
             {
-                Environment.SetEnvironmentVariable("BT_DEVICES", unit.Device);
-                Environment.SetEnvironmentVariable("BT_INQUIRY_MS", "300");
-                using (var home = new HomeFrm())
+                var seen = Program(unit, true);
+                Assert.Equal("fw8421.bin", seen.Item1);
+                Assert.StartsWith("8-4.21", seen.Item2);
+                Assert.Equal("8-4.21", seen.Item3);
+                Assert.Equal("8-4.21", seen.Item4.Firmware.Value.ToString());
+                Assert.Equal(151, seen.Item4.WheelInfo[0].hpa1);
+            }
+        }
+
+        [Fact]
+        public void WithoutKeepSettingsTheUnitRestartsOnItsDefaultSettings()
+        {
+            App.Init();
+            TSSettings.Instance.AppFolderPath = AppFolder(Tuple.Create("fw8421.bin", Firmware8421()));
+            using (var unit = new StandIn("FW12B", "00:11:22:33:12:13"))
+            {
+                var seen = Program(unit, false);
+                Assert.Equal("8-4.21", seen.Item4.Firmware.Value.ToString());
+                Assert.Equal(140, seen.Item4.WheelInfo[0].hpa1);
+            }
+        }
+
+        [Fact]
+        public void FilesFailingTheirCrcOrLengthAreLeftOutAndOnlyBuildsForTheUnitsHardwareAreOffered()
+        {
+            App.Init();
+            byte[] good = Firmware8421();
+            byte[] crc = (byte[])good.Clone();
+            crc[crc.Length - 1] ^= 0xFF;
+            byte[] length = new byte[good.Length + 1];
+            good.CopyTo(length, 0);
+            ushort c = Crc(length, 2, length.Length - 2);
+            length[0] = (byte)c;
+            length[1] = (byte)(c >> 8);
+            byte[] other = FirmwareFile(Image(5000, 0x8300, 0x83FF, 0x841E, 0));
+            string folder = AppFolder(Tuple.Create("good.bin", good), Tuple.Create("crc.bin", crc),
+                                      Tuple.Create("length.bin", length), Tuple.Create("other.bin", other));
+            TSSettings.Instance.AppFolderPath = folder;
+
+            Assert.Contains("File CRC check failed", Assert.ThrowsAny<Exception>(() => new FirmwareFileMerged(folder + "Firmware/crc.bin")).Message);
+            Assert.Contains("File length check failed", Assert.ThrowsAny<Exception>(() => new FirmwareFileMerged(folder + "Firmware/length.bin")).Message);
+
+            using (var unit = new StandIn("FW13", "00:11:22:33:12:14"))
+            using (var home = new HomeFrm())
+            {
+                var link = new Connection(new NulLLogTrace());
+                link.connectTCP(IPAddress.Loopback, unit.Port, false);
+                for (int i = 0; i < 100 && link.State != Connection.ComState.OPEN; i++)
+                    Thread.Sleep(50);
+                MainFrm.m_unitProps = Load(link);
+                using (var fw = new SettingsProgramFirmware())
                 {
-                    home.Show();
-                    string listed = null, build = null, current = null;
-                    UnitProperties after = null;
-                    When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible &&
-                               App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList").Items.Cast<string[]>().Any(r => r[0] == "1online"), () =>
-                    {
-                        var devices = App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList");
-                        devices.SelectedIndex = devices.Items.Cast<string[]>().ToList().FindIndex(r => r[0] == "1online");
-                        App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
-                    });
-                    When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<System.Windows.Forms.Timer>(MainFrm.instance, "wheelTimer").Enabled, () =>
-                    {
-                        var main = (MainFrm)MainFrm.instance;
-                        string msg;
-                        MainFrm.m_unitProps.WheelInfo[0].hpa1 = 151;
-                        Assert.True(MainFrm.m_unitProps.CommitProps(home.connMgr.link, UnitProperties.PropertyMask.WHEEL_SETTINGS, out msg), msg);
-
-                        When(() => Opened<SettingsFrm>() != null, () =>
-                            App.Call(Opened<SettingsFrm>(), "btnFirmware_Click", Opened<SettingsFrm>(), EventArgs.Empty));
-                        When(() => Opened<SettingsProgramFirmware>() != null, () =>
-                        {
-                            var fw = Opened<SettingsProgramFirmware>();
-                            listed = App.Field<ComboBox>(fw, "iFirmwareCombo").Text;
-                            build = App.Field<ComboBox>(fw, "iBuildCombo").Text;
-                            typeof(SettingsProgramFirmware).GetField("seconds", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fw, 6);
-                            When(() => App.Field<Label>(fw, "msgBox").Text == "Firmware updated successfully.", () =>
-                            {
-                                current = App.Field<Label>(fw, "lblCurrent").Text;
-                                after = Load(home.connMgr.link);
-                                fw.DialogResult = DialogResult.OK;
-                                Opened<SettingsFrm>().DialogResult = DialogResult.OK;
-                            });
-                            App.Answer(DialogResult.Yes);
-                            App.Call(fw, "btnProgram_Click", fw, EventArgs.Empty);
-                        });
-                        App.Call(main, "buttons_settingsClick", main, EventArgs.Empty);
-
-                        App.Answer(DialogResult.Yes);
-                        App.Call(main, "buttons_disconnectedClick", main, EventArgs.Empty);
-                    });
-                    App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
-                    home.connMgr.stopSearch();
-
-                    Assert.Equal("fw8421.bin", listed);
-                    Assert.StartsWith("8-4.21", build);
-                    Assert.Equal("8-4.21", current);
-                    Assert.Equal("8-4.21", after.Firmware.Value.ToString());
-                    Assert.Equal(151, after.WheelInfo[0].hpa1);
+                    var files = App.Field<ComboBox>(fw, "iFirmwareCombo");
+                    var builds = App.Field<ComboBox>(fw, "iBuildCombo");
+                    Assert.Equal(new[] { "good.bin", "other.bin" }, files.Items.Cast<string>().OrderBy(n => n));
+                    // The newer file is for other hardware, so the one for this unit is chosen.
+                    Assert.Equal("good.bin", files.Text);
+                    Assert.Equal(1, builds.Items.Count);
+                    files.SelectedItem = "other.bin";
+                    Assert.Equal(0, builds.Items.Count);
                 }
+                link.close();
             }
         }
     }
