@@ -159,6 +159,13 @@ namespace Tests.Program
             App.Init();
             Environment.SetEnvironmentVariable("BT_DEVICES", unit.Device);
             Environment.SetEnvironmentVariable("BT_INQUIRY_MS", "300");
+            // When programming fails, the screen shows its error on the programming thread, where
+            // no cancel from this thread reaches it; the run is then ended instead of left hanging.
+            using (new System.Threading.Timer(delegate
+            {
+                Console.Error.WriteLine("Firmware programming did not end; the test run is stopped.");
+                Environment.Exit(1);
+            }, null, 120000, Timeout.Infinite))
             using (var home = new HomeFrm())
             {
                 home.Show();
