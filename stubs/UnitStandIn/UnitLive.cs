@@ -205,7 +205,7 @@ namespace UnitStandIn
             return Reply(req[1], true, null, 4);
         }
 
-        // [2] event code, [3..11] event data (for maintenance mode: [3] enable, [4] source).
+        // [2] event code, [3..11] event data (for maintenance mode: [3] 0 on, 1 off, [4] source).
         private byte[] InjectEvent(byte[] req)
         {
             lock (Sync)
