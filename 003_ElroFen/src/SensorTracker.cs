@@ -547,6 +547,7 @@ namespace ElroFen
             this.Deactivate += new System.EventHandler(this.SensorTracker_Deactivate);
             this.Activated += new System.EventHandler(this.SensorTracker_Activated);
             this.Resize += new System.EventHandler(this.SensorTracker_Resize);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.SensorTracker_Closing);
             this.panel1.ResumeLayout(false);
             this.panel4.ResumeLayout(false);
             this.pDiagnostic.ResumeLayout(false);
@@ -594,8 +595,12 @@ namespace ElroFen
         /// </summary>
         private void SensorTracker_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
- 
-            STData.stopST();
+            // stopST waits for the packet worker, which may itself be waiting in Invoke for this
+            // thread, so it runs on another thread while this one goes on taking in messages.
+            Thread stopping = new Thread(STData.stopST);
+            stopping.Start();
+            while (!stopping.Join(10))
+                Application.DoEvents();
             Thread.Sleep(100);
             STData.RemovePacketHandler(this.AddRFPacketEvent);
             HomeFrm.instance.connMgr.link.m_callback -= new Connection.ResultCallback(c_m_callback);
