@@ -63,9 +63,9 @@ namespace ElroFen
             tmrCheckConn.Tick += new EventHandler(tmrCheckConn_Tick);
             tmrCheckConn.Interval = 400;
             tmrCheckConn.Enabled = true;
-            // The form's window is made before its controls, as on the handheld: a list whose
-            // window exists before its form's stays outside the form under Mono and is never seen,
-            // and packets that arrive before ShowDialog need the window for Invoke.
+            // The form's window is made before its controls: under Mono a list whose window exists
+            // before its form's stays outside the form and is never seen, and packets that arrive
+            // before ShowDialog need the window for Invoke.
             IntPtr handle = Handle;
             // Screens up to 640 pixels high get the 320 layout; those 641 pixels and above get the
             // 800 layout.
