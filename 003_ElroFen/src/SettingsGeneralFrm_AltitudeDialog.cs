@@ -195,7 +195,7 @@ namespace ElroFen {
 			this.chkAuto.TabIndex = 27;
 			this.chkAuto.Text = "Auto-Adjust";
 			this.chkAuto.Visible = false;
-			this.chkAuto.CheckStateChanged += new System.EventHandler(this.chkAuto_CheckStateChanged);
+			this.chkAuto.CheckedChanged += new System.EventHandler(this.chkAuto_CheckStateChanged);
 			// 
 			// btnOk
 			// 
@@ -388,7 +388,7 @@ namespace ElroFen {
 			this.chkAuto.TabIndex = 27;
 			this.chkAuto.Text = "Auto-Adjust";
 			this.chkAuto.Visible = false;
-			this.chkAuto.CheckStateChanged += new System.EventHandler(this.chkAuto_CheckStateChanged);
+			this.chkAuto.CheckedChanged += new System.EventHandler(this.chkAuto_CheckStateChanged);
 			// 
 			// btnOk
 			// 

@@ -178,7 +178,8 @@ namespace UnitStandIn
 
             atmoCompAuto = true;
             atmosphere = 101;
-            atmoCompSupport = 1;
+            // 2: the user may switch the automatic compensation off and set the pressure.
+            atmoCompSupport = 2;
             bluetoothMode = 0;
             auxModule = 0;
             auxFirmware = 0;

@@ -1,0 +1,269 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BelmeLor;
+using BelmeLor.Controls;
+using ElroFen;
+using ElroFen.Dialogs;
+using Tests.Unit;
+using Xunit;
+
+namespace Tests.Program
+{
+    /// <summary>
+    /// MainFrm's Settings button, the SettingsFrm hub and the vehicle settings screens against the
+    /// unit stand-in.
+    /// </summary>
+    public class VehicleSettingsJobTests
+    {
+        /// <summary>
+        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops
+        /// too); past the time limit every modal form is cancelled instead, so a broken job ends
+        /// the test.
+        /// </summary>
+        static void When(Func<bool> condition, Action act)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(40);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                if (condition())
+                {
+                    timer.Stop();
+                    act();
+                }
+                else if (DateTime.Now > limit)
+                {
+                    timer.Stop();
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f.Modal)
+                            f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+        }
+
+        static T Find<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+        }
+
+        /// <summary>Acts once on the next visible form of type T.</summary>
+        static void On<T>(Action<T> act) where T : Form
+        {
+            When(() => Find<T>() != null, () => act(Find<T>()));
+        }
+
+        static void Click(Form form, string handler)
+        {
+            App.Call(form, handler, form, EventArgs.Empty);
+        }
+
+        static void Press(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        static string Text(Form form, string button)
+        {
+            return App.Field<PPCToolTipButton>(form, button).BtnText;
+        }
+
+        /// <summary>
+        /// Connects to the unit through Home > Vehicle Search, runs <paramref name="connected"/> on
+        /// the main screen, then disconnects.
+        /// </summary>
+        static void Connected(StandIn unit, Action<MainFrm> connected)
+        {
+            App.Init();
+            Environment.SetEnvironmentVariable("BT_DEVICES", unit.Device);
+            Environment.SetEnvironmentVariable("BT_INQUIRY_MS", "300");
+            using (var home = new HomeFrm())
+            {
+                home.Show();
+                When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible && Row(unit) != null && Row(unit)[0] == "1online", () =>
+                {
+                    var list = App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList");
+                    list.SelectedIndex = list.Items.IndexOf(Row(unit));
+                    App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
+                });
+                When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<Timer>(MainFrm.instance, "wheelTimer").Enabled, () =>
+                {
+                    var main = (MainFrm)MainFrm.instance;
+                    connected(main);
+                    App.Answer(DialogResult.Yes);
+                    Click(main, "buttons_disconnectedClick");
+                });
+                App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
+                home.connMgr.stopSearch();
+            }
+        }
+
+        static string[] Row(StandIn unit)
+        {
+            var list = App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList");
+            return list.Items.Cast<string[]>().FirstOrDefault(r => r[2] == unit.Address.Replace(":", ""));
+        }
+
+        /// <summary>
+        /// Opens the hub from the main screen's Settings button, runs <paramref name="inHub"/> on
+        /// it and goes back.
+        /// </summary>
+        static void Hub(MainFrm main, Action<SettingsFrm> inHub)
+        {
+            On<SettingsFrm>(hub =>
+            {
+                inHub(hub);
+                Click(hub, "btnBack_click");
+            });
+            Click(main, "buttons_settingsClick");
+        }
+
+        /// <summary>Opens General settings from the hub, runs the action on it and goes back.</summary>
+        static void General(SettingsFrm hub, Action<SettingsGeneralFrm> act)
+        {
+            On<SettingsGeneralFrm>(gen =>
+            {
+                act(gen);
+                Click(gen, "btnBack_click");
+            });
+            Click(hub, "btnGeneral_Click");
+        }
+
+        /// <summary>The unit's settings as the stand-in now holds them.</summary>
+        static UnitProperties Unit()
+        {
+            var props = new UnitProperties();
+            string msg;
+            Assert.True(props.LoadProps(HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.ALL_SETTINGS, 0, out msg), msg);
+            return props;
+        }
+
+        [Fact]
+        public void WithTheVehicleSettingsProtectedAWrongPasswordIsRefusedAndTheRightOneOpensTheHub()
+        {
+            using (var unit = new StandIn("VS24", "00:11:22:33:24:01"))
+            {
+                TSSettings.Instance.ScreenPassword = "4321";
+                TSSettings.Instance.screenPassEnabled = true;
+                TSSettings.Instance.ScreensProtected = ScreenSecurity.Screens.VEHICLE_SETTINGS_ALL.ToString();
+                bool opened = false, openedOnWrong = true;
+                string before = null, after = null;
+                try
+                {
+                    Connected(unit, main =>
+                    {
+                        var buttons = App.Field<ElroFen.Controls.ButtonsMainFrm>(main, "buttons");
+                        before = App.Field<string>(buttons, "SettingsLockFileString");
+                        When(() => Find<SettingsFrm>() != null, () =>
+                        {
+                            opened = true;
+                            Click(Find<SettingsFrm>(), "btnBack_click");
+                        });
+                        foreach (string password in new[] { "1111", "4321" })
+                        {
+                            On<TextInputDialog>(d =>
+                            {
+                                App.Field<TextBox>(d, "txtResults").Text = password;
+                                Click(d, "btnOk_click");
+                            });
+                            Click(main, "buttons_settingsClick");
+                            if (password == "1111")
+                                openedOnWrong = opened;
+                        }
+                        after = App.Field<string>(buttons, "SettingsLockFileString");
+                    });
+                }
+                finally
+                {
+                    TSSettings.Instance.screenPassEnabled = false;
+                    TSSettings.Instance.ScreensProtected = "";
+                }
+                Assert.Equal("_Locked", before);
+                Assert.False(openedOnWrong);
+                Assert.True(opened);
+                Assert.Equal("_UnLocked", after);
+            }
+        }
+
+        [Fact]
+        public void GeneralSettingsReachTheUnitAndShowAgainWhenTheScreenReopens()
+        {
+            using (var unit = new StandIn("VS25", "00:11:22:33:25:01"))
+            {
+                UnitProperties held = null;
+                string slider = null;
+                string[] shown = null;
+                DateTime clock = DateTime.Today.AddDays(-3).AddHours(9).AddMinutes(30);
+                Connected(unit, main => Hub(main, hub =>
+                {
+                    General(hub, gen =>
+                    {
+                        // On the small layout the keyboard dialog hands the editing to a child of its own.
+                        When(() => Find<TextAZInputDialog>() != null && !App.Field<Timer>(Find<TextAZInputDialog>(), "tmrLaunchChild").Enabled, () =>
+                        {
+                            var keys = Find<TextAZInputDialog>();
+                            App.Field<TextBox>(keys, "txtResults").Text = "";
+                            foreach (char c in "TRUCK25")
+                                App.Call(keys, "LetterButton_Click", new PPCToolTipButton { BtnText = c.ToString() }, EventArgs.Empty);
+                            App.Answer(DialogResult.Yes);
+                            Click(keys, "btnOk_click");
+                        });
+                        Click(gen, "btnName_click");
+
+                        App.Answer(DialogResult.Yes);
+                        On<SettingsGeneralFrm_ClockDialog>(d =>
+                        {
+                            App.Field<DateTimePicker>(d, "dtpDate").Value = clock;
+                            App.Field<DateTimePicker>(d, "dtpTime").Value = clock;
+                            Click(d, "btnOk_Click");
+                        });
+                        Click(gen, "btnClock_click");
+
+                        On<SettingsGeneralFrm_LIntervalDialog>(d => Click(d, "btn30_click"));
+                        Click(gen, "btnLogInterval_click");
+
+                        On<SettingsGeneralFrm_AltitudeDialog>(d =>
+                        {
+                            Press(App.Field<CheckBox>(d, "chkAuto"));
+                            App.Field<VScrollBar>(d, "vScrollBar1").Value = 90 * 5;
+                            Click(d, "btnOK_click");
+                        });
+                        Click(gen, "btnAltitudeComp_click");
+                        slider = Text(gen, "btnAltitudeComp");
+                        On<SettingsGeneralFrm_AltitudeDialog>(d =>
+                        {
+                            On<TextInputDialog>(t =>
+                            {
+                                App.Field<TextBox>(t, "txtResults").Text = "1000";
+                                Click(t, "btnOk_click");
+                            });
+                            Click(d, "btnElevation_Click");
+                            Click(d, "btnOK_click");
+                        });
+                        Click(gen, "btnAltitudeComp_click");
+
+                        On<SettingsGeneralFrm_RelayMode>(d => Click(d, "btnOnL2_Click"));
+                        Click(gen, "btnRelayMode_Click");
+                        Click(gen, "btnAlertNotification_click");
+                        Click(gen, "btnColdFormula_Click");
+                    });
+                    General(hub, gen => shown = new[] { "btnName", "btnClock", "btnLogInterval", "btnAltitudeComp", "btnRelayMode", "btnAlertNotification", "btnColdFormula" }
+                        .Select(b => Text(gen, b)).ToArray());
+                    held = Unit();
+                }));
+                Assert.Equal("TRUCK25", held.Name.Value);
+                Assert.Equal(30, held.LogInterval.Value);
+                Assert.False(held.AtmoCompAuto.Value);
+                // 1000 m is 86.2 kPa; the slider had set 90.
+                Assert.Equal(86, held.Atmosphere.Value);
+                Assert.Equal(2, held.RelayMode.Value);
+                Assert.False(held.DisplayAlertNotifications.Value);
+                Assert.Equal(DataConv.ColdInflFormula.Wet, DataConv.decodeColdFormula(held.ColdConfig.Value));
+                Assert.StartsWith("90 kPa", slider);
+                Assert.Equal(new[] { "TRUCK25", clock.ToShortTimeString() + " " + clock.ToShortDateString(), "30 Minutes", "86 kPa at 1015 m",
+                    "Closed for L2", "Disabled", "Wet" }, shown);
+            }
+        }
+    }
+}
