@@ -1561,6 +1561,7 @@ namespace BelmeLor
                                 this.DisplayAlertNotifications.Value = (rsp.DisplayAlertNotificationEnabled != 0x00);
                                 this.RelayMode.Value = rsp.RelayMode;
                                 this.RFAlertTimeout.Value = rsp.RfAlertTimeout;
+                                this.UserModeVal.Value = rsp.LcdUserMode;
                             }
                             else
                             {
@@ -3200,10 +3201,24 @@ namespace BelmeLor
                         }
                     }
 
-                    // Nothing is written for the display on this path. The block only closes the
-                    // Display unit item that GenerateTaskList listed.
+                    // The display's access level is the only display setting written on this path.
                     if (success && (propMask & UnitProperties.PropertyMask.DISPLAY_SETTINGS) != 0)
                     {
+                        if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY || this.UserModeVal.Changed)
+                        {
+                            if (showProgress)
+                                pg.ProgressControl.UpdateItem(Strings.TSCommon_Display_unit, 0);
+
+                            SetUserModeCmd cmd = new SetUserModeCmd(this.UserModeVal.Value);
+                            GenericRsp rsp = c.sendBlocking(cmd) as GenericRsp;
+                            if (rsp == null)
+                                success = false;
+                            else if (!rsp.Success)
+                                info_nack = true;
+                            else
+                                this.UserModeVal.Changed = false;
+                        }
+
                         if (showProgress)
                         {
                             if (success)

@@ -265,5 +265,61 @@ namespace Tests.Program
                     "Closed for L2", "Disabled", "Wet" }, shown);
             }
         }
+
+        [Fact]
+        public void TheChosenAuxModuleModeReachesTheUnitAndTheDialogReopensOnIt()
+        {
+            using (var unit = new StandIn("VS26", "00:11:22:33:26:01"))
+            {
+                int held = -1, offered = -1;
+                Connected(unit, main => Hub(main, hub =>
+                {
+                    On<SettingsGeneralFrm_AuxMode>(d => Click(d, "btnAUXEnabled0104_Click"));
+                    Click(hub, "btnAuxMode_Click");
+                    On<SettingsGeneralFrm_AuxMode>(d =>
+                    {
+                        offered = d.returnVal;
+                        Click(d, "btnCancel_click");
+                    });
+                    Click(hub, "btnAuxMode_Click");
+                    held = Unit().AuxModuleMode.Value;
+                }));
+                Assert.Equal(4, held);
+                Assert.Equal(4, offered);
+            }
+        }
+
+        [Fact]
+        public void TheChosenDisplayAccessLevelReachesTheUnit()
+        {
+            using (var unit = new StandIn("VS35", "00:11:22:33:35:01"))
+            {
+                int held = -1;
+                Connected(unit, main => Hub(main, hub =>
+                {
+                    On<SettingsDisplayFrm_AccessDialog>(d => Click(d, "btnMonitor_click"));
+                    Click(hub, "btnDisplayAccess_Click");
+                    held = Unit().UserModeVal.Value;
+                }));
+                Assert.Equal(2, held);
+            }
+        }
+
+        [Fact]
+        public void TheNameKeyboardRefusesKeysPastItsLimitAndNoToTheQuestionKeepsItOpen()
+        {
+            App.Init();
+            using (var dlg = new TextAZInputDialog("Unit Name", 20, "VS", "Unit Name", "Are you sure you want to change the unit name as above?"))
+            {
+                foreach (char c in "ABCDEFGHIJKLMNOPQRSTUVWXYZ")
+                    App.Call(dlg, "LetterButton_Click", new PPCToolTipButton { BtnText = c.ToString() }, EventArgs.Empty);
+                Assert.Equal("ABCDEFGHIJKLMNOPQRST", App.Field<TextBox>(dlg, "txtResults").Text);
+
+                App.Answer(DialogResult.No);
+                Click(dlg, "btnOk_click");
+                Assert.Equal(DialogResult.None, dlg.DialogResult);
+                Assert.Equal("", dlg.returnText);
+            }
+        }
     }
 }

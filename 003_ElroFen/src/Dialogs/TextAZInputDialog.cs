@@ -292,6 +292,10 @@ namespace ElroFen.Dialogs
             // this handler too, and its text " " inserts a space at the caret.
             char text2Add = ((PPCToolTipButton)sender).BtnText[0];
 
+            // A key that would make the text longer than sizeLimit is refused.
+            if (typingBox.Text.Length - selLen >= sizeLimit)
+                return;
+
             if (selLen > 0)
             {
                 // This replaces the selection. For example, "abcdef" with start 2 and length 2, on
