@@ -5,7 +5,7 @@
 // (GetDatalogTimestamp 0x47) and streams records in packets after a log download (LogDownload2 0x40)
 // until the last packet, an abort (0x42), any other request or the end of the connection.
 // Records are written every LogIntervalSeconds (--log-interval) from start-up on; once the interval
-// setting is changed (0x29), every interval that setting names.
+// setting is changed (0x29), every interval that setting names, none while it is off.
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -120,7 +120,7 @@ namespace UnitStandIn
 
                 // Records keep to their schedule; one more than an interval late starts it anew.
                 double now = logSince.Elapsed.TotalSeconds;
-                if (now < logDue)
+                if (now < logDue || logPeriod == 0)
                     return;
 
                 LogWrite();

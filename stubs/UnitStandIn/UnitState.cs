@@ -99,7 +99,7 @@ namespace UnitStandIn
         private byte upsChargeHours;
         private byte upsIgnitionHours;
 
-        // Data-log interval code (1..5 = 15, 30, 60, 120, 240 minutes), set by 0x29.
+        // Data-log interval code (0 off, 1..5 = 15, 30, 60, 120, 240 minutes), set by 0x29.
         private byte logIntervalCode;
 
         private Calibration[] cal;
@@ -955,11 +955,11 @@ namespace UnitStandIn
             return Reply(req[1], true, null, 4);
         }
 
-        // [2] interval code 1..5, [3] clear the log. The library never sets the clear flag; the
+        // [2] interval code 0 (off) or 1..5, [3] clear the log. The library never sets the clear flag; the
         // log itself is kept by UnitLog.cs.
         private byte[] SetDatalogParam(byte[] req)
         {
-            if (req[2] < 1 || req[2] > 5)
+            if (req[2] > 5)
                 return Reply(req[1], false, null, 4);
             lock (Sync)
             {
