@@ -78,6 +78,18 @@ namespace Tests.Program
             App.Init();
             Environment.SetEnvironmentVariable("BT_DEVICES", unit.Device);
             Environment.SetEnvironmentVariable("BT_INQUIRY_MS", "300");
+            // A message that no step expects (an error) would wait for ever; past the limit every
+            // modal form is cancelled, over and over, so that the test ends.
+            DateTime limit = DateTime.Now.AddSeconds(90);
+            var watchdog = new Timer { Interval = 500 };
+            watchdog.Tick += delegate
+            {
+                if (DateTime.Now > limit)
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f.Modal)
+                            f.DialogResult = DialogResult.Cancel;
+            };
+            watchdog.Start();
             using (var home = new HomeFrm())
             {
                 home.Show();
@@ -97,6 +109,7 @@ namespace Tests.Program
                 App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
                 home.connMgr.stopSearch();
             }
+            watchdog.Stop();
         }
 
         static string[] Row(StandIn unit)
