@@ -160,6 +160,8 @@ namespace Tests.Program
                 TSSettings.Instance.ScreenPassword = "4321";
                 TSSettings.Instance.screenPassEnabled = true;
                 TSSettings.Instance.ScreensProtected = ScreenSecurity.Screens.VEHICLE_SETTINGS_ALL.ToString();
+                // Locked, as the program starts; another test may have unlocked them.
+                MainFrm.isLocked = true;
                 bool opened = false, openedOnWrong = true;
                 string before = null, after = null;
                 try
@@ -189,6 +191,7 @@ namespace Tests.Program
                 }
                 finally
                 {
+                    TSSettings.Instance.ScreenPassword = "RESET";
                     TSSettings.Instance.screenPassEnabled = false;
                     TSSettings.Instance.ScreensProtected = "";
                 }
