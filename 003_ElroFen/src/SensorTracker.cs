@@ -599,14 +599,18 @@ namespace ElroFen
         /// </summary>
         private void SensorTracker_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // stopST waits for the packet worker, which may itself be waiting in Invoke for this
-            // thread, so it runs on another thread while this one goes on taking in messages.
-            Thread stopping = new Thread(STData.stopST);
+            // stopST and the handler's removal wait for the packet worker, which may itself be
+            // waiting in Invoke for this thread, so they run on another thread while this one goes
+            // on taking in messages.
+            Thread stopping = new Thread(delegate()
+            {
+                STData.stopST();
+                Thread.Sleep(100);
+                STData.RemovePacketHandler(this.AddRFPacketEvent);
+            });
             stopping.Start();
             while (!stopping.Join(10))
                 Application.DoEvents();
-            Thread.Sleep(100);
-            STData.RemovePacketHandler(this.AddRFPacketEvent);
             HomeFrm.instance.connMgr.link.m_callback -= new Connection.ResultCallback(c_m_callback);
             iList_Sensors.doDispose();
             iList_History.doDispose();
