@@ -442,7 +442,8 @@ namespace ElroFen.Dialogs {
         private void AddFolders(TreeNode tn) {
             // Replaces tn's children with its current subfolders from disk. Clearing first keeps
             // repeat calls from duplicating nodes, but it drops any levels already loaded below
-            // those children. Exceptions from Directory.GetDirectories are not caught here.
+            // those children. A folder that goes away while it is read (on this system the
+            // processes under /proc, temporary folders) is left out, and so are its subfolders.
             this.tvFolders.BeginUpdate();
             // this removes the name of the device folder or storage card folder (if anything at all) from the path to create an acceptable
             // string for the directory manager of the PPC - don't worry, tn still gets its original full path!
@@ -450,17 +451,24 @@ namespace ElroFen.Dialogs {
             // Only the root trims to an empty string.
             if (path == "") path = Path.DirectorySeparatorChar.ToString(); // so directory methods can be used after being cleaned
             tn.Nodes.Clear();
-            foreach (string subdir in Directory.GetDirectories(path)) {
-                TreeNode tnFileFolder = new TreeNode();
-                // get the name of the folder, the last part of its path, and add that as the name
-                tnFileFolder.Text = Path.GetFileName(subdir);
-                // Folders with the Temporary attribute get the card icon. All others keep the tree
-                // default, index 0.
-                if ((new DirectoryInfo(subdir).Attributes & FileAttributes.Temporary) == FileAttributes.Temporary) {
-                    tnFileFolder.ImageIndex = 2;
-                    tnFileFolder.SelectedImageIndex = 2;
+            try {
+                foreach (string subdir in Directory.GetDirectories(path)) {
+                    TreeNode tnFileFolder = new TreeNode();
+                    // get the name of the folder, the last part of its path, and add that as the name
+                    tnFileFolder.Text = Path.GetFileName(subdir);
+                    // Folders with the Temporary attribute get the card icon. All others keep the tree
+                    // default, index 0.
+                    try {
+                        if ((new DirectoryInfo(subdir).Attributes & FileAttributes.Temporary) == FileAttributes.Temporary) {
+                            tnFileFolder.ImageIndex = 2;
+                            tnFileFolder.SelectedImageIndex = 2;
+                        }
+                    } catch (IOException) {
+                        continue;
+                    }
+                    tn.Nodes.Add(tnFileFolder);
                 }
-                tn.Nodes.Add(tnFileFolder);
+            } catch (IOException) {
             }
             this.tvFolders.EndUpdate();
         }
