@@ -597,8 +597,13 @@ namespace ElroFen
         /// Stops listening before the packet handler and link callback are removed, and before the
         /// lists they write to are disposed.
         /// </summary>
+        private bool closingST;
         private void SensorTracker_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // The messages taken in below can ask for the close again; the first one goes on.
+            if (closingST)
+                return;
+            closingST = true;
             // stopST and the handler's removal wait for the packet worker, which may itself be
             // waiting in Invoke for this thread, so they run on another thread while this one goes
             // on taking in messages.
