@@ -1,8 +1,13 @@
 /*
  * Stand-in for coredll.dll, the Windows CE system library, built for Mono on Linux.
  * It serves the coredll entries the programs reach:
- *  - FindWindow / SetForegroundWindow (Program.ConfirmOnlyProcess of both programs). No window of
- *    another copy is known here, so FindWindow finds none.
+ *  - FindWindow / SetForegroundWindow (Program.ConfirmOnlyProcess of both programs), on the X display
+ *    that Mono's Windows Forms uses (DISPLAY). FindWindow looks through the top-level windows (a root
+ *    window's child, or the client window inside a window manager's frame, the one with WM_STATE) for
+ *    one whose title (WM_NAME) is lpWindowName, a shown one before a hidden one, and returns its window
+ *    id; NULL when none has it or there is no display. lpClassName is not looked at (both callers pass
+ *    NULL). SetForegroundWindow raises that window and asks the window manager to activate it
+ *    (_NET_ACTIVE_WINDOW); it returns 0 when the window is gone or there is no display.
  *  - CreateEvent, OpenEvent, EventModify, WaitForSingleObject and CloseHandle, the calls that
  *    BelmeLor.Coms.NativeMethods declares for BelmeLor.Coms.EventWaitHandle: real events, named
  *    and unnamed, manual and auto reset, on a pthread mutex and one condition variable per event.
@@ -20,6 +25,8 @@
 #include <stdlib.h>
 #include <string.h>
 #include <time.h>
+#include <X11/Xlib.h>
+#include <X11/Xatom.h>
 
 #define ERROR_FILE_NOT_FOUND    2
 #define ERROR_INVALID_HANDLE    6
@@ -83,14 +90,106 @@ static void release_event(event_t *e)
     }
 }
 
+/* Ignores the errors of a window that goes away while it is looked at. */
+static int ignore_x_error(Display *display, XErrorEvent *error)
+{
+    return 0;
+}
+
+/* Returns the client window in w, found by its WM_STATE as a window manager sets it, or None. */
+static Window client_window(Display *display, Window w, Atom wm_state)
+{
+    Window root, parent, *children = NULL, found = None;
+    unsigned n, i;
+    Atom type = None;
+    int format;
+    unsigned long items, after;
+    unsigned char *data = NULL;
+
+    if (XGetWindowProperty(display, w, wm_state, 0, 0, False, AnyPropertyType, &type, &format, &items, &after, &data) == Success && data != NULL)
+        XFree(data);
+    if (type != None)
+        return w;
+    if (XQueryTree(display, w, &root, &parent, &children, &n))
+    {
+        for (i = 0; i < n && found == None; i++)
+            found = client_window(display, children[i], wm_state);
+        if (children != NULL)
+            XFree(children);
+    }
+    return found;
+}
+
 void *FindWindow(const char *lpClassName, const char *lpWindowName)
 {
-    return NULL;
+    Display *display = XOpenDisplay(NULL);
+    Window root, parent, *children = NULL, w, shown = None, hidden = None;
+    XErrorHandler previous;
+    XWindowAttributes attributes;
+    unsigned n;
+    char *name;
+    Atom wm_state;
+
+    if (display == NULL)
+        return NULL;
+    previous = XSetErrorHandler(ignore_x_error);
+    wm_state = XInternAtom(display, "WM_STATE", False);
+    if (XQueryTree(display, DefaultRootWindow(display), &root, &parent, &children, &n))
+    {
+        /* The children come bottom first, so the window on top is looked at first. */
+        while (n-- > 0 && shown == None)
+        {
+            if ((w = client_window(display, children[n], wm_state)) == None)
+                w = children[n];
+            name = NULL;
+            if (XFetchName(display, w, &name) && name != NULL && lpWindowName != NULL && strcmp(name, lpWindowName) == 0
+                && XGetWindowAttributes(display, w, &attributes))
+            {
+                if (attributes.map_state == IsViewable)
+                    shown = w;
+                else if (hidden == None)
+                    hidden = w;
+            }
+            if (name != NULL)
+                XFree(name);
+        }
+        if (children != NULL)
+            XFree(children);
+    }
+    XSync(display, False);
+    XSetErrorHandler(previous);
+    XCloseDisplay(display);
+    return (void *)(shown != None ? shown : hidden);
 }
 
 int SetForegroundWindow(void *hWnd)
 {
-    return 1;
+    Display *display = XOpenDisplay(NULL);
+    XErrorHandler previous;
+    XWindowAttributes attributes;
+    XEvent event;
+    int found;
+
+    if (display == NULL)
+        return 0;
+    previous = XSetErrorHandler(ignore_x_error);
+    found = XGetWindowAttributes(display, (Window)hWnd, &attributes);
+    if (found)
+    {
+        XRaiseWindow(display, (Window)hWnd);
+        memset(&event, 0, sizeof event);
+        event.xclient.type = ClientMessage;
+        event.xclient.window = (Window)hWnd;
+        event.xclient.message_type = XInternAtom(display, "_NET_ACTIVE_WINDOW", False);
+        event.xclient.format = 32;
+        event.xclient.data.l[0] = 1;    /* asked by an application */
+        event.xclient.data.l[1] = CurrentTime;
+        XSendEvent(display, DefaultRootWindow(display), False, SubstructureRedirectMask | SubstructureNotifyMask, &event);
+    }
+    XSync(display, False);
+    XSetErrorHandler(previous);
+    XCloseDisplay(display);
+    return found;
 }
 
 void *CreateEvent(void *lpEventAttributes, int bManualReset, int bInitialState, const char *lpName)

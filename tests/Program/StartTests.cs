@@ -23,6 +23,20 @@ namespace Tests.Program
         }
 
         [Fact]
+        public void ASecondCopyFindsTheShownWindowByItsTitleAndNoneForAnotherTitle()
+        {
+            App.Init();
+            Type program = App.Exe.GetType("ElroFen.Program");
+            using (var home = new HomeFrm())
+            {
+                home.Show();
+                Application.DoEvents();
+                Assert.False((bool)program.GetMethod("ConfirmOnlyProcess").Invoke(null, null));
+                Assert.Equal(IntPtr.Zero, program.GetMethod("FindWindow").Invoke(null, new object[] { null, "No Such Window" }));
+            }
+        }
+
+        [Fact]
         public void ExitAsksAndOnlyYesCloses()
         {
             App.Init();
