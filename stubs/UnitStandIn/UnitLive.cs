@@ -17,7 +17,7 @@ namespace UnitStandIn
         private const int SwingingWheel = 2;
 
         // What a sensor last sent: whether one is heard at all, its transmission count, the
-        // seconds since, and its pressure and temperature bytes.
+        // whole minutes since, and its pressure and temperature bytes.
         private struct Reading
         {
             public bool Heard;
@@ -92,7 +92,7 @@ namespace UnitStandIn
             double heard = count * interval - offset;
             r.Heard = true;
             r.TxCount = (ushort)(count + 1);
-            r.Age = (ushort)(now - heard);
+            r.Age = (ushort)((now - heard) / 60);
 
             double centre, swing, cycle;
             if (position == SwingingWheel)
@@ -147,7 +147,7 @@ namespace UnitStandIn
 
         // [2..7] six positions (0xFF unused). The reply holds a 16-byte record per position from
         // [2], in request order: [0..2] sensor id, [3] wheel flags, [4] pressure, [5] temperature,
-        // [6..7] transmissions, [8..9] seconds since the last, [11] alerts, [12] sensor status,
+        // [6..7] transmissions, [8..9] minutes since the last, [11] alerts, [12] sensor status,
         // [13] battery (tenths of a volt), [14] state (1 heard), [15] RSSI (dBm = 0.438x - 140).
         // A position without a heard sensor gets an empty record.
         private byte[] GetSensorData(byte[] req)

@@ -144,7 +144,7 @@ namespace UnitStandIn
             double heard = count * interval;
             r.Heard = true;
             r.TxCount = (ushort)(count + 1);
-            r.Age = (ushort)(now - heard);
+            r.Age = (ushort)((now - heard) / 60);
             r.Pressure = (byte)Math.Round(s.Pressure + 3 * Math.Sin(2 * Math.PI * heard / 70 + s.Sid % 7));
             r.Temperature = (byte)Math.Round(60 + 10 * (1 - Math.Exp(-heard / 900)));
             return r;

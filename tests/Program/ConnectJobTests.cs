@@ -254,6 +254,7 @@ namespace Tests.Program
                 var viewed = new System.Collections.Generic.List<wheelControl.RTDViewingState>();
                 int wheels = 0, drawn = 0, level = -1;
                 string sensor = null, press = null, alert = null, expectedSensor = null, expectedPress = null;
+                string[] ages = null;
                 Search(home, unit, main =>
                 {
                     UnitProperties props = MainFrm.m_unitProps;
@@ -282,6 +283,8 @@ namespace Tests.Program
                     expectedSensor = props.WheelInfo[0].sid;
                     press = Field<Label>("lblRTDPress").Text;
                     expectedPress = DataConv.ByteToPSI(props.WheelRTD[0].press) + " PSI";
+                    // Each sensor was heard within the last few seconds: under a minute.
+                    ages = Enumerable.Range(0, wheels).Select(i => { main.DisplaySelectedWheelData(true, i); return Field<Label>("lblRTDAge").Text; }).ToArray();
 
                     string msg;
                     props.WheelInfo[2].hpa1 = props.WheelInfo[2].hpa2 = 60;
@@ -300,6 +303,7 @@ namespace Tests.Program
                 Assert.Contains(wheelControl.RTDViewingState.Cold_Pressure, viewed);
                 Assert.Equal(expectedSensor, sensor);
                 Assert.Equal(expectedPress, press);
+                Assert.All(ages, a => Assert.Equal("Age: recently synchronized", a));
                 Assert.Equal(3, level);
                 Assert.Equal("Max L2", alert);
                 home.connMgr.stopSearch();
