@@ -402,14 +402,15 @@ namespace ElroFen
                 string[] allSettingsFiles = Directory.GetFiles(TSSettings.Instance.XMLSettingsPath, "*.tsxml");
                 for (int i = 0; i < allSettingsFiles.Length; i++)
                 {
-                    // If any existing file already contains the base name, the last of those files
-                    // in sorted order is extended instead of being overwritten.
-                    if (allSettingsFiles[i].Contains(uniqueFileName))
+                    // If any existing file's name (without its folder, whatever the separator) starts
+                    // with the base name, the last of those files in sorted order is extended instead
+                    // of being overwritten.
+                    if (Path.GetFileName(allSettingsFiles[i]).StartsWith(Path.GetFileName(uniqueFileName)))
                     {
                         List<string> allFilesWithUniqueName = new List<string>();
                         for (int j = 0; j < allSettingsFiles.Length; j++)
                         {
-                            if (allSettingsFiles[j].Contains(uniqueFileName))
+                            if (Path.GetFileName(allSettingsFiles[j]).StartsWith(Path.GetFileName(uniqueFileName)))
                                 allFilesWithUniqueName.Add(allSettingsFiles[j]);
                         }
                         allFilesWithUniqueName.Sort();

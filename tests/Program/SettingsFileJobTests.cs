@@ -54,7 +54,9 @@ namespace Tests.Program
         public void ASavedSettingsFileLoadsBackTheUnitsNameAndThreshold()
         {
             App.Init();
-            TSSettings.Instance.XMLSettingsPath = Folder();
+            // Ending in a backslash, as the folder browser leaves it.
+            string folder = Folder();
+            TSSettings.Instance.XMLSettingsPath = folder.TrimEnd(Path.DirectorySeparatorChar) + "\\";
             using (var unit = new StandIn("TRUCK8", "00:11:22:33:44:68"))
             using (var home = new HomeFrm())
             {
@@ -70,10 +72,15 @@ namespace Tests.Program
                 {
                     App.Call(main, "populateFields");
 
-                    OnForm<SettingsImportExportDialog>(d => d.DialogResult = DialogResult.Yes);
-                    var saved = App.Answer(DialogResult.OK);
-                    App.Call(main, "btnSaveSettings_Click", main, EventArgs.Empty);
-                    Assert.Contains("have been saved to", saved());
+                    for (int n = 0; n < 2; n++)
+                    {
+                        OnForm<SettingsImportExportDialog>(d => d.DialogResult = DialogResult.Yes);
+                        var saved = App.Answer(DialogResult.OK);
+                        App.Call(main, "btnSaveSettings_Click", main, EventArgs.Empty);
+                        Assert.Contains("have been saved to", saved());
+                    }
+                    // A second save on the same day is added beside the first, not over it.
+                    Assert.Equal(2, Directory.GetFiles(folder, "*.tsxml").Length);
 
                     string msg;
                     MainFrm.m_unitProps.Name.Value = "OTHER";

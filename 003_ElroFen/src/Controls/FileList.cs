@@ -198,9 +198,9 @@ namespace ElroFen.Controls
 			{
 				// Draw file name and date/time of the download
 				fileName = (string)((object[])Items[j])[0];
-				// Keeps only the part after the last backslash. A path without one is kept whole,
-				// because LastIndexOf gives -1. For example, "A\b.txt" becomes "b.txt".
-				fileName = fileName.Substring(fileName.LastIndexOf('\\') + 1, fileName.Length - fileName.LastIndexOf('\\') - 1);
+				// Keeps only the name without its folder, e.g. "b.txt"; the system may separate
+				// them with '/' rather than a backslash.
+				fileName = System.IO.Path.GetFileName(fileName);
 				// Download timestamp
 				downloadTime = (string)((object[])Items[j])[1];
 
