@@ -235,14 +235,22 @@ namespace Tests.Program
         {
             OnMainScreen("WH29", "00:11:22:33:29:01", (main, c) =>
             {
-                int original = MainFrm.m_unitProps.WheelInfo[2].hpa1, high = 0, temperature = 0;
+                int original = MainFrm.m_unitProps.WheelInfo[2].hpa1, high = 0, temperature = 0, kept = 0;
                 bool shown = false;
+                string[] levels = null, opened = null;
                 WheelSettings(main, w => WheelList(w, l =>
                 {
                     On<SettingsWheelCalibrationFrm>(cal =>
                     {
-                        // The pressure's L1 handle dragged 20 pixels up.
+                        // Manual > L1 Max Pressure and L2 Max Temperature start at the levels the sliders
+                        // show, and OK as the pressure's opened keeps its level.
                         var press = App.Field<PTSlider>(cal, "pressSlider1");
+                        var temp = App.Field<PTSlider>(cal, "tempSlider1");
+                        levels = new[] { App.Call(press, "displayVal", press.LimitHigh).ToString(), App.Call(temp, "displayVal", temp.LimitHigh2).ToString() };
+                        opened = new[] { Opened(cal, 1, "btnOk_click"), Opened(cal, 7, "btnCancel_Click") };
+                        kept = press.LimitHigh;
+
+                        // The pressure's L1 handle dragged 20 pixels up.
                         Point[] label = App.Field<Point[]>(press, "yHighLabel");
                         var at = new Point(press.Width - 5, (label[0].Y + label[3].Y) / 2);
                         Mouse(press, "OnMouseDown", at);
@@ -262,6 +270,8 @@ namespace Tests.Program
                     Click(l, "btnApply_Click");
                     Click(l, "btnBack_click");
                 }));
+                Assert.Equal(levels, opened);
+                Assert.Equal(original, kept);
                 Assert.True(high > original);
                 Assert.True(shown);
                 UnitProperties unit = Load(c);
@@ -269,6 +279,19 @@ namespace Tests.Program
                 Assert.Equal(temperature, unit.WheelInfo[2].hta1);
                 Assert.Equal(60, (int)DataConv.intToDEGC(unit.WheelInfo[2].hta1));
             });
+        }
+
+        /// <summary>Opens the Manual menu's entry and closes it with the button, unedited; returns its starting text.</summary>
+        static string Opened(SettingsWheelCalibrationFrm cal, int item, string button)
+        {
+            string text = null;
+            On<TextInputDialog>(d =>
+            {
+                text = App.Field<TextBox>(d, "txtResults").Text;
+                Click(d, button);
+            });
+            App.Field<ContextMenu>(cal, "mnuContext").MenuItems[item].PerformClick();
+            return text;
         }
 
         static void Mouse(Control c, string handler, Point at)

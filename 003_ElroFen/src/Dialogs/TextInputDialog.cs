@@ -41,8 +41,11 @@ namespace ElroFen.Dialogs
         /// <summary>
         /// maxLength counts the digits or characters typed; a minus sign, allowed only when min is
         /// below zero, is not counted. For FOUR_OCTET it is ignored and the box holds a whole
-        /// address. unitFlag is the caller's kPa or Celsius flag and only names the units of the
-        /// pressure and temperature modes. The password modes never put initialText in the box.
+        /// address. unitFlag is the caller's kPa or Celsius flag and names the units of the pressure
+        /// and temperature modes. In PRESSURE_1BIT6KPA initialText is the raw pressure (1 bit = 6 kPa)
+        /// and in TEMPERATURE the raw temperature byte; each starts the box converted to those units
+        /// by DataConv, as the callers convert min and max and the slider shows its value. The
+        /// password modes never put initialText in the box.
         /// </summary>
         public TextInputDialog(String title, int maxLength, Restriction_mode mode, bool unitFlag, int min, int max, String initialText)
         {
@@ -51,6 +54,10 @@ namespace ElroFen.Dialogs
             this.unitFlag = unitFlag;
             minL = min;
             maxL = max;
+            if (opMode == Restriction_mode.PRESSURE_1BIT6KPA)
+                initialText = ((int)(unitFlag ? DataConv.intToKPA(int.Parse(initialText)) : DataConv.intToPSI(int.Parse(initialText)))).ToString();
+            else if (opMode == Restriction_mode.TEMPERATURE)
+                initialText = ((int)(unitFlag ? DataConv.intToDEGC(int.Parse(initialText)) : DataConv.intToDEGF(int.Parse(initialText)))).ToString();
             returnText = initialText;
 
             lblTitle.Text = title;
