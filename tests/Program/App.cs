@@ -23,11 +23,16 @@ namespace Tests.Program
 
         /// <summary>
         /// Also takes in what an earlier test's Application.Exit left queued, so that it can't end
-        /// this test's first dialog.
+        /// this test's first dialog, and stops the timers of a main screen that an earlier test
+        /// disposed: the program stops them when it disconnects, and left running they would poll
+        /// this test's unit from a screen that is gone.
         /// </summary>
         public static void Init()
         {
             Application.DoEvents();
+            if (ElroFen.MainFrm.instance != null && ElroFen.MainFrm.instance.IsDisposed)
+                foreach (string timer in new[] { "wheelTimer", "clockUpdateOnMinutes" })
+                    Field<Timer>(ElroFen.MainFrm.instance, timer).Enabled = false;
         }
 
         /// <summary>
