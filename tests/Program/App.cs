@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -33,6 +34,44 @@ namespace Tests.Program
             if (ElroFen.MainFrm.instance != null && ElroFen.MainFrm.instance.IsDisposed)
                 foreach (string timer in new[] { "wheelTimer", "clockUpdateOnMinutes" })
                     Field<Timer>(ElroFen.MainFrm.instance, timer).Enabled = false;
+        }
+
+        /// <summary>
+        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops
+        /// too); past the time limit every modal form is cancelled instead, so a broken job ends the test.
+        /// </summary>
+        public static void When(Func<bool> condition, Action act, int seconds = 40)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(seconds);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                if (condition())
+                {
+                    timer.Stop();
+                    act();
+                }
+                else if (DateTime.Now > limit)
+                {
+                    timer.Stop();
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f.Modal)
+                            f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>The visible form of type T opened last, or null.</summary>
+        public static T Shown<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+        }
+
+        /// <summary>Acts once on the next visible form of type T.</summary>
+        public static void On<T>(Action<T> act) where T : Form
+        {
+            When(() => Shown<T>() != null, () => act(Shown<T>()));
         }
 
         /// <summary>

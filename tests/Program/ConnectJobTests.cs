@@ -28,32 +28,6 @@ namespace Tests.Program
             return home;
         }
 
-        /// <summary>
-        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops too);
-        /// past the time limit every modal form is cancelled instead, so a broken job ends the test.
-        /// </summary>
-        static void When(Func<bool> condition, Action act)
-        {
-            DateTime limit = DateTime.Now.AddSeconds(40);
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                if (condition())
-                {
-                    timer.Stop();
-                    act();
-                }
-                else if (DateTime.Now > limit)
-                {
-                    timer.Stop();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.Modal)
-                            f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
-        }
-
         static ElroFen.Controls.deviceList Devices
         {
             get { return App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList"); }
@@ -91,13 +65,13 @@ namespace Tests.Program
         static string[] Search(HomeFrm home, StandIn unit, Action<MainFrm> connected)
         {
             string[] listed = null;
-            When(() => Row(unit.Address) != null && Row(unit.Address)[0] == "1online", () =>
+            App.When(() => Row(unit.Address) != null && Row(unit.Address)[0] == "1online", () =>
             {
                 listed = (string[])Row(unit.Address).Clone();
                 Select(unit.Address);
                 App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
             });
-            When(() => MainFrm.instance != null && MainFrm.instance.Visible && Field<Timer>("wheelTimer").Enabled,
+            App.When(() => MainFrm.instance != null && MainFrm.instance.Visible && Field<Timer>("wheelTimer").Enabled,
                 () => connected((MainFrm)MainFrm.instance));
             App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
             return listed;
@@ -172,14 +146,14 @@ namespace Tests.Program
             {
                 home.connMgr.addConnectedDeviceToXML("CJ12B", "001122331202");
                 string state = null;
-                When(() => Row("001122331202") != null, () =>
+                App.When(() => Row("001122331202") != null, () =>
                 {
                     state = Row("001122331202")[0];
                     Select("001122331202");
                     App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
                 });
                 Func<string> asked = null;
-                When(() => MainFrm.instance != null && MainFrm.instance.Visible, () => asked = App.Answer(DialogResult.No));
+                App.When(() => MainFrm.instance != null && MainFrm.instance.Visible, () => asked = App.Answer(DialogResult.No));
                 App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
                 Assert.Equal("3offline", state);
                 Assert.Contains("Several connection attempts have been made.", asked());
@@ -196,7 +170,7 @@ namespace Tests.Program
                 home.connMgr.addConnectedDeviceToXML("CJ13", "001122331301");
                 string asked = null;
                 bool gone = false;
-                When(() => Row("001122331301") != null, () =>
+                App.When(() => Row("001122331301") != null, () =>
                 {
                     Select("001122331301");
                     var answer = App.Answer(DialogResult.Yes);
@@ -370,7 +344,7 @@ namespace Tests.Program
                     Environment.SetEnvironmentVariable("BT_DEVICES", again.Device);
                     unit.Dispose();
                     Poll(main);
-                    When(() => Field<Timer>("wheelTimer").Enabled, () =>
+                    App.When(() => Field<Timer>("wheelTimer").Enabled, () =>
                     {
                         back = home.connMgr.BT_IsConnected() && Field<Label>("lblName").Text == "CJ23";
                         again.Dispose();

@@ -110,30 +110,10 @@ namespace Tests.Program
 
         // ---- driving the program ----
 
-        /// <summary>
-        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops
-        /// too); past the time limit every modal form is cancelled instead, so a broken job ends the test.
-        /// </summary>
+        /// <summary>App.When with the longer time limit that the programming and restart take.</summary>
         static void When(Func<bool> condition, Action act)
         {
-            DateTime limit = DateTime.Now.AddSeconds(60);
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                if (condition())
-                {
-                    timer.Stop();
-                    act();
-                }
-                else if (DateTime.Now > limit)
-                {
-                    timer.Stop();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.Modal)
-                            f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
+            App.When(condition, act, 60);
         }
 
         static T Opened<T>() where T : Form

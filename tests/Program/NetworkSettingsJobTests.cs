@@ -28,55 +28,18 @@ namespace Tests.Program
         }
 
         /// <summary>
-        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops
-        /// too); past the time limit every modal form is cancelled instead, so a broken job ends the test.
-        /// </summary>
-        static void When(Func<bool> condition, Action act)
-        {
-            DateTime limit = DateTime.Now.AddSeconds(40);
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                if (condition())
-                {
-                    timer.Stop();
-                    act();
-                }
-                else if (DateTime.Now > limit)
-                {
-                    timer.Stop();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.Modal)
-                            f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
-        }
-
-        static T Shown<T>() where T : Form
-        {
-            return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
-        }
-
-        /// <summary>Acts once on the next visible form of type T.</summary>
-        static void OnForm<T>(Action<T> act) where T : Form
-        {
-            When(() => Shown<T>() != null, () => act(Shown<T>()));
-        }
-
-        /// <summary>
         /// Home > Vehicle Search > Connect; <paramref name="connected"/> runs on the main screen with the
         /// unit loaded and disconnects.
         /// </summary>
         static void Search(HomeFrm home, StandIn unit, Action<MainFrm> connected)
         {
-            When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible
+            App.When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible
                 && App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList").Items.Cast<string[]>().Any(r => r[0] == "1online"), () =>
             {
                 App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList").SelectedIndex = 0;
                 App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
             });
-            When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<Timer>(MainFrm.instance, "wheelTimer").Enabled,
+            App.When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<Timer>(MainFrm.instance, "wheelTimer").Enabled,
                 () => connected((MainFrm)MainFrm.instance));
             App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
             home.connMgr.stopSearch();
@@ -91,14 +54,14 @@ namespace Tests.Program
         /// <summary>The main screen's Settings button; <paramref name="act"/> runs on the hub and leaves it.</summary>
         static void Settings(MainFrm main, Action<SettingsFrm> act)
         {
-            OnForm<SettingsFrm>(act);
+            App.On<SettingsFrm>(act);
             App.Call(main, "buttons_settingsClick", main, EventArgs.Empty);
         }
 
         /// <summary>A hub button; <paramref name="act"/> runs on the screen it opens and closes it.</summary>
         static void Open<T>(SettingsFrm hub, string button, Action<T> act) where T : Form
         {
-            OnForm<T>(act);
+            App.On<T>(act);
             App.Call(hub, button, hub, EventArgs.Empty);
         }
 
@@ -110,7 +73,7 @@ namespace Tests.Program
         /// <summary>Presses a screen's button and enters the text in the number or address pad it opens.</summary>
         static void Enter(Form screen, string button, string text)
         {
-            OnForm<TextInputDialog>(d =>
+            App.On<TextInputDialog>(d =>
             {
                 App.Field<TextBox>(d, "txtResults").Text = text;
                 App.Call(d, "btnOk_click", d, EventArgs.Empty);
@@ -121,7 +84,7 @@ namespace Tests.Program
         /// <summary>Presses a screen's button and types the text on the letter pad it opens.</summary>
         static void Type(Form screen, string button, string text)
         {
-            OnForm<TextAZInputDialog>(d =>
+            App.On<TextAZInputDialog>(d =>
             {
                 App.Field<TextBox>(d, "txtResults").Text = text;
                 App.Call(d, "btnOk_click", d, EventArgs.Empty);
@@ -168,7 +131,7 @@ namespace Tests.Program
                     {
                         Open<SettingsNetworkFrm_NWProperties>(hub, "btnEthernet_Click", nw =>
                         {
-                            OnForm<TextInputDialog>(d =>
+                            App.On<TextInputDialog>(d =>
                             {
                                 var box = App.Field<TextBox>(d, "txtResults");
                                 box.Text = "10.1.2.256";
@@ -366,7 +329,7 @@ namespace Tests.Program
                     {
                         Open<SettingsNetworkRegistrationDialog>(hub, "btnRegistration_Click", reg =>
                         {
-                            OnForm<SettingsNetworkRegistrationFrm_RegMode>(m => Press(m, "btnRegNAlerts_click"));
+                            App.On<SettingsNetworkRegistrationFrm_RegMode>(m => Press(m, "btnRegNAlerts_click"));
                             Press(reg, "btnRegMode_click");
                             chosen = Texts(reg, "btnRegMode")[0];
                             enabled = App.Field<PPCToolTipButton>(reg, "btnPort").Enabled && App.Field<PPCToolTipButton>(reg, "btnServerAddress").Enabled;

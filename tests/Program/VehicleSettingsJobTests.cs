@@ -16,44 +16,6 @@ namespace Tests.Program
     /// </summary>
     public class VehicleSettingsJobTests
     {
-        /// <summary>
-        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops
-        /// too); past the time limit every modal form is cancelled instead, so a broken job ends
-        /// the test.
-        /// </summary>
-        static void When(Func<bool> condition, Action act)
-        {
-            DateTime limit = DateTime.Now.AddSeconds(40);
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                if (condition())
-                {
-                    timer.Stop();
-                    act();
-                }
-                else if (DateTime.Now > limit)
-                {
-                    timer.Stop();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.Modal)
-                            f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
-        }
-
-        static T Find<T>() where T : Form
-        {
-            return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
-        }
-
-        /// <summary>Acts once on the next visible form of type T.</summary>
-        static void On<T>(Action<T> act) where T : Form
-        {
-            When(() => Find<T>() != null, () => act(Find<T>()));
-        }
-
         static void Click(Form form, string handler)
         {
             App.Call(form, handler, form, EventArgs.Empty);
@@ -93,13 +55,13 @@ namespace Tests.Program
             using (var home = new HomeFrm())
             {
                 home.Show();
-                When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible && Row(unit) != null && Row(unit)[0] == "1online", () =>
+                App.When(() => MainFrm.btChooser != null && MainFrm.btChooser.Visible && Row(unit) != null && Row(unit)[0] == "1online", () =>
                 {
                     var list = App.Field<ElroFen.Controls.deviceList>(MainFrm.btChooser, "devList");
                     list.SelectedIndex = list.Items.IndexOf(Row(unit));
                     App.Call(MainFrm.btChooser, "btnConnect_Click", MainFrm.btChooser, EventArgs.Empty);
                 });
-                When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<Timer>(MainFrm.instance, "wheelTimer").Enabled, () =>
+                App.When(() => MainFrm.instance != null && MainFrm.instance.Visible && App.Field<Timer>(MainFrm.instance, "wheelTimer").Enabled, () =>
                 {
                     var main = (MainFrm)MainFrm.instance;
                     connected(main);
@@ -124,7 +86,7 @@ namespace Tests.Program
         /// </summary>
         static void Hub(MainFrm main, Action<SettingsFrm> inHub)
         {
-            On<SettingsFrm>(hub =>
+            App.On<SettingsFrm>(hub =>
             {
                 inHub(hub);
                 Click(hub, "btnBack_click");
@@ -135,7 +97,7 @@ namespace Tests.Program
         /// <summary>Opens General settings from the hub, runs the action on it and goes back.</summary>
         static void General(SettingsFrm hub, Action<SettingsGeneralFrm> act)
         {
-            On<SettingsGeneralFrm>(gen =>
+            App.On<SettingsGeneralFrm>(gen =>
             {
                 act(gen);
                 Click(gen, "btnBack_click");
@@ -170,14 +132,14 @@ namespace Tests.Program
                     {
                         var buttons = App.Field<ElroFen.Controls.ButtonsMainFrm>(main, "buttons");
                         before = App.Field<string>(buttons, "SettingsLockFileString");
-                        When(() => Find<SettingsFrm>() != null, () =>
+                        App.When(() => App.Shown<SettingsFrm>() != null, () =>
                         {
                             opened = true;
-                            Click(Find<SettingsFrm>(), "btnBack_click");
+                            Click(App.Shown<SettingsFrm>(), "btnBack_click");
                         });
                         foreach (string password in new[] { "1111", "4321" })
                         {
-                            On<TextInputDialog>(d =>
+                            App.On<TextInputDialog>(d =>
                             {
                                 App.Field<TextBox>(d, "txtResults").Text = password;
                                 Click(d, "btnOk_click");
@@ -216,9 +178,9 @@ namespace Tests.Program
                     General(hub, gen =>
                     {
                         // On the small layout the keyboard dialog hands the editing to a child of its own.
-                        When(() => Find<TextAZInputDialog>() != null && !App.Field<Timer>(Find<TextAZInputDialog>(), "tmrLaunchChild").Enabled, () =>
+                        App.When(() => App.Shown<TextAZInputDialog>() != null && !App.Field<Timer>(App.Shown<TextAZInputDialog>(), "tmrLaunchChild").Enabled, () =>
                         {
-                            var keys = Find<TextAZInputDialog>();
+                            var keys = App.Shown<TextAZInputDialog>();
                             App.Field<TextBox>(keys, "txtResults").Text = "";
                             foreach (char c in "TRUCK25")
                                 App.Call(keys, "LetterButton_Click", new PPCToolTipButton { BtnText = c.ToString() }, EventArgs.Empty);
@@ -228,7 +190,7 @@ namespace Tests.Program
                         Click(gen, "btnName_click");
 
                         App.Answer(DialogResult.Yes);
-                        On<SettingsGeneralFrm_ClockDialog>(d =>
+                        App.On<SettingsGeneralFrm_ClockDialog>(d =>
                         {
                             App.Field<DateTimePicker>(d, "dtpDate").Value = clock;
                             App.Field<DateTimePicker>(d, "dtpTime").Value = clock;
@@ -236,10 +198,10 @@ namespace Tests.Program
                         });
                         Click(gen, "btnClock_click");
 
-                        On<SettingsGeneralFrm_LIntervalDialog>(d => Click(d, "btn30_click"));
+                        App.On<SettingsGeneralFrm_LIntervalDialog>(d => Click(d, "btn30_click"));
                         Click(gen, "btnLogInterval_click");
 
-                        On<SettingsGeneralFrm_AltitudeDialog>(d =>
+                        App.On<SettingsGeneralFrm_AltitudeDialog>(d =>
                         {
                             Press(App.Field<CheckBox>(d, "chkAuto"));
                             App.Field<VScrollBar>(d, "vScrollBar1").Value = 90 * 5;
@@ -247,9 +209,9 @@ namespace Tests.Program
                         });
                         Click(gen, "btnAltitudeComp_click");
                         slider = Text(gen, "btnAltitudeComp");
-                        On<SettingsGeneralFrm_AltitudeDialog>(d =>
+                        App.On<SettingsGeneralFrm_AltitudeDialog>(d =>
                         {
-                            On<TextInputDialog>(t =>
+                            App.On<TextInputDialog>(t =>
                             {
                                 App.Field<TextBox>(t, "txtResults").Text = "1000";
                                 Click(t, "btnOk_click");
@@ -259,7 +221,7 @@ namespace Tests.Program
                         });
                         Click(gen, "btnAltitudeComp_click");
 
-                        On<SettingsGeneralFrm_RelayMode>(d => Click(d, "btnOnL2_Click"));
+                        App.On<SettingsGeneralFrm_RelayMode>(d => Click(d, "btnOnL2_Click"));
                         Click(gen, "btnRelayMode_Click");
                         Click(gen, "btnAlertNotification_click");
                         Click(gen, "btnColdFormula_Click");
@@ -290,9 +252,9 @@ namespace Tests.Program
                 int held = -1, offered = -1;
                 Connected(unit, main => Hub(main, hub =>
                 {
-                    On<SettingsGeneralFrm_AuxMode>(d => Click(d, "btnAUXEnabled0104_Click"));
+                    App.On<SettingsGeneralFrm_AuxMode>(d => Click(d, "btnAUXEnabled0104_Click"));
                     Click(hub, "btnAuxMode_Click");
-                    On<SettingsGeneralFrm_AuxMode>(d =>
+                    App.On<SettingsGeneralFrm_AuxMode>(d =>
                     {
                         offered = d.returnVal;
                         Click(d, "btnCancel_click");
@@ -313,7 +275,7 @@ namespace Tests.Program
                 int held = -1;
                 Connected(unit, main => Hub(main, hub =>
                 {
-                    On<SettingsDisplayFrm_AccessDialog>(d => Click(d, "btnMonitor_click"));
+                    App.On<SettingsDisplayFrm_AccessDialog>(d => Click(d, "btnMonitor_click"));
                     Click(hub, "btnDisplayAccess_Click");
                     held = Unit().UserModeVal.Value;
                 }));

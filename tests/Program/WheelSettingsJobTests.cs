@@ -22,32 +22,6 @@ namespace Tests.Program
     /// </summary>
     public class WheelSettingsJobTests
     {
-        /// <summary>
-        /// Acts once when the condition holds, on a timer of this thread (so inside the modal loops too);
-        /// past the time limit every modal form is cancelled instead, so a broken job ends the test.
-        /// </summary>
-        static void When(Func<bool> condition, Action act)
-        {
-            DateTime limit = DateTime.Now.AddSeconds(40);
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                if (condition())
-                {
-                    timer.Stop();
-                    act();
-                }
-                else if (DateTime.Now > limit)
-                {
-                    timer.Stop();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.Modal)
-                            f.DialogResult = DialogResult.Cancel;
-                }
-            };
-            timer.Start();
-        }
-
         static T Open<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
@@ -56,7 +30,7 @@ namespace Tests.Program
         /// <summary>Acts once on the next visible form of type T.</summary>
         static void On<T>(Action<T> act) where T : Form
         {
-            When(() => Open<T>() != null, () => act(Open<T>()));
+            App.When(() => Open<T>() != null, () => act(Open<T>()));
         }
 
         static void Click(Form form, string handler)
@@ -309,7 +283,7 @@ namespace Tests.Program
             On<SettingsWheel_TemplateMode>(m =>
             {
                 Func<BelmeLor.TSForm> dialog = () => (BelmeLor.TSForm)Open<SettingsWheel_NumericTemplateDialog>() ?? Open<SettingsWheel_TemplateDialog>();
-                When(() => dialog() != null, () =>
+                App.When(() => dialog() != null, () =>
                 {
                     BelmeLor.TSForm d = dialog();
                     if (d is SettingsWheel_NumericTemplateDialog)
