@@ -249,12 +249,14 @@ namespace BelmeLor.Controls
         private void calcLinePositions(PaintEventArgs pe)
         {
             //this is just here to center the text
+            if (textLines == null)
+                textLines = new string[0];
             textLeftPositions = new int[textLines.Length];
             textTopPositions = new int[textLines.Length];
 
             // One height, measured on the whole caption, is shared by every line, so all lines use
             // the same pitch.
-            textHeight = pe.Graphics.MeasureString(BtnText, btnFont).ToSize().Height;
+            textHeight = pe.Graphics.MeasureString(BtnText ?? "", btnFont).ToSize().Height;
             Size curSize;
 
             for (int i = 0; i < textLines.Length; i++)
