@@ -122,6 +122,7 @@ namespace ElroFen.Controls
                 // ".bmp" names are mapped to ".png" so either extension finds the same resource. A
                 // null value throws here.
                 this.strImgDn = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -137,6 +138,7 @@ namespace ElroFen.Controls
             {
                 // Same ".bmp" to ".png" mapping as StrImgDn.
                 this.strImgUp = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -152,6 +154,7 @@ namespace ElroFen.Controls
             {
                 // Same ".bmp" to ".png" mapping as StrImgDn.
                 this.strImgDisabled = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -167,6 +170,7 @@ namespace ElroFen.Controls
             {
                 // Together with StrImg2Dn, a non-empty name here enables the click cycle.
                 this.strImg1Dn = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -182,6 +186,7 @@ namespace ElroFen.Controls
             set
             {
                 this.strImg1Up = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -197,6 +202,7 @@ namespace ElroFen.Controls
             set
             {
                 this.strImg1Disabled = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -213,6 +219,7 @@ namespace ElroFen.Controls
             {
                 // Together with StrImg1Dn, a non-empty name here enables the click cycle.
                 this.strImg2Dn = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
 
         }
@@ -229,6 +236,7 @@ namespace ElroFen.Controls
             set
             {
                 this.strImg2Up = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
 
         }
@@ -245,6 +253,7 @@ namespace ElroFen.Controls
             set
             {
                 this.strImg2Disabled = value.Replace(".bmp", ".png");
+                doneImageLoad = false;
             }
         }
 
@@ -394,11 +403,12 @@ namespace ElroFen.Controls
                 {
                     bmp2Dis = new Bitmap(assembly.GetManifestResourceStream(strPath + strImg2Disabled));
                 }
-                // The replacement image needs only a non-null name.
-                if (strImgReplaceWith != null)
-                {
-                    bmpReplace = new Bitmap(assembly.GetManifestResourceStream(strPath + strImgReplaceWith));
-                }
+                doneImageLoad = true;
+            }
+            // The replacement image needs only a non-null name.
+            if (strImgReplaceWith != null && bmpReplace == null)
+            {
+                bmpReplace = new Bitmap(assembly.GetManifestResourceStream(strPath + strImgReplaceWith));
             }
 
             // A button without a disabled image keeps its normal look, as PPCToolTipButton does.
@@ -548,6 +558,11 @@ namespace ElroFen.Controls
             imgReplaced = true;
             // Stored with the same ".bmp" to ".png" mapping and read on a later paint.
             strImgReplaceWith = strNewImg.Replace(".bmp", ".png");
+            if (bmpReplace != null)
+            {
+                bmpReplace.Dispose();
+            }
+            bmpReplace = null;
             this.Invalidate();
         }
 
