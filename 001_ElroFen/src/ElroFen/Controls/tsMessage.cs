@@ -220,8 +220,9 @@ namespace ElroFen.Controls
                     button2.StrImgDn = button1.StrImgDn = "37_150";
                     button2.StrImgUp = button1.StrImgUp = "37_150";
                     button2.StrImgDisabled = button1.StrImgDisabled = "37_150";
-                    button1.Location = new System.Drawing.Point(this.Width / 2 - button1.Width - (int)(12 * rSize), button1.Location.Y);
-                    button2.Location = new System.Drawing.Point(this.Width / 2 + (int)(12 * rSize), button2.Location.Y);
+                    this.Width = Math.Max(this.Width, this.Width - pnlForeground.Width + 2 * (button1.Width + (int)(12 * rSize)));
+                    button1.Location = new System.Drawing.Point(pnlForeground.Width / 2 - button1.Width - (int)(12 * rSize), button1.Location.Y);
+                    button2.Location = new System.Drawing.Point(pnlForeground.Width / 2 + (int)(12 * rSize), button2.Location.Y);
                 }
                 else
                 {
@@ -229,10 +230,11 @@ namespace ElroFen.Controls
                     button2.StrImgDn = button1.StrImgDn = "37_100";
                     button2.StrImgUp = button1.StrImgUp = "37_100";
                     button2.StrImgDisabled = button1.StrImgDisabled = "37_100";
-                    // With a 220 px form, the buttons land at 0 and 120. This leaves a 20 px gap
-                    // around the centre line.
-                    button1.Location = new System.Drawing.Point(this.Width / 2 - button1.Width - (int)(10 * rSize), button1.Location.Y);
-                    button2.Location = new System.Drawing.Point(this.Width / 2 + (int)(10 * rSize), button2.Location.Y);
+                    // The pair sits either side of the panel centre with a 20 px gap; the form
+                    // widens when the pair and its gaps would not fit.
+                    this.Width = Math.Max(this.Width, this.Width - pnlForeground.Width + 2 * (button1.Width + (int)(10 * rSize)));
+                    button1.Location = new System.Drawing.Point(pnlForeground.Width / 2 - button1.Width - (int)(10 * rSize), button1.Location.Y);
+                    button2.Location = new System.Drawing.Point(pnlForeground.Width / 2 + (int)(10 * rSize), button2.Location.Y);
                 }
 
                 button3.Visible = false;
