@@ -45,7 +45,10 @@ namespace ElroFen
         {
             // Does nothing when no TSForm is open.
             if (formStack.Count > 0)
-                formStack[formStack.Count - 1].Invoke((Delegate)doCascadeClose); //requires something on form stack - that something should always be BelmeLor
+            {
+                TSForm top = formStack[formStack.Count - 1];
+                top.Invoke((Delegate)new CascadeClose(top.cascadeClose)); //requires something on form stack - that something should always be BelmeLor
+            }
         }
         /// <summary>
         /// Hides Form.ShowDialog rather than overriding it. Only calls through a TSForm reference
@@ -79,7 +82,8 @@ namespace ElroFen
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
-            doDispose(Controls);
+            if (!e.Cancel)
+                doDispose(Controls);
         }
         void doDispose(Control.ControlCollection iControls)
         {
