@@ -103,7 +103,7 @@ namespace BelmeLor
             {
                 // The !iValid test runs first, so Equals is never called before the first
                 // assignment.
-                if ((!iValid) || (!iData.Equals(value)))
+                if ((!iValid) || (!Object.Equals(iData, value)))
                 {
                     iData = value;
                     Update();
@@ -214,7 +214,7 @@ namespace BelmeLor
             {
                 // Equal text counts as unchanged even when it comes from a different string
                 // instance.
-                if ((!iValid) || (iData.CompareTo(value) != 0))
+                if ((!iValid) || (String.Compare(iData, value) != 0))
                 {
                     iData = value;
                     Update();
