@@ -99,9 +99,8 @@ namespace BelmeLor.Coms.Command
 		/// </summary>
 		public int EventCount
 		{
-			// This returns the slot count given to the constructor. The count read from bytes 1
-			// and 2 is kept in iEventCount.
-			get { return iLPP; }
+			// This returns the count read from bytes 1 and 2, which is kept in iEventCount.
+			get { return iEventCount; }
 		}
 
 		/// <summary>
