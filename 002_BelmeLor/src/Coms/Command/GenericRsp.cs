@@ -31,6 +31,7 @@ namespace BelmeLor.Coms.Command
                 rlen = 4;
             else
                 rlen = 2;
+            rlength = rlen;
         }
 
         /// <summary>
