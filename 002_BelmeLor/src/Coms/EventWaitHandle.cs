@@ -34,7 +34,7 @@ namespace BelmeLor.Coms
       : this(NativeMethods.CreateEvent(IntPtr.Zero, mode == EventResetMode.ManualReset, initialState, name)) { }
 
     /// <summary>
-    /// createdNew is true when an event with this name already existed.
+    /// createdNew is true when the event was newly created, false when one with this name already existed.
     /// </summary>
     public EventWaitHandle(bool initialState, EventResetMode mode, String name, out bool createdNew)
     {
@@ -45,7 +45,7 @@ namespace BelmeLor.Coms
       }
       // This must run straight after CreateEvent, before any other native call can overwrite the
       // last error.
-      createdNew = Marshal.GetLastWin32Error() == 183; // ERROR_ALREADY_EXISTS
+      createdNew = Marshal.GetLastWin32Error() != 183; // ERROR_ALREADY_EXISTS
       Handle = ptr;
     }
 
