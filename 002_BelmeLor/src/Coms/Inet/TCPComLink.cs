@@ -401,6 +401,7 @@ namespace BelmeLor.Coms.Inet
 			// The offset is saved and zeroed so that each flush read waits only 100 ms, not 2100
 			// ms.
 			int toff = TimeoutOffset;
+			int tout = iTimeout;
 			
 			TimeoutOffset = 0;
 			
@@ -409,8 +410,8 @@ namespace BelmeLor.Coms.Inet
 				// Flush until there's nothing left,
 				// protected with a short receive timeout
 				iTimeout = 100;
-				// iTimeout stays at 100 after the flush, so later Send and Receive calls use 100
-				// plus the offset until SetTimeout(ms) is called again.
+				// iTimeout is restored after the flush, so later Send and Receive calls use the
+				// caller's timeout plus the offset.
 				SetTimeout();
 
 				try
@@ -419,7 +420,7 @@ namespace BelmeLor.Coms.Inet
 					{
 						// The loop ends when a read times out, and that exception is swallowed, or
 						// when the peer closes the connection.
-						recvbytes = iSocket.Receive(buffer, SocketFlags.Partial);
+						recvbytes = iSocket.Receive(buffer, SocketFlags.None);
 						if (recvbytes > 0)
 						{
 							flushed += recvbytes;
@@ -435,6 +436,7 @@ namespace BelmeLor.Coms.Inet
 
 			// The offset is restored even when the loop ended through an exception.
 			TimeoutOffset = toff;
+			iTimeout = tout;
 			return flushed;
 		}
 
