@@ -267,6 +267,7 @@ namespace BelmeLor
         public bool AutoReconnect { get; set; }
 
         private Queue<ComCommand> m_cmdQueue;
+        private readonly object m_queueLock = new object();
         EventWaitHandle m_cmdEnqueued;
         Thread m_workerThread;
 
@@ -326,8 +327,11 @@ namespace BelmeLor
             {
                 if (m_state != ComState.CLOSED)
                 {
-                    foreach(var c in cmd)
-                        m_cmdQueue.Enqueue(c);
+                    lock (m_queueLock)
+                    {
+                        foreach(var c in cmd)
+                            m_cmdQueue.Enqueue(c);
+                    }
                     m_cmdEnqueued.Set();
                 }
             }
@@ -341,7 +345,10 @@ namespace BelmeLor
             {
                 if (m_state != ComState.CLOSED)
                 {
-                    m_cmdQueue.Enqueue(cmd);
+                    lock (m_queueLock)
+                    {
+                        m_cmdQueue.Enqueue(cmd);
+                    }
                    m_cmdEnqueued.Set();
                 }
             }
@@ -392,7 +399,11 @@ namespace BelmeLor
 
                     // Only one command is outstanding at a time. ExpectedResponses never holds
                     // more than the one just taken.
-                    ComCommand cmd = (ComCommand)m_cmdQueue.Dequeue();
+                    ComCommand cmd;
+                    lock (m_queueLock)
+                    {
+                        cmd = (ComCommand)m_cmdQueue.Dequeue();
+                    }
                     if (cmd != null)
                     {
                         // A framed command throws, which ends the worker and closes the connection
@@ -642,23 +653,26 @@ namespace BelmeLor
                             // The retried command goes back to the head of the queue, reset to
                             // PENDING, ahead of everything queued after it, so command order is
                             // kept.
-                            Queue<ComCommand> new_queue = new Queue<ComCommand>();
-                            while (ExpectedResponses.Count != 0)
+                            lock (m_queueLock)
                             {
-                                cmd = (ComCommand)ExpectedResponses.Dequeue();
-                                cmd.State = ComCommand.CmdState.PENDING;
-                                new_queue.Enqueue(cmd);
-                            }
-                            while (m_cmdQueue.Count != 0)
-                            {
-                                cmd=m_cmdQueue.Dequeue();
-
-                                if (cmd != null)
+                                Queue<ComCommand> new_queue = new Queue<ComCommand>();
+                                while (ExpectedResponses.Count != 0)
                                 {
+                                    cmd = (ComCommand)ExpectedResponses.Dequeue();
+                                    cmd.State = ComCommand.CmdState.PENDING;
                                     new_queue.Enqueue(cmd);
                                 }
+                                while (m_cmdQueue.Count != 0)
+                                {
+                                    cmd=m_cmdQueue.Dequeue();
+
+                                    if (cmd != null)
+                                    {
+                                        new_queue.Enqueue(cmd);
+                                    }
+                                }
+                                m_cmdQueue = new_queue;
                             }
-                            m_cmdQueue = new_queue;
                             // Flushing the link drops any partial reply before the command is sent
                             // again.
                             m_link.Flush();
@@ -697,7 +711,10 @@ namespace BelmeLor
                             }
                             while (m_cmdQueue.Count > 0)
                             {
-                                cmd = m_cmdQueue.Dequeue();
+                                lock (m_queueLock)
+                                {
+                                    cmd = m_cmdQueue.Dequeue();
+                                }
                                 if (cmd != null)
                                 {
                                     cmd.State = ComCommand.CmdState.FAILED;
@@ -740,7 +757,11 @@ namespace BelmeLor
                 // Commands still queued are failed and released without any listener call.
                 while (m_cmdQueue.Count > 0)
                 {
-                    ComCommand cmd = m_cmdQueue.Dequeue();
+                    ComCommand cmd;
+                    lock (m_queueLock)
+                    {
+                        cmd = m_cmdQueue.Dequeue();
+                    }
                     if (cmd != null)
                     {
                         cmd.State = ComCommand.CmdState.FAILED;
