@@ -189,7 +189,7 @@ namespace BelmeLor.Controls
 		public string StrImgDn
 		{
 			get { return strImgDn; }
-			set { strImgDn = value.Replace(".bmp", ".png"); }
+			set { strImgDn = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -199,7 +199,7 @@ namespace BelmeLor.Controls
 		public string StrImgUp
 		{
 			get { return strImgUp; }
-			set { strImgUp = value.Replace(".bmp", ".png"); }
+			set { strImgUp = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -212,7 +212,7 @@ namespace BelmeLor.Controls
 		public string StrImgDisabled
 		{
 			get { return strImgDisabled; }
-			set { strImgDisabled = value.Replace(".bmp", ".png"); }
+			set { strImgDisabled = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -222,7 +222,7 @@ namespace BelmeLor.Controls
 		public string StrImg1Dn
 		{
 			get { return strImg1Dn; }
-			set { strImg1Dn = value.Replace(".bmp", ".png"); }
+			set { strImg1Dn = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -232,7 +232,7 @@ namespace BelmeLor.Controls
 		public string StrImg1Up
 		{
 			get { return strImg1Up; }
-			set { strImg1Up = value.Replace(".bmp", ".png"); }
+			set { strImg1Up = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -245,7 +245,7 @@ namespace BelmeLor.Controls
 		public string StrImg1Disabled
 		{
 			get { return strImg1Disabled; }
-			set { strImg1Disabled = value.Replace(".bmp", ".png"); }
+			set { strImg1Disabled = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -255,7 +255,7 @@ namespace BelmeLor.Controls
 		public string StrImg2Dn
 		{
 			get { return strImg2Dn; }
-			set { strImg2Dn = value.Replace(".bmp", ".png"); }
+			set { strImg2Dn = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -265,7 +265,7 @@ namespace BelmeLor.Controls
 		public string StrImg2Up
 		{
 			get { return strImg2Up; }
-			set { strImg2Up = value.Replace(".bmp", ".png"); }
+			set { strImg2Up = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		/// <summary>
@@ -278,7 +278,7 @@ namespace BelmeLor.Controls
 		public string StrImg2Disabled
 		{
 			get { return strImg2Disabled; }
-			set { strImg2Disabled = value.Replace(".bmp", ".png"); }
+			set { strImg2Disabled = value.Replace(".bmp", ".png"); doneImageLoad = false; }
 		}
 
 		public string noteCaption = null;
@@ -369,9 +369,11 @@ namespace BelmeLor.Controls
 				if ((strImg2Disabled != null) && (strImg2Disabled != ""))
 					bmp2Dis = new Bitmap(currAssembly.GetManifestResourceStream(strPath + strImg2Disabled));
 
-				if (strImgReplaceWith != null)
-					bmpReplace = new Bitmap(currAssembly.GetManifestResourceStream(strPath + strImgReplaceWith));
+				doneImageLoad = true;
 			}
+
+			if ((strImgReplaceWith != null) && (bmpReplace == null))
+				bmpReplace = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(strPath + strImgReplaceWith));
 
 			if (Enabled)
 			{
@@ -434,8 +436,10 @@ namespace BelmeLor.Controls
 			{
 				if (toggleState == 1)
 				{
-					pe.Graphics.DrawImage(bmpDis, new Rectangle(0, 0, Width, Height),
-						new Rectangle(0, 0, bmpDis.Width, bmpDis.Height), GraphicsUnit.Pixel);
+					Bitmap dis = bmpDis != null ? bmpDis : bmpDn;
+					if (dis != null)
+						pe.Graphics.DrawImage(dis, new Rectangle(0, 0, Width, Height),
+							new Rectangle(0, 0, dis.Width, dis.Height), GraphicsUnit.Pixel);
 				}
 				if (toggleState == 2)
 				{
@@ -477,6 +481,9 @@ namespace BelmeLor.Controls
 		public void replaceImg(String strNewImg)
 		{
 			imgReplaced = true;
+			if (bmpReplace != null)
+				bmpReplace.Dispose();
+			bmpReplace = null;
 			strImgReplaceWith = strNewImg.Replace(".bmp", ".png");
 			Invalidate();
 		}
