@@ -200,12 +200,16 @@ namespace BelmeLor.Controls
         private void calcLinePositions(PaintEventArgs pe)
         {
 
+            if (textLines == null)
+            {
+                textLines = new string[0];
+            }
             textLeftPositions = new int[textLines.Length];
             textTopPositions = new int[textLines.Length];
 
             // Height of one line. The whole string is measured here, and 'æ' does not break a
             // line.
-            textHeight = pe.Graphics.MeasureString(BtnText, btnFont).ToSize().Height;
+            textHeight = pe.Graphics.MeasureString(BtnText ?? "", btnFont).ToSize().Height;
 
             for (int i = 0; i < textLines.Length; ++i)
             {
