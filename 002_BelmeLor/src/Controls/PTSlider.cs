@@ -438,6 +438,10 @@ namespace BelmeLor.Controls
 			// Start drawing
 				BufferGraphics.FillRectangle(brBG, new System.Drawing.Rectangle(0, 0, this.Width, this.Height));
          }
+         else
+         {
+				BufferGraphics.Clear(BackColor);
+         }
 			Pen penBar = new Pen(Color.Black, resizeConstant);
 
 			try
@@ -635,7 +639,7 @@ namespace BelmeLor.Controls
 			Cleanup();
 
 			// Create the frame backbuffer
-			this.BackBuffer = new System.Drawing.Bitmap(this.Width, this.Height);
+			this.BackBuffer = new System.Drawing.Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height));
 			this.BufferGraphics = Graphics.FromImage(this.BackBuffer);
 
 			brBG = new SolidBrush(BackColor);
@@ -1019,7 +1023,15 @@ namespace BelmeLor.Controls
 		protected override void OnHandleDestroyed(EventArgs e)
 		{
 			Cleanup();
+			initialized = false;
 			base.OnHandleDestroyed(e);
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			if (!initialized)
+				this.initializeVariables();
+			base.OnHandleCreated(e);
 		}
 
 		protected override void OnResize(EventArgs e)
