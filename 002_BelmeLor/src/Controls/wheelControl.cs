@@ -702,9 +702,9 @@ namespace BelmeLor.Controls
         public void changeWheelTemplate(WHTemplate in_wht, bool[] enabledWheels)
         {
             this.showShapesInWheels = TSSettings.Instance.ShowWHShapes;
-            if (whSelected.Length != wht.Wheels.Length)
+            if (whSelected.Length != in_wht.Wheels.Length)
             {
-                whSelected = new bool[wht.Wheels.Length];
+                whSelected = new bool[in_wht.Wheels.Length];
             }
             
             // Label fonts are sized for the old template's label count and the control's height.
@@ -796,8 +796,18 @@ namespace BelmeLor.Controls
             // the control's size afterwards so that clicks keep matching the screen.
             this.workingWidth = rect.Width;
             this.workingHeight = rect.Height;
+            Bitmap screenBuffer = BackBuffer;
+            Graphics screenGFX = bGFX;
+            BackBuffer = new Bitmap(rect.Width, rect.Height);
+            bGFX = Graphics.FromImage(BackBuffer);
             PaintEventArgs pea = new PaintEventArgs(g, rect);
+            g.TranslateTransform(rect.X, rect.Y);
             OnPaint(pea);
+            g.TranslateTransform(-rect.X, -rect.Y);
+            bGFX.Dispose();
+            BackBuffer.Dispose();
+            BackBuffer = screenBuffer;
+            bGFX = screenGFX;
             this.workingWidth = Width;
             this.workingHeight = Height;
         }
@@ -1811,6 +1821,7 @@ namespace BelmeLor.Controls
             // This runs after the working size is updated, so the buffer below is rebuilt at the
             // new size.
             Cleanup(true);
+            loadImagesFromWHT();
 
             // No buffer is created at zero width or height, because Bitmap rejects zero sizes.
             if (workingWidth != 0 && workingHeight != 0)
