@@ -832,7 +832,7 @@ namespace BelmeLor
 
         public static float ST_PSIToUInt(float val)
         {
-            return val / 0.14503f;
+            return (float)(val / 0.07251500338315964);
         }
 
         public static float ST_uintToDEGC(int val)
@@ -896,7 +896,7 @@ namespace BelmeLor
 
         public static int KPAToInt(int val)
         {
-            return (val / 2);
+            return (val / 6);
         }
 
         public static int PSIToInt(int val)
