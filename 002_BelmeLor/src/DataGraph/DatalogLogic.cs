@@ -40,7 +40,7 @@ namespace BelmeLor.DataGraph
                     if (iSource[count_start].Internal)
                     {
                         sum_temperature -= iSource[count_start].MaxTemperature;
-                        int_interalcount++;
+                        int_interalcount--;
                     }
 
                     count_start++;
@@ -51,6 +51,7 @@ namespace BelmeLor.DataGraph
                 if (iSource[i].Internal)
                 {
                     sum_temperature += iSource[i].MaxTemperature;
+                    int_interalcount++;
                 }
 
                 sds_new[i] = new DataLogCore.SensorDataSource();
@@ -61,7 +62,7 @@ namespace BelmeLor.DataGraph
                 {
                     // Temperature is set only on Internal samples. Other entries keep the default
                     // value.
-                    sds_new[i].MaxTemperature = (int)(sum_temperature / (1 + i - int_interalcount));
+                    sds_new[i].MaxTemperature = (int)(sum_temperature / int_interalcount);
                 }
                 sds_new[i].Internal = iSource[i].Internal;
                 sds_new[i].Resume = iSource[i].Resume;
@@ -737,7 +738,7 @@ namespace BelmeLor.DataGraph
                         }
                         else if (moEnds.Count > 0)
                         {
-                            if (startTime - endTime < 3600)
+                            if (startTime - moEnds[moEnds.Count - 1] < 3600)
                                 moEnds[moEnds.Count - 1] = endTime;
                             
                             events = 0;
