@@ -940,7 +940,7 @@ namespace BelmeLor
                                                 // non-legacy records.
                                                 iDataSource.WheelData[sensorRef].SensorData[tmpData].ColdPressure = (byte)DataConv.calcColdInfl(g_formula, iDataSource.WheelData[sensorRef].SensorData[tmpData].MinPressure, iDataSource.WheelData[sensorRef].SensorData[tmpData].MaxTemperature, g_temp);
                                                 iDataSource.WheelData[sensorRef].SensorData[tmpData].MaxPressureLimit = iDataLog.Cache[recordOffset + 6];
-                                                if ((iDataLog.Cache[recordOffset + 15] & 0x01) == 0x01)
+                                                if (isMinPressureLimitAvailable)
                                                 {
                                                     iDataSource.WheelData[sensorRef].SensorData[tmpData].MinPressureLimit = iDataLog.Cache[recordOffset + 7];
                                                     iDataSource.WheelData[sensorRef].SensorData[tmpData].ColdPressureLimit = (byte)DataConv.CorrelatePressure(g_formula,
