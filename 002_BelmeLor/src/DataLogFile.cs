@@ -124,7 +124,8 @@ namespace BelmeLor
                         }
                         finally
                         {
-                            iDataLog.ReleaseCache();
+                            if (iDataLog.LogInfo.version != CUR_LOG_VERSION)
+                                iDataLog.ReleaseCache();
                         }
                     }
                                         
@@ -330,6 +331,7 @@ namespace BelmeLor
         {
             bool result = false;
             byte[] buf = new byte[5];
+            if (iDataLog.Cache == null) return result;
             iFilePath = path;
             using (FileStream fstream = OpenStreamWithTimeout(path, FileMode.Create, FileAccess.Write, FileShare.Read, 5000))
             {
