@@ -719,8 +719,8 @@ namespace BelmeLor
 				long image_len = image_size(i);
 
 				// Offset and length are added as long, so two 32-bit values cannot wrap. The end
-				// of an image must fall strictly before the end of the file.
-				if (image_off == UInt32.MaxValue || (image_off + image_len) >= image.Length)
+				// of an image must not pass the end of the file.
+				if (image_off == UInt32.MaxValue || (image_off + image_len) > image.Length)
 					throw new Exception("Image " + i.ToString() + " has invalid offset/length value: " + filepath);
 
 				if (image_len < IMG_MIN_SIZE)
