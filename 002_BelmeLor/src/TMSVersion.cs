@@ -129,7 +129,7 @@ namespace BelmeLor
     {
       TMSVersion t = obj as TMSVersion;
 
-      if (t != null)
+      if ((object)t != null)
         return t.Short == Short;
 
       return base.Equals(obj);
