@@ -42,7 +42,8 @@ namespace BelmeLor
             {
                 // This runs on the thread of the form at the top of the stack. It does nothing
                 // when no TSForm is open.
-                formStack[formStack.Count - 1].Invoke(doCascadeClose);
+                TSForm top = formStack[formStack.Count - 1];
+                top.Invoke(new CascadeClose(top.cascadeClose));
             }
 		}
 
