@@ -55,6 +55,7 @@ namespace BelmeLor
         public Coms.MessageDefs.TSProxy.RESULT Connect(IPAddress address, int port, uint targetID, string owner, string client, int timeoutcomp, System.Net.IWebProxy wsProxy, byte[] token)
         {
             connectTCP(address, port, false);
+            TimeoutComp = timeoutcomp;
             return SetupTunnel(targetID, owner, client, timeoutcomp, token);
         }
 
