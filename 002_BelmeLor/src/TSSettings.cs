@@ -139,9 +139,9 @@ namespace BelmeLor
 						if (strUnits != "")
 						{
 							// do the boolean inversion
-							regSet.setValue("isMeters", strUnits[0] == '0' ? "true" : "false");
-							regSet.setValue("isKPA", strUnits[1] == '0' ? "true" : "false");
-							regSet.setValue("isCelsius", strUnits[2] == '0' ? "true" : "false");
+							regSet.setValue("isMeters", strUnits[0] == '0' ? true.ToString() : false.ToString());
+							regSet.setValue("isKPA", strUnits[1] == '0' ? true.ToString() : false.ToString());
+							regSet.setValue("isCelsius", strUnits[2] == '0' ? true.ToString() : false.ToString());
 						}
 					}
 				}
@@ -474,6 +474,14 @@ namespace BelmeLor
 			{
 				if(screenPassword =="")
 				{
+					screenPassword = appSettings.getValue("SID");
+					if(screenPassword != "" && screenPassword.IndexOf("0x") != 0) // is in Base64 so convert it first
+					{
+						screenPassword = DataConv.B64toString(screenPassword);
+					}
+				}
+				if(screenPassword =="")
+				{
 					screenPassword = "0x1";
 				}
 				screenPassword = screenPassword.Substring(0, 3 ) + value;
@@ -505,6 +513,14 @@ namespace BelmeLor
 			}
 			set
 			{
+				if(screenPassword =="")
+				{
+					screenPassword = appSettings.getValue("SID");
+					if(screenPassword != "" && screenPassword.IndexOf("0x") != 0) // is in Base64 so convert it first
+					{
+						screenPassword = DataConv.B64toString(screenPassword);
+					}
+				}
 				if(screenPassword =="")
 				{
 					screenPassword = "0x0RESET";
