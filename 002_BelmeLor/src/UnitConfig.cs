@@ -86,12 +86,12 @@ namespace BelmeLor
 			actProps.UnitSettingsActive.DispSettingsActive.DisplayAlertEnabled = initValue;
 			actProps.UnitSettingsActive.DispSettingsActive.DisplayContrast = initValue;
 			// The array length follows TemplateSize, so slot i belongs to template i.
-			actProps.VehicleSettingsActive = new UnitConfigActiveVehicleSettingsActive[uProps.TemplateSize.Length];
+			actProps.VehicleSettingsActive = new UnitConfigActiveVehicleSettingsActive[uProps.TemplateSize == null ? 0 : uProps.TemplateSize.Length];
 			if(uProps.TemplateSize != null)
 			{
 				for(int i = 0; i < uProps.TemplateSize.Length; i++)
 				{
-					if(uProps.TemplateSize[i].Value > 0)
+					if(uProps.TemplateSize[i] != null && uProps.TemplateSize[i].Value > 0)
 					{
 						actProps.VehicleSettingsActive[i] = new UnitConfigActiveVehicleSettingsActive();
 						// There is one wheel entry per wheel position; a template size of 6 gives
@@ -158,9 +158,10 @@ namespace BelmeLor
 			actProps.UnitSettingsActive.DispSettingsActive = new DisplaySettingsActive();
 			actProps.UnitSettingsActive.DispSettingsActive.DisplayAlertEnabled = (uProps.DisplayAlertNotifications.Changed || overrideChanged);
 			actProps.UnitSettingsActive.DispSettingsActive.DisplayContrast = (uProps.ColdConfig.Changed || overrideChanged);
-			actProps.VehicleSettingsActive = new UnitConfigActiveVehicleSettingsActive[uProps.TemplateSize.Length];
+			actProps.VehicleSettingsActive = new UnitConfigActiveVehicleSettingsActive[uProps.TemplateSize == null ? 0 : uProps.TemplateSize.Length];
 			if(uProps.TemplateSize != null)
 			{
+				int w = 0;
 				for(int i = 0; i < uProps.TemplateSize.Length; i++)
 				{
 					// A null or zero-size template leaves its slot null.
@@ -176,14 +177,14 @@ namespace BelmeLor
 							for(int j = 0; j < uProps.TemplateSize[i].Value; j++)
 							{
 								actProps.VehicleSettingsActive[i].WheelSettingsActive[j] = new WheelSettingsActive();
-								// WheelInfo is indexed by wheel position only, so every template
-								// reads the same entries from 0 up. WheelInfo must hold at least
-								// as many entries as the largest template size.
-								actProps.VehicleSettingsActive[i].WheelSettingsActive[j].AlertLevelChanged = (uProps.WheelInfo[j].AlertChanged || overrideChanged);
-								actProps.VehicleSettingsActive[i].WheelSettingsActive[j].WIDChanged = (uProps.WheelInfo[j].WIDChanged || overrideChanged);
-								actProps.VehicleSettingsActive[i].WheelSettingsActive[j].RFAlertChanged = (uProps.WheelInfo[j].RFAChanged || overrideChanged);
-								tChanged = (tChanged || uProps.WheelInfo[j].AlertChanged || uProps.WheelInfo[j].WIDChanged || uProps.WheelInfo[j].RFAChanged);
+								// WheelInfo holds the templates' wheels one after another, so
+								// template i reads its entries from w, the sum of the sizes before it.
+								actProps.VehicleSettingsActive[i].WheelSettingsActive[j].AlertLevelChanged = (uProps.WheelInfo[w + j].AlertChanged || overrideChanged);
+								actProps.VehicleSettingsActive[i].WheelSettingsActive[j].WIDChanged = (uProps.WheelInfo[w + j].WIDChanged || overrideChanged);
+								actProps.VehicleSettingsActive[i].WheelSettingsActive[j].RFAlertChanged = (uProps.WheelInfo[w + j].RFAChanged || overrideChanged);
+								tChanged = (tChanged || uProps.WheelInfo[w + j].AlertChanged || uProps.WheelInfo[w + j].WIDChanged || uProps.WheelInfo[w + j].RFAChanged);
 							}
+							w += uProps.TemplateSize[i].Value;
 							// With TemplateChanged false, overrideChanged false and one wheel with
 							// WIDChanged true, Template becomes true. TemplateChanged is a single
 							// value shared by every template.
