@@ -66,12 +66,12 @@ namespace BelmeLor
             uConfig.UnitSettingsActive.DispSettingsActive.DisplayAlertEnabled = initValue;
             uConfig.UnitSettingsActive.DispSettingsActive.DisplayContrast = initValue;
 
-            uConfig.VehicleSettingsActive = new UnitConfigActive2VehicleSettingsActive[uProps.TemplateSize.Length];
+            uConfig.VehicleSettingsActive = uProps.TemplateSize == null ? null : new UnitConfigActive2VehicleSettingsActive[uProps.TemplateSize.Length];
             if (uProps.TemplateSize != null)
             {
                 for (int i = 0; i < uProps.TemplateSize.Length; i++)
                 {
-                    if (uProps.TemplateSize[i].Value > 0)
+                    if (uProps.TemplateSize[i] != null && uProps.TemplateSize[i].Value > 0)
                     {
                         uConfig.VehicleSettingsActive[i] = new UnitConfigActive2VehicleSettingsActive();
 
@@ -148,9 +148,10 @@ namespace BelmeLor
             uConfig.UnitSettingsActive.DispSettingsActive.DisplayAlertEnabled = uProps.DisplayAlertNotifications.Changed | overrideChanged;
             uConfig.UnitSettingsActive.DispSettingsActive.DisplayContrast = uProps.ColdConfig.Changed | overrideChanged;
 
-            uConfig.VehicleSettingsActive = new UnitConfigActive2VehicleSettingsActive[uProps.TemplateSize.Length];
+            uConfig.VehicleSettingsActive = uProps.TemplateSize == null ? null : new UnitConfigActive2VehicleSettingsActive[uProps.TemplateSize.Length];
             if (uProps.TemplateSize != null)
             {
+                int w = 0;
                 for (int i = 0; i < uProps.TemplateSize.Length; i++)
                 {
                     if (uProps.TemplateSize[i] != null && uProps.TemplateSize[i].Value > 0)
@@ -162,12 +163,13 @@ namespace BelmeLor
                         for (int j = 0; j < uProps.TemplateSize[i].Value; j++)
                         {
                             uConfig.VehicleSettingsActive[i].WheelSettingsActive[j] = new WheelSettingsActive2();
-                            uConfig.VehicleSettingsActive[i].WheelSettingsActive[j].AlertLevelChanged = uProps.WheelInfo[j].AlertChanged | overrideChanged;
-                            uConfig.VehicleSettingsActive[i].WheelSettingsActive[j].WIDChanged = uProps.WheelInfo[j].WIDChanged | overrideChanged;
-                            uConfig.VehicleSettingsActive[i].WheelSettingsActive[j].RFAlertChanged = uProps.WheelInfo[j].RFAChanged | overrideChanged;
+                            uConfig.VehicleSettingsActive[i].WheelSettingsActive[j].AlertLevelChanged = uProps.WheelInfo[w + j].AlertChanged | overrideChanged;
+                            uConfig.VehicleSettingsActive[i].WheelSettingsActive[j].WIDChanged = uProps.WheelInfo[w + j].WIDChanged | overrideChanged;
+                            uConfig.VehicleSettingsActive[i].WheelSettingsActive[j].RFAlertChanged = uProps.WheelInfo[w + j].RFAChanged | overrideChanged;
 
-                            wheelChanged = wheelChanged || uProps.WheelInfo[j].AlertChanged || uProps.WheelInfo[j].WIDChanged || uProps.WheelInfo[j].RFAChanged;
+                            wheelChanged = wheelChanged || uProps.WheelInfo[w + j].AlertChanged || uProps.WheelInfo[w + j].WIDChanged || uProps.WheelInfo[w + j].RFAChanged;
                         }
+                        w += uProps.TemplateSize[i].Value;
 
                         uConfig.VehicleSettingsActive[i].Template = uProps.TemplateChanged.Value | overrideChanged | wheelChanged;
                     }
