@@ -1524,7 +1524,10 @@ namespace BelmeLor
                         if (pin == 0xFFFF)
                             loadSuccess = PINBypass(c, out pinFailed);
                         else if (pin == 0x10000)
+                        {
                             loadSuccess = PINOverride(c, out pinFailed);
+                            pinFailed = loadSuccess && !pinFailed;
+                        }
                         else
                             loadSuccess = PINAuthenticate(c, (UInt16)pin, out pinFailed);
 
@@ -2984,7 +2987,7 @@ namespace BelmeLor
                             }
                         }
 
-                        if(success)
+                        if(success && this.Hardware.Value.Hardware == 4 && this.Protocol.Value >= 0x2108)
                         {
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY || this.UPSEnable.Changed)
                             {
@@ -3023,7 +3026,7 @@ namespace BelmeLor
                             }
                         }
 
-                        if(success)
+                        if(success && this.Hardware.Value.Hardware == 4 && this.Protocol.Value >= 0x2109)
                         {
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY || this.LEDBrightness.Changed)
                             {
@@ -3038,7 +3041,7 @@ namespace BelmeLor
                                     success = false;
                             }
                         }
-                        if (success)
+                        if (success && this.Hardware.Value.Hardware == 4 && this.Protocol.Value >= 0x2109)
                         {
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY || this.GPSEnabled.Changed)
                             {
@@ -3051,7 +3054,7 @@ namespace BelmeLor
                                     success = false;
                             }
                         }
-                        if (success)
+                        if (success && this.Hardware.Value.Hardware == 4 && this.Protocol.Value >= 0x2109)
                         {
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY || this.CANEnabled.Changed)
                             {
@@ -3064,7 +3067,7 @@ namespace BelmeLor
                                     success = false;
                             }
                         }
-                        if (success)
+                        if (success && this.Hardware.Value.Hardware == 4 && this.Protocol.Value >= 0x2109)
                         {
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY || this.LEDBrightness.Changed)
                             {
@@ -3683,7 +3686,7 @@ namespace BelmeLor
                 {
                     if (this.RegHostType.Changed || this.RegHost.Changed || this.RegPort.Changed || this.RegMode.Changed || this.RegInterval.Changed) return true;
                     if (this.ApnName.Changed || this.ApnUsername.Changed || this.ApnPassword.Changed || this.ApnRoam.Changed) return true;
-                    if (this.DHCPEnabled.Changed || this.NetIP.Changed || this.NetGateway.Changed || this.NetMask.Changed || this.NetPort.Changed || this.DNSPrimary.Changed || this.DNSSecondary.Changed || this.NetInterface.Changed) return true;
+                    if (this.DHCPEnabled.Changed || this.NetIP.Changed || this.NetGateway.Changed || this.NetMask.Changed || this.NetPort.Changed || this.DNSPrimary.Changed || this.DNSSecondary.Changed || this.NetInterfaceSelect.Changed) return true;
                     if (this.CellDataLimit.Changed || this.CellLimitResetDay.Changed || this.CellLimitResetEnabled.Changed) return true;
                 }
 
@@ -3778,7 +3781,7 @@ namespace BelmeLor
                         WheelRTD[position2].txCount = rsp1.TXCount;
                         // Low battery maps to status bit 0x80, the bit GetWheelSnapshot reads as
                         // lobatt.
-                        WheelRTD[position2].status |= (byte)((rsp1.LowBattery == true) ? 0x80 : 0x00);
+                        WheelRTD[position2].status = (byte)((rsp1.LowBattery == true) ? 0x80 : 0x00);
                         WheelRTD[position2].alerts = 0;
 
                         position2 += 1;
@@ -3804,13 +3807,13 @@ namespace BelmeLor
                         // reads. 0x80 is high pressure and 0x40 its level 2, 0x20 and 0x10 are low
                         // pressure, and 0x08 and 0x04 are high temperature. In status, 0x80 is low
                         // battery, 0x02 RF alert and 0x08 sensor error.
-                        WheelRTD[position2].alerts |= ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_HPALERT) != 0) ? (byte)0x80 : (byte)0x00;
+                        WheelRTD[position2].alerts = ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_HPALERT) != 0) ? (byte)0x80 : (byte)0x00;
                         WheelRTD[position2].alerts |= ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_HPLVL2) != 0) ? (byte)0x40 : (byte)0x00;
                         WheelRTD[position2].alerts |= ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_LPALERT) != 0) ? (byte)0x20 : (byte)0x00;
                         WheelRTD[position2].alerts |= ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_LPLVL2) != 0) ? (byte)0x10 : (byte)0x00;
                         WheelRTD[position2].alerts |= ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_HTALERT) != 0) ? (byte)0x08 : (byte)0x00;
                         WheelRTD[position2].alerts |= ((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_HTLVL2) != 0) ? (byte)0x04 : (byte)0x00;
-                        WheelRTD[position2].status |= (byte)((rsp1.getWheelRTD.loBatt != 0x00) ? 0x80 : 0x00);
+                        WheelRTD[position2].status = (byte)((rsp1.getWheelRTD.loBatt != 0x00) ? 0x80 : 0x00);
                         WheelRTD[position2].status |= (byte)((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_RF) != 0 ? 0x02 : 0x00);
                         WheelRTD[position2].status |= (byte)((rsp1.getWheelRTD.alerts & GetRTData2Rsp.ALERT_STATUS.ALERT_SENSOR) != 0 ? 0x08 : 0x00);
 
