@@ -145,6 +145,8 @@ namespace BelmeLor.Util {
 
                 if (this.iConn.State == Connection.ComState.OPEN) {
                     this.ExitRFPassThru(this.iConn, this.uProps);
+                } else {
+                    this.IsListening = false;
                 }
             }
         }
