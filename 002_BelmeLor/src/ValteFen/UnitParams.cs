@@ -224,6 +224,7 @@ namespace ValteFen {
 
 			if (uprops.TemplateSize != null)
 			{
+				int wheelBase = 0;
 
 				for (int i = 0; i < uprops.TemplateSize.Length; i++)
 				{
@@ -242,16 +243,16 @@ namespace ValteFen {
 						{
 							vehicle.Wheels = new Wheel[uprops.TemplateSize[i].Value];
 				
-							for (int j = 0; j < uprops.WheelInfo.Length; j++)
+							for (int j = wheelBase; j < wheelBase + vehicle.Wheels.Length && j < uprops.WheelInfo.Length; j++)
 							{
-								vehicle.Wheels[j] = new Wheel();
+								vehicle.Wheels[j - wheelBase] = new Wheel();
 
-								vehicle.Wheels[j].Position = uprops.TemplateIndex[j].Value;
-								vehicle.Wheels[j].SensorID = (uprops.WheelInfo[j].sid == "" ? 0 : int.Parse(uprops.WheelInfo[j].sid, System.Globalization.NumberStyles.HexNumber));
-								vehicle.Wheels[j].Enabled = (uprops.WheelInfo[j].en == 0 ? false : true);
-								vehicle.Wheels[j].WheelTypeID = 0;
-								vehicle.Wheels[j].Serial = "";
-								vehicle.Wheels[j].PressureTrim = uprops.WheelInfo[j].ptrim;
+								vehicle.Wheels[j - wheelBase].Position = uprops.TemplateIndex[j].Value;
+								vehicle.Wheels[j - wheelBase].SensorID = (uprops.WheelInfo[j].sid == "" ? 0 : int.Parse(uprops.WheelInfo[j].sid, System.Globalization.NumberStyles.HexNumber));
+								vehicle.Wheels[j - wheelBase].Enabled = (uprops.WheelInfo[j].en == 0 ? false : true);
+								vehicle.Wheels[j - wheelBase].WheelTypeID = 0;
+								vehicle.Wheels[j - wheelBase].Serial = "";
+								vehicle.Wheels[j - wheelBase].PressureTrim = uprops.WheelInfo[j].ptrim;
 
 								BelmeLor.WheelSettings wheelSettings = new BelmeLor.WheelSettings();
 								wheelSettings.HighPressureEnabled = (uprops.WheelInfo[j].paen == 0 ? false : true);
@@ -268,8 +269,9 @@ namespace ValteFen {
 								XmlSerializer s = new XmlSerializer(typeof(BelmeLor.WheelSettings));
 								System.IO.StringWriter writer = new System.IO.StringWriter();
 								s.Serialize(writer, wheelSettings);
-								vehicle.Wheels[j].WheelSettings = writer.ToString();
+								vehicle.Wheels[j - wheelBase].WheelSettings = writer.ToString();
 							}
+							wheelBase += vehicle.Wheels.Length;
 						}
 						vehicleList.Add(vehicle);
 					}
@@ -657,8 +659,8 @@ namespace ValteFen {
 			System.Xml.XmlElement rootA = docA.DocumentElement;
 			System.Xml.XmlElement rootB = docB.DocumentElement;
 
-			System.Xml.XmlNodeList nodesA = rootA.ChildNodes.Item(0).ChildNodes;
-			System.Xml.XmlNodeList nodesB = rootB.ChildNodes.Item(0).ChildNodes;
+			System.Xml.XmlNodeList nodesA = rootA.SelectNodes("descendant::*");
+			System.Xml.XmlNodeList nodesB = rootB.SelectNodes("descendant::*");
 
 			if ( nodesA.Count != nodesB.Count )
 				return false;
