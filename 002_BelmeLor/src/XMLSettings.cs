@@ -132,11 +132,11 @@ namespace BelmeLor
                                 write.WriteStartElement("add");
 
                                 write.WriteStartAttribute("key", string.Empty);
-                                write.WriteRaw(isettings.GetKey(i));
+                                write.WriteString(isettings.GetKey(i));
                                 write.WriteEndAttribute();
 
                                 write.WriteStartAttribute("value", string.Empty);
-                                write.WriteRaw(isettings.Get(i));
+                                write.WriteString(isettings.Get(i));
                                 write.WriteEndAttribute();
 
                                 write.WriteEndElement();
