@@ -87,11 +87,11 @@ public class xmlImportExportSettings
                 }
                 for (int j = 0; j < currUP.TemplateSize[i].Value; j++)
                 {
-                    // WheelSettingsActive is read at the running index, not j. Each vehicle's
-                    // array must be long enough for that index.
-                    currUP.WheelInfo[changedIndex].AlertChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[changedIndex].AlertLevelChanged;
-                    currUP.WheelInfo[changedIndex].WIDChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[changedIndex].WIDChanged;
-                    currUP.WheelInfo[changedIndex].RFAChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[changedIndex].RFAlertChanged;
+                    // WheelSettingsActive is read at the vehicle-local index j, while WheelInfo
+                    // uses the running index.
+                    currUP.WheelInfo[changedIndex].AlertChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[j].AlertLevelChanged;
+                    currUP.WheelInfo[changedIndex].WIDChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[j].WIDChanged;
+                    currUP.WheelInfo[changedIndex].RFAChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[j].RFAlertChanged;
 
                     changedIndex++;
                 }
@@ -169,9 +169,9 @@ public class xmlImportExportSettings
                 }
                 for (int j = 0; j < currUP.TemplateSize[i].Value; j++)
                 {
-                    currUP.WheelInfo[changedIndex].AlertChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[changedIndex].AlertLevelChanged;
-                    currUP.WheelInfo[changedIndex].WIDChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[changedIndex].WIDChanged;
-                    currUP.WheelInfo[changedIndex].RFAChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[changedIndex].RFAlertChanged;
+                    currUP.WheelInfo[changedIndex].AlertChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[j].AlertLevelChanged;
+                    currUP.WheelInfo[changedIndex].WIDChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[j].WIDChanged;
+                    currUP.WheelInfo[changedIndex].RFAChanged = uca.VehicleSettingsActive[i].WheelSettingsActive[j].RFAlertChanged;
 
                     changedIndex++;
                 }
@@ -194,6 +194,10 @@ public class xmlImportExportSettings
         if (changedProps.AtmoCompSupport.Changed)
         {
             curProps.AtmoCompSupport.Value = changedProps.AtmoCompSupport.Value;
+        }
+        if (changedProps.AtmoCompAuto.Changed)
+        {
+            curProps.AtmoCompAuto.Value = changedProps.AtmoCompAuto.Value;
         }
         if (changedProps.Atmosphere.Changed)
         {
