@@ -322,9 +322,9 @@ namespace ElroFen
             for (int i = 0; i < subkeys.Length; i++)
             {
                 SubKey = BaseKey.OpenSubKey(subkeys[i]);
-                port = (string)SubKey.GetValue("Key");
+                string key = (string)SubKey.GetValue("Key");
 
-                if ((port != null) && (port.ToLower().IndexOf("brain_boxes") > -1))
+                if ((key != null) && (key.ToLower().IndexOf("brain_boxes") > -1))
                 {
                     port = (string)SubKey.GetValue("Name");
                     // A name such as "COM5:" has its colon at index 4 and yields "5"; "COM12:"
