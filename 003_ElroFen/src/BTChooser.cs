@@ -842,7 +842,7 @@ namespace ElroFen
 				Invalidate();
 				Thread.Sleep(200);
 				string[] tmp=null;
-				if(devList.Items.Count > 0)
+				if(devList.Items.Count > 0 && devList.SelectedIndex > -1 && devList.SelectedIndex < devList.Items.Count)
 				{
 					if(devList.Items[devList.SelectedIndex] != null)
 					{
