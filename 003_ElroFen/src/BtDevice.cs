@@ -240,12 +240,12 @@ namespace ElroFen
 			{
 				SvcListItem si = new SvcListItem();
 				si.eSvc = (eBTSVC)Marshal.ReadInt32(lp);
-				// ToInt32 keeps only 32 bits of the pointer.
-				lp = new IntPtr(lp.ToInt32() + 4);
+				// ToInt64 keeps the full width of the pointer.
+				lp = new IntPtr(lp.ToInt64() + 4);
 				// Reads up to the first null, so each name must end within its 160 bytes (80
 				// UTF-16 chars).
 				si.SvcName = Marshal.PtrToStringUni(lp);
-				lp = new IntPtr(lp.ToInt32() + 160);
+				lp = new IntPtr(lp.ToInt64() + 160);
 				al.Add(si);
 			}
 			// Frees the list only after every name has been copied into a managed string. If the
