@@ -540,6 +540,7 @@ namespace ElroFen.Controls
                             {
                                 Brush bPoint = new SolidBrush(Color.FromArgb(255, 255, 255));
                                 Brush bPoint2 = new SolidBrush(Color.FromArgb(Math.Min(theLine.lineColor.R + 130, 255), Math.Min(theLine.lineColor.G + 130, 255), Math.Min(theLine.lineColor.B + 130, 255)));
+                                disposeList.Add(bPoint); disposeList.Add(bPoint2);
 
                                 // Time minus tWBegin is taken as long, so samples before the
                                 // window give a negative x instead of wrapping as uint.
@@ -587,6 +588,8 @@ namespace ElroFen.Controls
 
                     SolidBrush sBrush = new SolidBrush(theLine.lineColor);
                     SolidBrush sBrush2 = new SolidBrush(Color.FromArgb((int)theLine.lineColor.R, (int)theLine.lineColor.G, (int)theLine.lineColor.B));
+                    disposeList.Add(sBrush);
+                    disposeList.Add(sBrush2);
 
                     xLast = (int)((((long)theLine.sensorData[theLine.whBeginIdx].Time - tWBegin) * width) / tWDiff);
                     // bottomEdge is the row for a raw value of 0, and graphLnHeight is the raw
@@ -617,7 +620,7 @@ namespace ElroFen.Controls
                     if (theLine.displayFlags == DataDisplay.presLimit_Hi)
                     {
                         SensorDataSource[] theData;
-                        if (theLine.sensorData.Length < 2) return;
+                        if (theLine.sensorData.Length < 2) continue;
 
                         theData = (SensorDataSource[])theLine.sensorData;
 
@@ -751,7 +754,7 @@ namespace ElroFen.Controls
                     if (theLine.displayFlags == DataDisplay.presLimit_Lo)
                     {
                         SensorDataSource[] theData;
-                        if (theLine.sensorData.Length < 2) return;
+                        if (theLine.sensorData.Length < 2) continue;
 
                         theData = (SensorDataSource[])theLine.sensorData;
 
@@ -886,7 +889,7 @@ namespace ElroFen.Controls
                             // Before region runs out, the remaining points are padded at this x
                             // and the polygon is filled. The last padded point is dropped to the
                             // bottom edge so the outline closes along it.
-                            if (ySeg > region.Length - 3)
+                            if (ySeg > region.Length - 7)
                             {
                                 for (; ySeg < region.Length; ySeg++)
                                 {
@@ -1030,7 +1033,7 @@ namespace ElroFen.Controls
                     if (theLine.displayFlags == DataDisplay.tempLimit)
                     {
                         SensorDataSource[] theData;
-                        if (theLine.sensorData.Length < 2) return;
+                        if (theLine.sensorData.Length < 2) continue;
 
                         theData = (SensorDataSource[])theLine.sensorData;
 
@@ -1374,6 +1377,7 @@ namespace ElroFen.Controls
                     if (alphaConstant4MinMaxFill < 230 && theLine.displayFlags == DataDisplay.presMinMax)
                     {
                         SolidBrush sBrush2 = new SolidBrush(Color.FromArgb(Math.Min(theLine.lineColor.R + alphaConstant4MinMaxFill, 255), Math.Min(theLine.lineColor.G + alphaConstant4MinMaxFill, 255), Math.Min(theLine.lineColor.B + alphaConstant4MinMaxFill, 255)));
+                        disposeList.Add(sBrush2);
 
                         bool isTemperatureShown = false;
                         // When any temperature line is shown, alert samples keep the lightened
@@ -1437,6 +1441,7 @@ namespace ElroFen.Controls
                                     fillPolygon[3].Y = y2;
 
                                     bGFX.FillPolygon(sBrush2, fillPolygon);
+                                    if (isClassicView) sBrush2.Dispose();
                                 }
                             }
                             xLast = x;
@@ -2508,6 +2513,8 @@ namespace ElroFen.Controls
                         }
                     }
                     #endregion
+                    pSingle.Dispose();
+                    pSinglePts.Dispose();
                 }
 
                 // Draw power regions after all the lines
@@ -2521,6 +2528,7 @@ namespace ElroFen.Controls
 
                         Brush whiteBrush = new SolidBrush(Color.FromArgb(255, 255, 255));
                         Brush binaryBrush = new SolidBrush(Color.FromArgb((int)theLine.lineColor.R, (int)theLine.lineColor.G, (int)theLine.lineColor.B));
+                        disposeList.Add(whiteBrush); disposeList.Add(binaryBrush);
 
                         for (uint jj = theLine.whBeginIdx; jj <= theLine.whEndIdx; jj++)
                         {
@@ -2589,6 +2597,7 @@ namespace ElroFen.Controls
 
                         Brush bPoint = new SolidBrush(Color.FromArgb(255, 255, 255));
                         Brush bPoint2 = new SolidBrush(Color.FromArgb(Math.Min(c1.R + 130, 255), Math.Min(c1.G + 130, 255), Math.Min(c1.B + 130, 255)));
+                        disposeList.Add(bPoint); disposeList.Add(bPoint2);
 
                         bool doMouse = false;
                         xLast = (int)((((long)theLine2.sensorData[theLine2.whMOverIdx].Time - tWBegin) * width) / tWDiff);
@@ -2733,6 +2742,8 @@ namespace ElroFen.Controls
                         }
                         else
                         {
+                            if (graphMode != graphingMode.mode_Mouse)
+                                theLine2.whMOverIdx++;
                             continue;
                         }
 
@@ -2784,6 +2795,9 @@ namespace ElroFen.Controls
                                 theLabel.rectLo.Location = new Point(xLast - 5 - theLabel.rectLo.Width, theLabel.rectLo.Location.Y);
                                 theLabel.flipped = true;
                             }
+
+                            if (graphMode != graphingMode.mode_Mouse)
+                                theLine2.whMOverIdx++;
 
                             theLabel.b1 = bPoint;
                             theLabel.b2 = bPoint2;
