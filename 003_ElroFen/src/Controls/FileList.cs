@@ -114,7 +114,7 @@ namespace ElroFen.Controls
 		/// </summary>
 		public string SelectedFaceName
 		{
-			get { return (string)Items[SelectedIndex]; }
+			get { return (string)((object[])Items[SelectedIndex])[0]; }
 		}
 
 		/// <summary>
