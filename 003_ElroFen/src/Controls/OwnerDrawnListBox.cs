@@ -320,7 +320,8 @@ namespace ElroFen.Controls
 						break;
 					case Keys.End:
 						SelectedIndex = this.items.Count - 1;
-						EnsureVisible ( SelectedIndex );
+						if (SelectedIndex >= 0)
+							EnsureVisible ( SelectedIndex );
 						Refresh ();
 						break;
 				}
