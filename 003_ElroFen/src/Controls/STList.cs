@@ -189,6 +189,7 @@ namespace ElroFen.Controls
                     // Age shown is the whole-hour difference if the current hour is later, else
                     // the minute difference. "<1 min" means the same minute. int.Parse throws if
                     // either part is not an integer.
+                    s = "";
                     if (strArray[2].Contains(":") && strArray[2].Contains(":"))
                     {
                         string[] strArray1 = strArray[2].Split(':');
