@@ -69,8 +69,8 @@ namespace ElroFen.Controls {
                     default: return colDirection;
 				}
 			} catch(Exception) {
-                // Any cast, index or parse failure makes x count as greater than y.
-                compareIndicator = 1;
+                // Any cast, index or parse failure makes the two items count as equal.
+                compareIndicator = 0;
 			}
             return compareIndicator;
 		}
