@@ -892,6 +892,7 @@ namespace ElroFen.Controls
                 // iResizeWindow fires on every release inside the bar, even when nothing jumped.
                 if (n != null) n(tWindowBegin, tWindowEnd);
                 isMouseDown = false;
+                isWindowJumpLeft = isWindowJumpRight = isWindowDn = isWindowLeftDn = isWindowRightDn = false;
                 Invalidate();
                 base.OnMouseUp(e);
             }
