@@ -89,7 +89,7 @@ namespace ElroFen.Controls
 
 		public string SelectedFaceName {
 			get {
-                return (string)Items[SelectedIndex];
+                return (string)((object[])Items[SelectedIndex])[2];
 			}
 		}
 
