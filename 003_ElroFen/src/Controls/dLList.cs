@@ -104,7 +104,7 @@ namespace ElroFen.Controls
 
 		public string SelectedFaceName
 		{
-			get { return (string)Items[SelectedIndex]; }
+			get { return (string)((object[])Items[SelectedIndex])[0]; }
 		}
 
 		private Color CalcTextColor(Color backgroundColor)
