@@ -106,7 +106,7 @@ namespace ElroFen.Controls
 		}
 
 		public string SelectedFaceName {
-			get { return (string)Items[SelectedIndex]; }
+			get { return ((string[])Items[SelectedIndex])[1]; }
 		}
 		/// <summary>
 		/// Calcs the color of the text.
