@@ -213,8 +213,9 @@ namespace ElroFen.Controls
                     this.button1.StrImgDn = this.button2.StrImgDn = "37_150";
                     this.button1.StrImgUp = this.button2.StrImgUp = "37_150";
                     this.button1.StrImgDisabled = this.button2.StrImgDisabled = "37_150";
-                    this.button1.Location = new Point(this.Width / 2 - this.button1.Width - 12 * rSize, this.button1.Location.Y);
-                    this.button2.Location = new Point(this.Width / 2 + 12 * rSize, this.button2.Location.Y);
+                    this.Width = Math.Max(this.Width, this.Width - this.pnlForeground.Width + 2 * (this.button1.Width + 12 * rSize));
+                    this.button1.Location = new Point(this.pnlForeground.Width / 2 - this.button1.Width - 12 * rSize, this.button1.Location.Y);
+                    this.button2.Location = new Point(this.pnlForeground.Width / 2 + 12 * rSize, this.button2.Location.Y);
                 }
                 else
                 {
@@ -222,10 +223,11 @@ namespace ElroFen.Controls
                     this.button1.StrImgDn = this.button2.StrImgDn = "37_100";
                     this.button1.StrImgUp = this.button2.StrImgUp = "37_100";
                     this.button1.StrImgDisabled = this.button2.StrImgDisabled = "37_100";
-                    // The pair sits either side of the centre: with width 220, button1 X = 110 -
-                    // 100 - 10 = 0 and button2 X = 120.
-                    this.button1.Location = new Point(this.Width / 2 - this.button1.Width - 10 * rSize, this.button1.Location.Y);
-                    this.button2.Location = new Point(this.Width / 2 + 10 * rSize, this.button2.Location.Y);
+                    // The pair sits either side of the panel centre; the form widens when the
+                    // pair and its gaps would not fit.
+                    this.Width = Math.Max(this.Width, this.Width - this.pnlForeground.Width + 2 * (this.button1.Width + 10 * rSize));
+                    this.button1.Location = new Point(this.pnlForeground.Width / 2 - this.button1.Width - 10 * rSize, this.button1.Location.Y);
+                    this.button2.Location = new Point(this.pnlForeground.Width / 2 + 10 * rSize, this.button2.Location.Y);
                 }
                 this.button3.Visible = false;
             }
