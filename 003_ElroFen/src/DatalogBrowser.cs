@@ -29,7 +29,7 @@ namespace ElroFen
         public DatalogBrowser()
         {
             // Screens up to 640 pixels tall get the 320 layout, which wraps everything in
-            // strechPanel. Only that layout hooks Load, which runs the screen-security check. Only
+            // strechPanel. Both layouts hook Load, which runs the screen-security check. Only
             // the 800 layout hooks Resize.
             if (Screen.PrimaryScreen.Bounds.Height < 641)
                 this.InitializeComponent320();
