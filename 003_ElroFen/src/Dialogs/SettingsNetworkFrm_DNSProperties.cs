@@ -353,8 +353,8 @@ namespace ElroFen.Dialogs
         {
             // The edited arrays are assigned back before the commit, so CommitProps sees the
             // values chosen in this dialog.
-            MainFrm.m_unitProps.DNSPrimary.Value = dPrimary;
-            MainFrm.m_unitProps.DNSSecondary.Value = dSecondary;
+            if (dPrimary != null) MainFrm.m_unitProps.DNSPrimary.Value = dPrimary;
+            if (dSecondary != null) MainFrm.m_unitProps.DNSSecondary.Value = dSecondary;
 
             string estr;
             // Only the network property group is committed.
@@ -378,7 +378,7 @@ namespace ElroFen.Dialogs
         {
             // Seeds the input dialog with the current value. Default byte formatting gives the
             // same text as populateFields.
-            string curText = dPrimary[0] + "." + dPrimary[1] + "." + dPrimary[2] + "." + dPrimary[3];
+            string curText = dPrimary == null ? btnPrimary.BtnText : dPrimary[0] + "." + dPrimary[1] + "." + dPrimary[2] + "." + dPrimary[3];
             TextInputDialog textInputDialog = new TextInputDialog("Primary DNS", MAX_TEXT_LENGTH.IPADDRESS, Restriction_mode.FOUR_OCTET, false, 0, 255, curText);
             if (textInputDialog.ShowDialog(this) == DialogResult.Yes)
             {
@@ -387,6 +387,7 @@ namespace ElroFen.Dialogs
                 // result leaves the array unchanged. Byte.Parse throws on a part outside 0 to 255
                 // or on an empty part, so this relies on the FOUR_OCTET restriction and the 0 to
                 // 255 range passed to the input dialog.
+                if (dPrimary == null) dPrimary = new byte[4];
                 dPrimary[0] = Byte.Parse(ip[0]); dPrimary[1] = Byte.Parse(ip[1]); dPrimary[2] = Byte.Parse(ip[2]); dPrimary[3] = Byte.Parse(ip[3]);
                 btnPrimary.BtnText = textInputDialog.returnText;
             }
@@ -395,11 +396,12 @@ namespace ElroFen.Dialogs
         private void btnSecondary_Click(object sender, EventArgs e)
         {
             // Same flow as the primary handler, applied to the secondary array and button.
-            string curText = dSecondary[0] + "." + dSecondary[1] + "." + dSecondary[2] + "." + dSecondary[3];
+            string curText = dSecondary == null ? btnSecondary.BtnText : dSecondary[0] + "." + dSecondary[1] + "." + dSecondary[2] + "." + dSecondary[3];
             TextInputDialog textInputDialog = new TextInputDialog("Secondary DNS", MAX_TEXT_LENGTH.IPADDRESS, Restriction_mode.FOUR_OCTET, false, 0, 255, curText);
             if (textInputDialog.ShowDialog(this) == DialogResult.Yes)
             {
                 string[] ip = textInputDialog.returnText.Split('.');
+                if (dSecondary == null) dSecondary = new byte[4];
                 dSecondary[0] = Byte.Parse(ip[0]); dSecondary[1] = Byte.Parse(ip[1]); dSecondary[2] = Byte.Parse(ip[2]); dSecondary[3] = Byte.Parse(ip[3]);
                 btnSecondary.BtnText = textInputDialog.returnText;
             }
