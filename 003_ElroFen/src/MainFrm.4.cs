@@ -102,11 +102,12 @@ namespace ElroFen
             wheelTimer.Enabled = clockUpdateOnMinutes.Enabled = false;
 
             // Units reporting a protocol value below 8192 are turned away before any session
-            // change. The timers stopped above are not restarted on this return or on the one
+            // change. The timers stopped above are restarted on this return but not on the one
             // below.
             if (m_unitProps.Protocol.Value < 8192)
             {
                 tsMessage.Show(this, "Datalog synchronization is not supported on current firmware version. Please update your firmware to the latest version.", "Info", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE);
+                wheelTimer.Enabled = clockUpdateOnMinutes.Enabled = true;
                 return;
             }
 
