@@ -332,7 +332,7 @@ namespace ElroFen
                     case DialogResult.Cancel:
 
                         DialogResult = DialogResult.Cancel;
-                        break;
+                        return;
                 }
             }
 
@@ -543,6 +543,7 @@ namespace ElroFen
                             if (saveProps != null)
                             {
                                 bool commitSuccess = false;
+                                UnitProperties loadedProps = m_unitProps;
                                 m_unitProps = saveProps;
 
                                 commitSuccess =
@@ -559,6 +560,7 @@ namespace ElroFen
 
                                 if (!commitSuccess)
                                 {
+                                    m_unitProps = loadedProps;
                                     lblName.Text = "Disconnected";
                                     reconnect();
                                     // Leaving here skips enabling the controls and starting the
@@ -679,6 +681,7 @@ namespace ElroFen
 
                 //Remove GII String is necessary
                 m_unitProps.Name.Value = m_unitProps.Name.Value
+                    .Replace("LANLEREX_GIV_", "")
                     .Replace("LANLEREX_GII_", "")
                     .Replace("LANLEREX_", "");
                 // Collapsing "&&" and then doubling every "&" makes the result the same whatever
