@@ -680,6 +680,12 @@ namespace ElroFen
         int lastInsertIdx = 0;
         private void addItem(RFPacket data)
         {
+            // Packets are handled on the UI thread, which also paints, sorts and rebuilds history.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(AddRFPacketEvent, new object[] { data });
+                return;
+            }
             // Nothing is stored or shown while STData is not listening, which includes the case of
             // a failed start.
             if (!STData.IsListening)
@@ -991,6 +997,7 @@ namespace ElroFen
             }
             btnSort.BtnText = "Sort: æ" + txtSortBtn;
             sortMnu.MenuItems[columnID].Text = (ascending ? "Λ " : "V ") + sortMnu.MenuItems[columnID].Text;
+            sortOnColumn(columnID);
         }
         private void mnuMenuItem0_Click(object sender, System.EventArgs e)
         {
@@ -1067,7 +1074,8 @@ namespace ElroFen
                 iList_Sensors.Invalidate();
                 buildHistory();
                 // The details button shows the ID taken from the first history row.
-                btnDetails.BtnText = ((string[])iList_History.Items[0])[1];
+                if (iList_History.Items.Count > 0)
+                    btnDetails.BtnText = ((string[])iList_History.Items[0])[1];
                 btnDetails.Invalidate();
             }
             else
