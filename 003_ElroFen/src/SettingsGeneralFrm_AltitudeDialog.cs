@@ -42,6 +42,8 @@ namespace ElroFen {
 		/// Elevation for the current pressure, in metres or feet depending on isMeters.
 		/// </summary>
 		int dialogAltitude;
+		bool origAuto;
+		bool origAutoChanged;
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -165,6 +167,7 @@ namespace ElroFen {
 			this.btnElevation.StrImgDisabled = "37_90";
 			this.btnElevation.StrImgDn = "37_90";
 			this.btnElevation.StrImgUp = "37_90";
+			this.btnElevation.Click += new System.EventHandler(this.btnElevation_Click);
 			// 
 			// panel5
 			// 
@@ -440,6 +443,8 @@ namespace ElroFen {
 		}
 
 		public SettingsGeneralFrm_AltitudeDialog() {
+			origAuto = MainFrm.m_unitProps.AtmoCompAuto.Value;
+			origAutoChanged = MainFrm.m_unitProps.AtmoCompAuto.Changed;
 			isMeters = TSSettings.Instance.IsMeters;
 			iskPa = TSSettings.Instance.IsKPA;
 			if (isMeters) {
@@ -529,6 +534,8 @@ namespace ElroFen {
 		private void btnCancel_click(object sender, System.EventArgs e) {
 			// Cancel and a successful OK set this before closing. The Retry path in btnOK_click
 			// does not.
+			MainFrm.m_unitProps.AtmoCompAuto.Value = origAuto;
+			MainFrm.m_unitProps.AtmoCompAuto.Changed = origAutoChanged;
 			Fullscreen.DontDeactivate = true;
 			DialogResult = DialogResult.Cancel;
 		}
@@ -544,10 +551,15 @@ namespace ElroFen {
 				MainFrm.m_unitProps.AtmoCompAuto.Value = true;
 			} else {
 				vScrollBar1.Enabled = btnElevation.Enabled = true;
-				// Stepping down and back leaves the value where it was. Each step raises
+				// Stepping one way and back leaves the value where it was. Each step raises
 				// ValueChanged, which replaces the "Auto" texts with the pressure and elevation.
-				vScrollBar1.Value--;
-				vScrollBar1.Value++;
+				if (vScrollBar1.Value > vScrollBar1.Minimum) {
+					vScrollBar1.Value--;
+					vScrollBar1.Value++;
+				} else {
+					vScrollBar1.Value++;
+					vScrollBar1.Value--;
+				}
 				MainFrm.m_unitProps.AtmoCompAuto.Value = false;
 			}
 			// Set on both branches, so every toggle marks the flag for the next commit.
