@@ -191,6 +191,7 @@ namespace ElroFen
 		        bool wheelWidChanged = false;
 		        bool wheelAlertChanged = false;
 		        bool wheelRfaChanged = false;
+		        bool anyWheelChanged = false;
 
 		        string strSid = "";
 		        string strRfa = "";
@@ -205,9 +206,8 @@ namespace ElroFen
         		wheelItems.Add( new TemplateItem(bmp, bmpDn, wht.templateName, nuProps.TemplateChanged.Value && !WheelTemplates.Matches(MainFrm.wht, wht) ? true : overide ) );
         		wheelItems.Add( new DoubleHeaderItem("WPOS    LPA     HPA     HTA     TRIM", " WID     " + (isPSI ? "(PSI)    (PSI)" : "(kPa)    (kPa)")
         														+ "   " + (isDeg ? " (°C)" : " (°F)") + "     STAT" , false ) );
-        		// The per-wheel flags are never reset inside this loop, so once one wheel differs
-        		// from the old settings, that wheel and every later one are marked too. For
-        		// example, if only wheel 3 of 6 differs, wheels 3 to 6 are marked.
+        		// The per-wheel flags are reset for each wheel compared against the old settings,
+        		// so only the wheels that differ are marked.
         		for( int w = 0; w < nuProps.WheelInfo.Length; w++ ) {
         			// With no old properties, as in the save path, every wheel is marked changed
         			// in every column.
@@ -220,6 +220,7 @@ namespace ElroFen
 	            		// Wheels past the end of the old list skip the comparison and keep
 	            		// whatever flags the earlier wheels left set.
 	            		if( w < nuProps.WheelInfo.Length && w < oldProps.WheelInfo.Length  ) {
+		            		wheelWidChanged = false; wheelAlertChanged = false; wheelRfaChanged = false; settingsChanged = false;
 		            		if( wheelWidChanged || nuProps.WheelInfo.Length != oldProps.WheelInfo.Length || nuProps.WheelInfo[w].sid != oldProps.WheelInfo[w].sid || overide ) {
 		            			wheelWidChanged = true;
 		            		}
@@ -244,6 +245,7 @@ namespace ElroFen
         				}
         			}
         			settingsChanged = settingsChanged || wheelWidChanged || wheelAlertChanged || wheelRfaChanged;
+        			anyWheelChanged = anyWheelChanged || widChanged && wheelWidChanged || alertChanged && wheelAlertChanged || rfaChanged && wheelRfaChanged;
 
                     strSid = nuProps.WheelInfo[w].sid;
                     // The casts to int truncate toward zero, so 32.9 PSI shows as 32.
@@ -278,9 +280,9 @@ namespace ElroFen
 		        if (wheelItems.Count > 0) {
 		        	for (int i = 0; i < wheelItems.Count; i++) {
 		        		// The wheel header rows were created unmarked. They get their mark here,
-		        		// after the loop, from the flags as they stand after the last wheel.
+		        		// after the loop, from whether any wheel was marked in any column.
 		        		if(wheelItems[i].GetType() == typeof(DoubleHeaderItem) || wheelItems[i].GetType() == typeof(HeaderItem) ) {
-		        			wheelItems[i].changed = (widChanged && wheelWidChanged || alertChanged && wheelAlertChanged || rfaChanged && wheelRfaChanged) || overide;
+		        			wheelItems[i].changed = anyWheelChanged || overide;
 		        		}
 		             	changedList.addItem(wheelItems[i]);
 		            }
