@@ -276,11 +276,11 @@ namespace ElroFen
             // end of error checking
 
             MainFrm.m_unitProps.RegHost.Value = btnServerAddress.BtnText;
-            // The interval is parsed from the button text the same way as in btnInterval_Click:
-            // two leading digits for minutes, one leading digit times 60 for hours.
+            // The interval is parsed from the button text: the whole leading number for minutes,
+            // one leading digit times 60 for hours.
             if (btnInterval.BtnText.ToLower().Contains("min"))
             {
-                MainFrm.m_unitProps.RegInterval.Value = int.Parse(btnInterval.BtnText.Substring(0, 2));
+                MainFrm.m_unitProps.RegInterval.Value = int.Parse(btnInterval.BtnText.Split(' ')[0]);
             }
             else
             {
