@@ -536,6 +536,7 @@ namespace ElroFen
             }
             catch (Exception ex)
             {
+                btnProgram.Enabled = false;
                 return;
             }
 
@@ -983,12 +984,24 @@ namespace ElroFen
             {
                 // Any exception from the worker, including a lost link, lands here; answering Yes
                 // ends the dialog with Retry.
-                if (tsMessage.Show(this, "Error encountered, attempt to reconnect to unit?", "Error",
-                                                MessageBoxButtons.YesNo, tsMessage.WarningLevel.BLUE) == DialogResult.Yes)
-                {
-                    this.DialogResult = DialogResult.Retry;
-                }
+                this.Invoke(new ProgrammerHelper(doProgramError), new object[] { ProgrammingStatus.FAILED });
                 return;
+            }
+        }
+
+        private void doProgramError(ProgrammingStatus status)
+        {
+            pf.Shutdown();
+            if (tsMessage.Show(this, "Error encountered, attempt to reconnect to unit?", "Error",
+                                            MessageBoxButtons.YesNo, tsMessage.WarningLevel.BLUE) == DialogResult.Yes)
+            {
+                this.DialogResult = DialogResult.Retry;
+            }
+            else
+            {
+                btnBack.Enabled = true;
+                iFirmwareCombo.Enabled = true;
+                iFirmwareCombo_SelectedIndexChanged(this, EventArgs.Empty);
             }
         }
 
@@ -1024,7 +1037,7 @@ namespace ElroFen
         /// </summary>
         private void secTimer_Tick(object sender, EventArgs e)
         {
-            if (secTimer.Enabled)
+            if (secTimer.Enabled || sender == btnProgram)
             {
                 // Set on every tick, including the reconnect tick.
                 MainFrm.btChooser.firmwareRestart = true;
@@ -1077,6 +1090,7 @@ namespace ElroFen
                         {
                             this.msgBox.Text = "Firmware updated successfully.";
                             this.lblCurrent.Text = "" + MainFrm.m_unitProps.Firmware.Value;
+                            btnProgram.Enabled = false;
                         }
 
 
@@ -1087,7 +1101,9 @@ namespace ElroFen
                         {
                             btnProgram.BtnText = "Reconnect";
                             btnProgram.Click -= btnProgram_Click;
+                            btnProgram.Click -= secTimer_Tick;
                             btnProgram.Click += secTimer_Tick;
+                            btnProgram.Enabled = true;
                             btnProgram.Refresh();
 
                             msgBox.Text = "Error reconnecting to unit.\r\n\r\nHit \"Reconnect\" to try again.  Without reconnecting you will lose your settings.";
