@@ -306,7 +306,8 @@ namespace ElroFen
             base.Name = "SettingsWheel_TemplateMode";
             this.Text = "BelmeLor Mobile";
             base.WindowState = FormWindowState.Maximized;
-            // The large layout reacts to resizing rather than to Load.
+            base.Load += new EventHandler(this.SettingsWheel_TemplateMode_Load);
+            // The large layout also reacts to resizing.
             base.Resize += new EventHandler(this.SettingsWheel_TemplateMode_Resize);
             this.pnlInner.ResumeLayout(false);
             this.pnlOuter.ResumeLayout(false);
