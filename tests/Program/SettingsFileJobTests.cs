@@ -86,6 +86,8 @@ namespace Tests.Program
                     MainFrm.m_unitProps.Name.Value = "OTHER";
                     MainFrm.m_unitProps.WheelInfo[0].hpa1 = threshold + 5;
                     Assert.True(MainFrm.m_unitProps.CommitProps(c, UnitProperties.PropertyMask.GENERAL_SETTINGS | UnitProperties.PropertyMask.WHEEL_SETTINGS, out msg), msg);
+                    // The stand-in's hardware has no UPS, LED, GPS or CAN settings, so none is sent and refused.
+                    Assert.Equal("", msg);
                     UnitProperties changed = Load(c);
                     Assert.Equal("OTHER", changed.Name.Value);
                     Assert.Equal(threshold + 5, changed.WheelInfo[0].hpa1);
