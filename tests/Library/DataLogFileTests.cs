@@ -55,6 +55,8 @@ namespace Tests.Library
                 Assert.Equal(log.LogInfo.logCount, info.logCount);
                 Assert.Equal(props.TemplateSize[0].Value, info.tPosSize);
                 Assert.Equal(log.LogInfo.genStamp, info.genStamp);
+                // Read to its header only, it has no records to save, and the file keeps its own.
+                Assert.False(back.Save(path));
                 // The header keeps its times to the minute.
                 Assert.Equal(new DateTime(log.LogInfo.endTime.Ticks - log.LogInfo.endTime.Ticks % TimeSpan.TicksPerMinute), info.endTime);
                 back.LoadCache();
