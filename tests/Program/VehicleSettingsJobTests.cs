@@ -209,6 +209,13 @@ namespace Tests.Program
                         });
                         Click(gen, "btnAltitudeComp_click");
                         slider = Text(gen, "btnAltitudeComp");
+                        // Cancel takes back the Auto box's change.
+                        App.On<SettingsGeneralFrm_AltitudeDialog>(d =>
+                        {
+                            Press(App.Field<CheckBox>(d, "chkAuto"));
+                            Click(d, "btnCancel_click");
+                        });
+                        Click(gen, "btnAltitudeComp_click");
                         App.On<SettingsGeneralFrm_AltitudeDialog>(d =>
                         {
                             App.On<TextInputDialog>(t =>
@@ -216,7 +223,7 @@ namespace Tests.Program
                                 App.Field<TextBox>(t, "txtResults").Text = "1000";
                                 Click(t, "btnOk_click");
                             });
-                            Click(d, "btnElevation_Click");
+                            Press(App.Field<PPCToolTipButton>(d, "btnElevation"));
                             Click(d, "btnOK_click");
                         });
                         Click(gen, "btnAltitudeComp_click");
