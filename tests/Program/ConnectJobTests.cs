@@ -97,7 +97,18 @@ namespace Tests.Program
             {
                 btRadioMode mode;
                 Assert.True(home.btOn);
+                // The button reads its images once, and again only when one is renamed.
+                var onOff = App.Field<ElroFen.Controls.ButtonWImgBg>(home, "btnBTOnOff");
+                Func<Bitmap> painted = () =>
+                {
+                    using (var g = Graphics.FromImage(new Bitmap(onOff.Width, onOff.Height)))
+                        App.Call(onOff, "OnPaint", new PaintEventArgs(g, onOff.ClientRectangle));
+                    return App.Field<Bitmap>(onOff, "bmpUp");
+                };
+                Bitmap on = painted();
+                Assert.Same(on, painted());
                 App.Call(home, "btnBTOnOff_Click", home, EventArgs.Empty);
+                Assert.NotSame(on, painted());
                 BtStackWM5.BthGetMode(out mode);
                 Assert.Equal(btRadioMode.PowerOff, mode);
                 Assert.Equal("homeBTOFF_up.png", App.Field<ElroFen.Controls.ButtonWImgBg>(home, "btnBTOnOff").StrImgUp);
