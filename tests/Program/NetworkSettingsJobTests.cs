@@ -358,6 +358,34 @@ namespace Tests.Program
             }
         }
 
+        [Fact]
+        public void AnIntervalOfOverNinetyNineMinutesIsKeptWhenTheScreenIsConfirmed()
+        {
+            using (var unit = new StandIn("NW34B", "00:11:22:33:34:02", "--aux", "cellular"))
+            using (var home = Home(unit))
+            {
+                string shown = null;
+                UnitProperties held = null;
+                Search(home, unit, main =>
+                {
+                    Settings(main, hub =>
+                    {
+                        MainFrm.m_unitProps.RegInterval.Value = 120;
+                        Open<SettingsNetworkRegistrationDialog>(hub, "btnRegistration_Click", reg =>
+                        {
+                            shown = Texts(reg, "btnInterval")[0];
+                            Press(reg, "btnOK_click");
+                        });
+                        held = Held(home);
+                        Back(hub);
+                    });
+                    Disconnect(main);
+                });
+                Assert.Equal("120 Minutes", shown);
+                Assert.Equal(120, held.RegInterval.Value);
+            }
+        }
+
         /// <summary>The Info tab after a status tick: its status text, and the signal meter's reading when shown.</summary>
         static string[] Status(MainFrm main)
         {
