@@ -50,7 +50,7 @@ namespace ElroFen
 
         public bool reloading = false;
         public static bool is800Res = Screen.PrimaryScreen.Bounds.Height >= 641;
-        // The settings start locked; a correct password (MainFrm.3) or a change of the security
+        // The settings start locked; a correct password (MainFrm.SettingsAndTabs.cs) or a change of the security
         // settings unlocks them.
         public static bool isLockEnabled, isLocked = true;
         public static int failedReconnects;
