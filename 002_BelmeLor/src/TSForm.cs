@@ -29,13 +29,6 @@ namespace BelmeLor
         // So, invoke a delegate on the current top of stack.
         delegate void CascadeClose();
 
-        private static CascadeClose doCascadeClose;
-
-        public TSForm()
-        {
-          doCascadeClose = new CascadeClose(cascadeClose);
-        }
-
 		public static void cascadeCloseForms()
 		{
             if (formStack.Count > 0)

@@ -25,16 +25,10 @@ namespace ElroFen
     public class TSForm : Form
     {
         /// <summary>
-        /// Static, so one delegate serves every form. Each constructor rebinds it to the instance
-        /// just built, and Invoke runs it on the thread that owns the top form's handle.
+        /// Invoke runs the top form's cascadeClose through it, on the thread that owns that form's handle.
         /// </summary>
         private delegate void CascadeClose();
-        private static CascadeClose doCascadeClose;
         public static List<TSForm> formStack = new List<TSForm>(); //each form as its opened, adds its reference to this list, and removes it once its dialog has closed.
-        public TSForm()
-        {
-            doCascadeClose = new CascadeClose(cascadeClose);
-        }
         public void cascadeClose()
         {
             // Setting DialogResult on a modal form closes it. Ignore also marks the close as
@@ -47,7 +41,7 @@ namespace ElroFen
             if (formStack.Count > 0)
             {
                 TSForm top = formStack[formStack.Count - 1];
-                top.Invoke((Delegate)new CascadeClose(top.cascadeClose)); //requires something on form stack - that something should always be BelmeLor
+                top.Invoke(new CascadeClose(top.cascadeClose)); //requires something on form stack - that something should always be BelmeLor
             }
         }
         /// <summary>
