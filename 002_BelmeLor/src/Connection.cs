@@ -402,7 +402,7 @@ namespace BelmeLor
                     ComCommand cmd;
                     lock (m_queueLock)
                     {
-                        cmd = (ComCommand)m_cmdQueue.Dequeue();
+                        cmd = m_cmdQueue.Dequeue();
                     }
                     if (cmd != null)
                     {
