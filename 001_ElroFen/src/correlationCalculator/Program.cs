@@ -49,9 +49,7 @@ namespace correlationCalculator
                 PPCToolTipButton.setTSPPCAssemblyReference(Assembly.GetExecutingAssembly());
                 tsMessage.setTSPPCAssemblyReference(Assembly.GetExecutingAssembly());
 
-                CorrelationCalculator correlationCalculator = new CorrelationCalculator();
-
-                Application.Run(correlationCalculator);
+                Application.Run(new CorrelationCalculator());
             }
             else
             {

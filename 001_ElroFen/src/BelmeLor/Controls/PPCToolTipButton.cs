@@ -209,12 +209,10 @@ namespace BelmeLor.Controls
             // before any image name is set, because the setters load nothing while it is null.
             PPCToolTipButton.assembly = assembly;
 
-            Assembly a = assembly;
-
             // The resource prefix is chosen from the assembly's full name: any name containing
             // "belmelor", in any case, uses the first namespace, and all others use this
             // application's images.
-            if (a.ToString().ToLower().Contains("belmelor"))
+            if (assembly.ToString().ToLower().Contains("belmelor"))
             {
                 strPath = "ElroFen.btnBGImgs.";
             }

@@ -220,9 +220,9 @@ namespace ElroFen.Controls
                     button2.StrImgDn = button1.StrImgDn = "37_150";
                     button2.StrImgUp = button1.StrImgUp = "37_150";
                     button2.StrImgDisabled = button1.StrImgDisabled = "37_150";
-                    this.Width = Math.Max(this.Width, this.Width - pnlForeground.Width + 2 * (button1.Width + (int)(12 * rSize)));
-                    button1.Location = new System.Drawing.Point(pnlForeground.Width / 2 - button1.Width - (int)(12 * rSize), button1.Location.Y);
-                    button2.Location = new System.Drawing.Point(pnlForeground.Width / 2 + (int)(12 * rSize), button2.Location.Y);
+                    this.Width = Math.Max(this.Width, this.Width - pnlForeground.Width + 2 * (button1.Width + 12 * rSize));
+                    button1.Location = new System.Drawing.Point(pnlForeground.Width / 2 - button1.Width - 12 * rSize, button1.Location.Y);
+                    button2.Location = new System.Drawing.Point(pnlForeground.Width / 2 + 12 * rSize, button2.Location.Y);
                 }
                 else
                 {
@@ -232,9 +232,9 @@ namespace ElroFen.Controls
                     button2.StrImgDisabled = button1.StrImgDisabled = "37_100";
                     // The pair sits either side of the panel centre with a 20 px gap; the form
                     // widens when the pair and its gaps would not fit.
-                    this.Width = Math.Max(this.Width, this.Width - pnlForeground.Width + 2 * (button1.Width + (int)(10 * rSize)));
-                    button1.Location = new System.Drawing.Point(pnlForeground.Width / 2 - button1.Width - (int)(10 * rSize), button1.Location.Y);
-                    button2.Location = new System.Drawing.Point(pnlForeground.Width / 2 + (int)(10 * rSize), button2.Location.Y);
+                    this.Width = Math.Max(this.Width, this.Width - pnlForeground.Width + 2 * (button1.Width + 10 * rSize));
+                    button1.Location = new System.Drawing.Point(pnlForeground.Width / 2 - button1.Width - 10 * rSize, button1.Location.Y);
+                    button2.Location = new System.Drawing.Point(pnlForeground.Width / 2 + 10 * rSize, button2.Location.Y);
                 }
 
                 button3.Visible = false;
