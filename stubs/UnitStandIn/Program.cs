@@ -37,8 +37,7 @@ namespace UnitStandIn
                 return 2;
             }
 
-            Unit unit = new Unit(args[1], args[2], address.ToUpperInvariant(), (uint)(bits & 0xFFFFFF));
-            unit.Serve(port);
+            new Unit(args[1], args[2], address.ToUpperInvariant(), (uint)(bits & 0xFFFFFF)).Serve(port);
             return 0;
         }
     }
