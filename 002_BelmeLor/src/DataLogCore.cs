@@ -578,7 +578,7 @@ namespace BelmeLor
                                         // Byte 3 supplies bits 16-23 of the sensor ID unless it is
                                         // 0xFF. A low word of 0x1234 with byte 3 = 0x05 gives
                                         // 0x051234.
-                                        diagBlockID = (uint)(diagBlockID | ((uint)(iDataLog.Cache[recordOffset + 3]) << 16));
+                                        diagBlockID = diagBlockID | ((uint)(iDataLog.Cache[recordOffset + 3]) << 16);
                                     }
                                     if (latestSensorDiagnostic != null)
                                     {

@@ -62,7 +62,7 @@ namespace BelmeLor
             {
                 if (image.Length <= MIN_MERGED_FILE_SIZE) return (string.Empty);
 
-                int i = (int)MIN_MERGED_FILE_SIZE;
+                int i = MIN_MERGED_FILE_SIZE;
                 int n = 0;
                 char[] c = new char[image.Length - MIN_MERGED_FILE_SIZE];
 

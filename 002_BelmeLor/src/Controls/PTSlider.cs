@@ -500,7 +500,7 @@ namespace BelmeLor.Controls
 				{
 					rf.Y = Math.Min(rf.Y, (float)(yvalMin - 3));
 					yHigh = Math.Min(yHigh, yvalMin - 3);
-					BufferGraphics.DrawLine(pMinimalLine, (int)rf.Left, (int)yHigh, (int)rf.Right, (int)yHigh);
+					BufferGraphics.DrawLine(pMinimalLine, (int)rf.Left, yHigh, (int)rf.Right, yHigh);
 					rf.Y = rf.Y;
 				}
 				else

@@ -463,7 +463,7 @@ namespace BelmeLor.DataGraph
                             // limits.
                             iOutDS[nIndex].MaxPressureLimit = max_highpressure;
                             iOutDS[nIndex].MinPressureLimit = max_lowpressure;
-                            iOutDS[nIndex].MaxTemperatureLimit = (int)(max_temperature);
+                            iOutDS[nIndex].MaxTemperatureLimit = max_temperature;
 
                             iOutDS[nIndex].Resume = true;
                         }

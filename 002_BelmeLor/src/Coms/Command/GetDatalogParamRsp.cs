@@ -33,7 +33,7 @@ namespace BelmeLor.Coms.Command
             // A valid 0x82 frame still returns true but sets success false, so the caller gets a
             // parsed reply while the fields keep their previous values, zero on a new instance.
             if (len == rlen && (data[0] == 0x81 || data[0] == 0x82) && data[1] == GetDatalogParamCmd.Command
-                 && DataConv.checkCRC(ref data, len - 2, (UInt16)DataConv.Byte2Short(ref data, len - 2), 0xffff))
+                 && DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xffff))
             {
                 if (data[0] == 0x81)    // Original firmware reports success incorrectly, reports the error as 0x82
                 {

@@ -18,7 +18,7 @@ namespace BelmeLor.Coms.Command
             byte[] payload = new byte[4];
             payload[0] = MessageDefs.id_SOURCE_COMMAND;
             payload[1] = cmdID;
-            ushort crc = (ushort)DataConv.calcCRC(ref payload, 0,
+            ushort crc = DataConv.calcCRC(ref payload, 0,
                 payload.Length - 2, 0xFFFF);
             DataConv.Short2Byte(crc, ref payload, payload.Length - 2);
             return payload;

@@ -44,10 +44,10 @@ namespace BelmeLor.Coms.Command
                                 this.apnUser = DataConv.ArrayToString(ref data, 26, 24, false);
                                 this.apnPassword = DataConv.ArrayToString(ref data, 50, 24, false);
 
-                                this.roam = (byte)data[74];
-                                this.billCycle = (byte)data[75];
-                                this.dataLimit = (byte)data[76];
-                                this.dataUsage = (ushort)DataConv.Byte2Short(ref data, 77);
+                                this.roam = data[74];
+                                this.billCycle = data[75];
+                                this.dataLimit = data[76];
+                                this.dataUsage = DataConv.Byte2Short(ref data, 77);
 
                                 this.success = true;
                             }

@@ -38,7 +38,7 @@ namespace BelmeLor.Coms.Command
             payload[p + 2] = (byte)imageSelect;
             DataConv.Short2Byte(dataAddress, ref payload, p + 6);
             DataConv.Short2Byte(dataLength, ref payload, p + 8);
-            ushort crc = (ushort)DataConv.calcCRC(ref payload, p, 14, 0xFFFF);
+            ushort crc = DataConv.calcCRC(ref payload, p, 14, 0xFFFF);
             DataConv.Short2Byte(crc, ref payload, p + 14);
             return payload;
         }

@@ -32,7 +32,7 @@ namespace BelmeLor.Coms.Command
             payload[2] = (byte)imageSelect;
             DataConv.Short2Byte(dataAddress, ref payload, 6);
             DataConv.Short2Byte(dataLength, ref payload, 8);
-            ushort crc = (ushort)DataConv.calcCRC(ref payload, 0, payload.Length - 2, 0xFFFF);
+            ushort crc = DataConv.calcCRC(ref payload, 0, payload.Length - 2, 0xFFFF);
             DataConv.Short2Byte(crc, ref payload, payload.Length - 2);
             return payload;
         }

@@ -34,7 +34,7 @@ namespace BelmeLor.Coms.Command
             // over the first 40 bytes. On rejection the properties keep their constructor defaults
             // and success is not set.
             if (len == rlen && data[0] == 0x69 && data[1] == GetTunnelStateCmd.Command
-                 && DataConv.checkCRC(ref data, len-2, (UInt16)DataConv.Byte2Short(ref data, len - 2), 0xffff))
+                 && DataConv.checkCRC(ref data, len-2, DataConv.Byte2Short(ref data, len - 2), 0xffff))
             {
                 success = true;
                 TargetID = DataConv.Byte2Long(ref data, 2);

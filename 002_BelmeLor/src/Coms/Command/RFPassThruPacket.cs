@@ -49,7 +49,7 @@ namespace BelmeLor.Coms.Command
         public override bool FromBytes(ref byte[] data, int len, ComLink link)
         {
             // Check its a valid response
-            if (len == rlength && data[0] == ((byte)RFPassThruStub.Command) && DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xFFFF))
+            if (len == rlength && data[0] == RFPassThruStub.Command && DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xFFFF))
             {
                 // The same iPayload array is overwritten on every accepted packet, so callers
                 // holding it see later data.

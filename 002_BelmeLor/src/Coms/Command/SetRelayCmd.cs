@@ -21,7 +21,7 @@ namespace BelmeLor.Coms.Command
             payload[0] = MessageDefs.id_SOURCE_COMMAND;
             payload[1] = cmdID;
             payload[2] = mode;
-            ushort crc = (ushort)DataConv.calcCRC(ref payload, 0,
+            ushort crc = DataConv.calcCRC(ref payload, 0,
                 payload.Length - 2, 0xFFFF);
             DataConv.Short2Byte(crc, ref payload, payload.Length - 2);
             return payload;

@@ -22,7 +22,7 @@ namespace BelmeLor.Coms.Command
             // Stop sends 0 whatever the restricted flag is. Start sends 1 for restricted and 2 for
             // unrestricted, so the restricted flag only matters when starting.
             payload[2] = (byte)(iStart ? (iRestricted ? 1 : 2) : 0);
-            ushort crc = (ushort)DataConv.calcCRC(ref payload, 0,
+            ushort crc = DataConv.calcCRC(ref payload, 0,
                 payload.Length - 2, 0xFFFF);
             DataConv.Short2Byte(crc, ref payload, payload.Length - 2);
             return payload;

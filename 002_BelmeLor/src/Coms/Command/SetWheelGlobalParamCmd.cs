@@ -26,7 +26,7 @@ namespace BelmeLor.Coms.Command
             payload[1] = cmdID;
             payload[2] = (byte)(pressureAlert ? 1 : 0);
             payload[3] = (byte)(temperatureAlert ? 1 : 0);
-            ushort crc = (ushort)DataConv.calcCRC(ref payload, 0,
+            ushort crc = DataConv.calcCRC(ref payload, 0,
                 payload.Length - 2, 0xFFFF);
             DataConv.Short2Byte(crc, ref payload, payload.Length - 2);
             return payload;
