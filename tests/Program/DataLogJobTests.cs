@@ -27,14 +27,14 @@ namespace Tests.Program
             public SetClockCmd(DateTime utc)
             {
                 time = utc;
-                m_response = new GenericRsp(2000, 0xA9);
+                m_response = new GenericRsp(2000, MessageDefs.cmd_SET_RTC);
             }
 
             public override byte[] Data()
             {
                 byte[] d = new byte[9];
                 d[0] = MessageDefs.id_SOURCE_COMMAND;
-                d[1] = 0xA9;
+                d[1] = MessageDefs.cmd_SET_RTC;
                 DataConv.Long2Byte(DataConv.DateToBinary(time), ref d, 2);
                 DataConv.Short2Byte(DataConv.calcCRC(ref d, 0, 7, 0xFFFF), ref d, 7);
                 return d;
