@@ -22,7 +22,7 @@ namespace Tests.Program
     /// </summary>
     public class WheelSettingsJobTests
     {
-        static T Open<T>() where T : Form
+        static T Opened<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
         }
@@ -30,7 +30,7 @@ namespace Tests.Program
         /// <summary>Acts once on the next visible form of type T.</summary>
         static void On<T>(Action<T> act) where T : Form
         {
-            App.When(() => Open<T>() != null, () => act(Open<T>()));
+            App.When(() => Opened<T>() != null, () => act(Opened<T>()));
         }
 
         static void Click(Form form, string handler)
@@ -282,7 +282,7 @@ namespace Tests.Program
             string warned = null;
             On<SettingsWheel_TemplateMode>(m =>
             {
-                Func<BelmeLor.TSForm> dialog = () => (BelmeLor.TSForm)Open<SettingsWheel_NumericTemplateDialog>() ?? Open<SettingsWheel_TemplateDialog>();
+                Func<BelmeLor.TSForm> dialog = () => (BelmeLor.TSForm)Opened<SettingsWheel_NumericTemplateDialog>() ?? Opened<SettingsWheel_TemplateDialog>();
                 App.When(() => dialog() != null, () =>
                 {
                     BelmeLor.TSForm d = dialog();
