@@ -265,9 +265,9 @@ namespace ElroFen
             if (import_form.ShowDialog(this) == DialogResult.Yes && nuProps != null)
             {
                 // Template types other than 0 and 1 are rejected when the protocol value is below
-                // 8256.
-                if (nuProps.TemplateType[0].Value != 1 && nuProps.TemplateType[0].Value != 0
-                    && m_unitProps.Protocol.Value < 8256)
+                // CUSTOMTEMPLATESUPPORT.
+                if (nuProps.TemplateType[0].Value != (int)UnitProperties.TemplateMode.Template4x3 && nuProps.TemplateType[0].Value != (int)UnitProperties.TemplateMode.TemplateNumeric
+                    && m_unitProps.Protocol.Value < (int)UnitProperties.ProtoDefs.CUSTOMTEMPLATESUPPORT)
                 {
                     tsMessage.Show(this, "This version of firmware does not support custom templates.  To load a custom template you need to update to version 8.3.133 or later.",
                         "Information", MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE); 
@@ -492,7 +492,7 @@ namespace ElroFen
         /// </summary>
         private bool UpdateNetworkStatus()
         {
-            if (m_unitProps.Protocol.Value < 8272 || m_unitProps.NetInterface.Value == 0)
+            if (m_unitProps.Protocol.Value < 8272 || m_unitProps.NetInterface.Value == (int)UnitProperties.NetworkInterface.NetInterfaceNone)
             {
                 iNetStatusLabel.Text = "N/A";
                 return true;
@@ -570,7 +570,7 @@ namespace ElroFen
                 }
 
                 // GSM details and the signal meter are shown only when NetInterface is 1.
-                if (m_unitProps.NetInterface.Value == 1)
+                if (m_unitProps.NetInterface.Value == NetworkConfiguration.NetworkInterfaceType.Mobile)
                 {
                     switch (rsp.GSMStatus)
                     {

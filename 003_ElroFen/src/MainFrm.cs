@@ -716,8 +716,8 @@ namespace ElroFen
                 lblHardware.Text = m_unitProps.Hardware.Value.ToString();
 
                 // The atmosphere value is recorded only when support is 1, or 2 with auto enabled.
-                if (m_unitProps.AtmoCompSupport.Value == 1 ||
-                    (m_unitProps.AtmoCompSupport.Value == 2 && m_unitProps.AtmoCompAuto.Value))
+                if (m_unitProps.AtmoCompSupport.Value == (int)UnitProperties.ATMO_COMP_SUPPORT.ATMO_COMP_REALTIME_ONLY ||
+                    (m_unitProps.AtmoCompSupport.Value == (int)UnitProperties.ATMO_COMP_SUPPORT.ATMO_COMP_STATIC_AND_REALTIME && m_unitProps.AtmoCompAuto.Value))
                 {
                     atmoOriginal = m_unitProps.Atmosphere.Value;
                 }

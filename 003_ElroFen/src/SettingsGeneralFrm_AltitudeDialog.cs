@@ -462,7 +462,7 @@ namespace ElroFen {
 			// For support level 1, the checkbox shows the unit's auto state but cannot be changed.
 			// For level 2 it can be changed. For any other value it stays hidden and disabled, as
 			// the designer left it.
-			if (MainFrm.m_unitProps.AtmoCompSupport.Value == 1) {
+			if (MainFrm.m_unitProps.AtmoCompSupport.Value == (int)UnitProperties.ATMO_COMP_SUPPORT.ATMO_COMP_REALTIME_ONLY) {
 				chkAuto.Enabled = false;
 				chkAuto.Visible = true;
 				if (MainFrm.m_unitProps.AtmoCompAuto.Value) {
@@ -471,7 +471,7 @@ namespace ElroFen {
 					chkAuto.Checked = true;
 				}
 			}
-			if (MainFrm.m_unitProps.AtmoCompSupport.Value == 2) {
+			if (MainFrm.m_unitProps.AtmoCompSupport.Value == (int)UnitProperties.ATMO_COMP_SUPPORT.ATMO_COMP_STATIC_AND_REALTIME) {
 				chkAuto.Enabled = true;
 				chkAuto.Visible = true;
 				if (MainFrm.m_unitProps.AtmoCompAuto.Value) {

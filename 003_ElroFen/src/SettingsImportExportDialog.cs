@@ -296,9 +296,9 @@ namespace ElroFen
 			}
 			if( nuProps.RegMode.Changed || overide ) {
 				// A mode of 2, or any value other than 0, 1 or 3, is shown as unknown.
-				networkItems.Add( new DataItem("Registration Mode", nuProps.RegMode.Value == 0 ? "Disabled" :
-																	nuProps.RegMode.Value == 1 ? "Interval" :
-																	(nuProps.RegMode.Value == 3 ? "Interval and Alerts" : "UNKNOWN REGISTRATION MODE"),
+				networkItems.Add( new DataItem("Registration Mode", nuProps.RegMode.Value == (int)UnitProperties.RegistrationMode.RegModeDisabled ? "Disabled" :
+																	nuProps.RegMode.Value == (int)UnitProperties.RegistrationMode.RegModeIntervalOnly ? "Interval" :
+																	(nuProps.RegMode.Value == (int)UnitProperties.RegistrationMode.RegModeIntervalAlerts ? "Interval and Alerts" : "UNKNOWN REGISTRATION MODE"),
 																	overide || nuProps.RegMode.Value != oldProps.RegMode.Value) );
 			}
 			if( nuProps.RegInterval.Changed || overide ) {

@@ -39,19 +39,19 @@ namespace ElroFen
                 // the enabled states as the designer set them.
                 switch (imode)
                 {
-                    case 0:
+                    case (int)UnitProperties.RegistrationMode.RegModeDisabled:
                         btnRegMode.BtnText = "Disabled";
                         btnPort.Enabled = false;
                         btnServerAddress.Enabled = false;
                         btnInterval.Enabled = false;
                         break;
-                    case 1:
+                    case (int)UnitProperties.RegistrationMode.RegModeIntervalOnly:
                         btnRegMode.BtnText = "Registration";
                         btnPort.Enabled = true;
                         btnServerAddress.Enabled = true;
                         btnInterval.Enabled = true;
                         break;
-                    case 3:
+                    case (int)UnitProperties.RegistrationMode.RegModeIntervalAlerts:
                         btnRegMode.BtnText = "Registration & Alerts";
                         btnPort.Enabled = true;
                         btnServerAddress.Enabled = true;
@@ -63,7 +63,7 @@ namespace ElroFen
                 }
 
                 // When NetInterface is anything other than 2, the address uses the smaller font.
-                if (MainFrm.m_unitProps.NetInterface.Value != 2)
+                if (MainFrm.m_unitProps.NetInterface.Value != NetworkConfiguration.NetworkInterfaceType.Wired)
                 {
                     this.btnServerAddress.BtnTextSize = 10;
                 }
@@ -85,21 +85,21 @@ namespace ElroFen
                 // it to 10.
                 switch (MainFrm.m_unitProps.RegMode.Value)
                 {
-                    case 0:
+                    case (int)UnitProperties.RegistrationMode.RegModeDisabled:
                         btnRegMode.BtnText = "Disabled";
                         btnPort.Enabled = false;
                         btnServerAddress.Enabled = false;
                         btnInterval.Enabled = false;
                         btnRegMode.BtnTextSize = 12;
                         break;
-                    case 1:
+                    case (int)UnitProperties.RegistrationMode.RegModeIntervalOnly:
                         btnRegMode.BtnText = "Registration";
                         btnPort.Enabled = true;
                         btnServerAddress.Enabled = true;
                         btnInterval.Enabled = true;
                         btnRegMode.BtnTextSize = 12;
                         break;
-                    case 3:
+                    case (int)UnitProperties.RegistrationMode.RegModeIntervalAlerts:
                         btnRegMode.BtnText = "Registration & Alerts";
                         btnPort.Enabled = true;
                         btnServerAddress.Enabled = true;
@@ -171,7 +171,7 @@ namespace ElroFen
         {
             // Host type 0 uses the four-octet IP keypad, host type 1 uses a free-text entry of up
             // to 40 characters. Any other type opens nothing.
-            if (MainFrm.m_unitProps.RegHostType.Value == 0)
+            if (MainFrm.m_unitProps.RegHostType.Value == (int)UnitProperties.RegistrationHostType.RegHostIP)
             { 
                 Dialogs.TextInputDialog frmTemp2 = new ElroFen.Dialogs.TextInputDialog("Server Address", 3, Dialogs.Restriction_mode.FOUR_OCTET, false, 0, 255, MainFrm.m_unitProps.RegHost.Value);
                 Fullscreen.openingNewForm = true;
@@ -180,7 +180,7 @@ namespace ElroFen
                     btnServerAddress.BtnText = frmTemp2.returnText;
                 }
             }
-            else if (MainFrm.m_unitProps.RegHostType.Value == 1)
+            else if (MainFrm.m_unitProps.RegHostType.Value == (int)UnitProperties.RegistrationHostType.RegHostName)
             {      
                 Dialogs.TextAZInputDialog formTemp2 = new ElroFen.Dialogs.TextAZInputDialog(
                     "Server Address", 40, MainFrm.m_unitProps.RegHost.Value);
@@ -207,7 +207,7 @@ namespace ElroFen
             bool err = false;
             string[] ipOctets = btnServerAddress.BtnText.Split('.');
 
-            if (MainFrm.m_unitProps.RegHostType.Value == 0)
+            if (MainFrm.m_unitProps.RegHostType.Value == (int)UnitProperties.RegistrationHostType.RegHostIP)
             {
                 //ip format check
                 try
@@ -289,7 +289,7 @@ namespace ElroFen
             // All edited values are written to m_unitProps before this call. A false result means
             // the unit did not take the settings, so the dialog closes with Abort instead of OK.
             if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, 
-                (BelmeLor.UnitProperties.PropertyMask)32831, out strTemp))
+                BelmeLor.UnitProperties.PropertyMask.ALL_SETTINGS | BelmeLor.UnitProperties.PropertyMask.CHANGED_ONLY, out strTemp))
             {
                 tsMessage.Show(this, "Error setting server registration settings.", "Error"
                  , MessageBoxButtons.OK, tsMessage.WarningLevel.BLUE);

@@ -635,7 +635,7 @@ namespace ElroFen
         {
             // Hardware or aux module values that are not valid are replaced by 0 before matching.
             return ff.MatchImageList(unitProps.Hardware.Valid ? unitProps.Hardware.Value.Short : (ushort)0,
-                                     unitProps.AuxModule.Valid ? (BelmeLor.UnitProperties.AUX_MODULE)unitProps.AuxModule.Value : (BelmeLor.UnitProperties.AUX_MODULE)0,
+                                     unitProps.AuxModule.Valid ? (BelmeLor.UnitProperties.AUX_MODULE)unitProps.AuxModule.Value : BelmeLor.UnitProperties.AUX_MODULE.AUX_PORT_NONE,
                                     false);
         }
 

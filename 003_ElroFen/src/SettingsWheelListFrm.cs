@@ -1149,7 +1149,7 @@ namespace ElroFen
 			// Position numbers are drawn when TemplateType[0] is 1 or the template's larger side
 			// is under 6. The text is centred: x = left + width/2 - textWidth/2, and the top
 			// offset is 4 in graphical mode, otherwise 2.
-			if (MainFrm.m_unitProps.TemplateType[0].Value == 1 || Math.Max(MainFrm.wht.templateWidth, MainFrm.wht.templateHeight) < 6)
+			if (MainFrm.m_unitProps.TemplateType[0].Value == (int)BelmeLor.UnitProperties.TemplateMode.Template4x3 || Math.Max(MainFrm.wht.templateWidth, MainFrm.wht.templateHeight) < 6)
 			{
 				// Enabled wheels use the light brush and disabled wheels the dark one.
 				BufferedGraphics.DrawString((wPos+1).ToString(), this.fntWheel, enabled? this.brsW : this.brsB, 

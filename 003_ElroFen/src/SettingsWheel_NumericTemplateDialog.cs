@@ -119,7 +119,7 @@ namespace ElroFen
                 MainFrm.m_unitProps.TemplateSize = sizes;
                 MainFrm.m_unitProps.TemplateIndex = idx;
                 MainFrm.m_unitProps.TemplateChanged.Value = true;
-                MainFrm.m_unitProps.TemplateType[0].Value = 0;
+                MainFrm.m_unitProps.TemplateType[0].Value = (int)BelmeLor.UnitProperties.TemplateMode.TemplateNumeric;
                 string errorStr = "";
 				// Writes to the unit over the current connection, masked to the wheel
 				// template. On failure the dialog closes with Abort and whTemplate is set to "".

@@ -44,7 +44,7 @@ namespace ElroFen
 
 		private Pen pBlack = new Pen(Color.Black, 1F);
 
-		private bool customSupport = MainFrm.m_unitProps.Protocol.Value >= 8256;
+		private bool customSupport = MainFrm.m_unitProps.Protocol.Value >= (int)BelmeLor.UnitProperties.ProtoDefs.CUSTOMTEMPLATESUPPORT;
 		
 
 		private System.ComponentModel.IContainer components;

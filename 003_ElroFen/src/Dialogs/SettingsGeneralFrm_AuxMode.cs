@@ -380,7 +380,7 @@ namespace ElroFen.Dialogs
         /// </summary>
         private void btnAUXDisabled_Click(object sender, EventArgs e)
         {
-            this.returnVal = 0;
+            this.returnVal = (int)BelmeLor.UnitProperties.AUX_MODULE_MODE.AUX_OFF_MMSI103DP;
             BelmeLor.Fullscreen.DontDeactivate = true;
             // Yes, rather than Cancel, tells the caller that returnVal holds a newly chosen code.
             this.DialogResult = DialogResult.Yes;
@@ -388,28 +388,28 @@ namespace ElroFen.Dialogs
 
         private void btnAUXEnabled0103_Click(object sender, EventArgs e)
         {
-            this.returnVal = 1;
+            this.returnVal = (int)BelmeLor.UnitProperties.AUX_MODULE_MODE.AUX_ON_MMSI103;
             BelmeLor.Fullscreen.DontDeactivate = true;
             this.DialogResult = DialogResult.Yes;
         }
 
         private void btnAUXDisabled0104_Click(object sender, EventArgs e)
         {
-            this.returnVal = 3;
+            this.returnVal = (int)BelmeLor.UnitProperties.AUX_MODULE_MODE.AUX_OFF_MMSI104DP;
             BelmeLor.Fullscreen.DontDeactivate = true;
             this.DialogResult = DialogResult.Yes;
         }
 
         private void btnAUXEnabled0104_Click(object sender, EventArgs e)
         {
-            this.returnVal = 4;
+            this.returnVal = (int)BelmeLor.UnitProperties.AUX_MODULE_MODE.AUX_ON_MMSI104;
             BelmeLor.Fullscreen.DontDeactivate = true;
             this.DialogResult = DialogResult.Yes;
         }
 
         private void btnAUXEnabled0200_Click(object sender, EventArgs e)
         {
-            this.returnVal = 16;
+            this.returnVal = (int)BelmeLor.UnitProperties.AUX_MODULE_MODE.AUX_ON_GENERIC20;
             BelmeLor.Fullscreen.DontDeactivate = true;
             this.DialogResult = DialogResult.Yes;
         }
