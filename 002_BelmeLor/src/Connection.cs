@@ -179,8 +179,8 @@ namespace BelmeLor
         public void close()
         {
            
-            // 0 is CLOSED, the first ComState value, so a closed connection ignores this call.
-            if (m_state != 0)
+            // A closed connection ignores this call.
+            if (m_state != ComState.CLOSED)
             {
                 EnQueue(new InternalCloseCmd(this));
             }
@@ -841,7 +841,7 @@ namespace BelmeLor
                 // change no state here.
                 switch (internalcmd.Command)
                 {
-                    case 1:
+                    case InternalCommand.cmd_OPEN:
                         {
                             m_status = "Connection open";
                             Thread.Sleep(100);
@@ -856,7 +856,7 @@ namespace BelmeLor
                             }
                         }
                         break;
-                    case 2:
+                    case InternalCommand.cmd_CLOSE:
                         {
                             rspCode = ComLink.ResponseCode.RESP_OK;
 
@@ -864,7 +864,7 @@ namespace BelmeLor
                             m_state = ComState.TERMINATE;
                         }
                         break;
-                    case 3:
+                    case InternalCommand.cmd_SLEEP:
                         {//sleep done in pump instance
                         }
                         break;

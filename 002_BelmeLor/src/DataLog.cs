@@ -682,7 +682,7 @@ namespace BelmeLor
             }
             else
             {
-                GetDatalogParam2Cmd cmd = new GetDatalogParam2Cmd(uprops.Protocol.Value >= 0x202a);
+                GetDatalogParam2Cmd cmd = new GetDatalogParam2Cmd(uprops.Protocol.Value >= (UInt16)UnitProperties.ProtoDefs.DATALOGPARAM2);
                 GetDatalogParam2Rsp rsp = c.sendBlocking(cmd) as GetDatalogParam2Rsp;
                 if (rsp != null && rsp.Success)
                 {

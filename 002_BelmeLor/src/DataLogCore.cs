@@ -298,7 +298,7 @@ namespace BelmeLor
 							iDataLog.Cache[recordOffset + i] = 0;
 					}
 				}
-				recordOffset += 16;
+				recordOffset += DataLog.DATALOG_ITEM_SIZE;
 			}
 
 			// Correct Pwr Cycles w/o Pwrcycle bits
@@ -322,7 +322,7 @@ namespace BelmeLor
 						}
 					}
 				}
-				recordOffset += 16;
+				recordOffset += DataLog.DATALOG_ITEM_SIZE;
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace BelmeLor
 						// A rejected record changes nothing, including the ignition and power
 						// timers.
 						if (recordTime < prevRecordTime || recordTime > a2020Timestamp) {
-							recordOffset += 16;
+							recordOffset += DataLog.DATALOG_ITEM_SIZE;
 							continue;
 						}
 						if (recordTime < iStartTime) {
@@ -693,7 +693,7 @@ namespace BelmeLor
 							}
 						}
 					}
-					recordOffset += 16;
+					recordOffset += DataLog.DATALOG_ITEM_SIZE;
 				}
 				if (tmpIgnition) {
 					if (iScopePass == 1) {
@@ -1048,7 +1048,7 @@ namespace BelmeLor
 							}
 						}
 					}
-					recordOffset += 16;
+					recordOffset += DataLog.DATALOG_ITEM_SIZE;
 				} // end while
 
 				// End All Scopes

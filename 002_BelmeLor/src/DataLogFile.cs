@@ -268,7 +268,7 @@ namespace BelmeLor
                                 len = (int)(fstream.Length - HeaderLen);
                                 // complete reads every whole record present and ignores logCount.
                                 // A trailing partial record is dropped.
-                                len = (len / 16) * 16;
+                                len = (len / DataLog.DATALOG_ITEM_SIZE) * DataLog.DATALOG_ITEM_SIZE;
                             }
                             else
                             {
@@ -278,9 +278,9 @@ namespace BelmeLor
                                 // cannot wrap. For example, logCount 100 against 1000 available
                                 // bytes asks for 1600 bytes and is clamped to 62 records, which is
                                 // 992 bytes.
-                                long requested = (long)iDataLog.LogInfo.logCount * 16;
+                                long requested = (long)iDataLog.LogInfo.logCount * DataLog.DATALOG_ITEM_SIZE;
                                 if (requested > available)
-                                    requested = (available / 16) * 16;
+                                    requested = (available / DataLog.DATALOG_ITEM_SIZE) * DataLog.DATALOG_ITEM_SIZE;
                                 len = (int)requested;
                             }
 

@@ -16,7 +16,7 @@ namespace BelmeLor
                 public InternalCloseCmd(Connection c) : base()
                 {
                     connection = c;
-                    cid = 2;
+                    cid = cmd_CLOSE;
                 }
                 /// <summary>
                 /// The result mirrors Link.Close(); connection must be non-null.

@@ -98,7 +98,7 @@ namespace BelmeLor
                 }
 
                 list.AddRange(rsp.TargetList);
-            } while (rsp.TargetList.Count >= 32);
+            } while (rsp.TargetList.Count >= GetNetEndpointListRsp.TARGETS_PER_BLOCK);
             return list;
         }
 
@@ -123,7 +123,7 @@ namespace BelmeLor
                     return null;
                 }
                 list.AddRange(rsp.LinkList);
-            } while (rsp.LinkList.Count >= 32);
+            } while (rsp.LinkList.Count >= GetLinkListRsp.LINKS_PER_BLOCK);
             return list;
         }
 

@@ -2537,7 +2537,7 @@ namespace BelmeLor
                         // Network settings are written only when the unit reports an interface.
                         // With NetInterface 0 nothing is sent, but the progress item is still
                         // closed.
-                        if (this.NetInterface.Value != 0)
+                        if (this.NetInterface.Value != (int)NetworkInterface.NetInterfaceNone)
                         {
                             if (success)
                             {
@@ -3236,7 +3236,7 @@ namespace BelmeLor
                         int progressPct = 0;
                         int progressMax = 5;
 
-                        if (this.NetInterface.Value != 0)
+                        if (this.NetInterface.Value != (int)NetworkInterface.NetInterfaceNone)
                         {
                             if (success)
                             {
@@ -3643,7 +3643,7 @@ namespace BelmeLor
                 if (this.Atmosphere.Changed) return true;
                 if (this.UserModeVal.Changed) return true;
                 if (this.DisplayAlertNotifications.Changed) return true;
-                if (this.NetInterface.Value != 0)
+                if (this.NetInterface.Value != (int)NetworkInterface.NetInterfaceNone)
                 {
                     if (this.RegHost.Changed || this.RegPort.Changed || this.RegMode.Changed || this.RegInterval.Changed) return true;
                     if (this.ApnName.Changed || this.ApnUsername.Changed || this.ApnPassword.Changed || this.ApnRoam.Changed) return true;
@@ -3682,7 +3682,7 @@ namespace BelmeLor
 
                 if (this.Pin.Changed || this.PinMode.Changed) return true;
 
-                if (this.NetInterface.Value != 0)
+                if (this.NetInterface.Value != (int)NetworkInterface.NetInterfaceNone)
                 {
                     if (this.RegHostType.Changed || this.RegHost.Changed || this.RegPort.Changed || this.RegMode.Changed || this.RegInterval.Changed) return true;
                     if (this.ApnName.Changed || this.ApnUsername.Changed || this.ApnPassword.Changed || this.ApnRoam.Changed) return true;

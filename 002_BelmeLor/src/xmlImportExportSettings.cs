@@ -280,12 +280,12 @@ public class xmlImportExportSettings
             try
             {
                 IPAddress tmpIP = IPAddress.Parse(curProps.RegHost.Value);
-                curProps.RegHostType.Value = 0;
+                curProps.RegHostType.Value = (int)UnitProperties.RegistrationHostType.RegHostIP;
             }
             catch (Exception)
             {
                 // Any parse failure, including a null host, counts as a name.
-                curProps.RegHostType.Value = 1;
+                curProps.RegHostType.Value = (int)UnitProperties.RegistrationHostType.RegHostName;
             }
         }
         if (changedProps.RegPort.Changed)

@@ -29,7 +29,7 @@ namespace BelmeLor.Coms
             public override bool FromBytes(ref byte[] data, int len, ComLink link)
             {
                 // Any mismatch returns false and leaves every field untouched.
-                if ((len == rlen && data[0] == 105 &&
+                if ((len == rlen && data[0] == MessageDefs.TSProxy.PROXY_RESPONSE &&
                     // check address and CRC
                     data[1] == GetBTEndpointStateCmd.Command &&
                         DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xffff)))
@@ -103,13 +103,13 @@ namespace BelmeLor.Coms
 
             public override bool FromBytes(ref byte[] data, int len, ComLink link)
             {
-                if ((len == rlen && (data[0] == 129 || data[0] == 130) &&
+                if ((len == rlen && (data[0] == MessageDefs.id_TARGET_ACK || data[0] == MessageDefs.id_TARGET_NAK) &&
                     // check address and CRC
                     data[1] == GetEventLogParamCmd.Command &&
                         DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xffff)))
                 {
 
-                    if (data[0] == 129)
+                    if (data[0] == MessageDefs.id_TARGET_ACK)
                     {
                         UInt32 val = DataConv.Byte2Long(ref data, 8);
                         try
@@ -178,12 +178,12 @@ namespace BelmeLor.Coms
 
             public override bool FromBytes(ref byte[] data, int len, ComLink link)
             {
-                if ((len == rlen && (data[0] == 129 || data[0] == 130) &&
+                if ((len == rlen && (data[0] == MessageDefs.id_TARGET_ACK || data[0] == MessageDefs.id_TARGET_NAK) &&
                     // check address and CRC
                     data[1] == GetDisplayParamCmd.Command &&
                         DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xffff)))
                 {
-                    if (data[0] == 129)
+                    if (data[0] == MessageDefs.id_TARGET_ACK)
                     {
                         this.present = data[2];
                         this.firmware = new TMSVersion(DataConv.Byte2Short(ref data, 3));
@@ -252,14 +252,14 @@ namespace BelmeLor.Coms
             {
                 // Compares against the rlength field rather than the constant, unlike the other
                 // replies.
-                if ((len == rlength && (data[0] == 129 || data[0] == 130) &&
+                if ((len == rlength && (data[0] == MessageDefs.id_TARGET_ACK || data[0] == MessageDefs.id_TARGET_NAK) &&
                     // check address and CRC
                     data[1] == GetVehicleParamCmd.Command &&
                         DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xffff)))
 
                 {
 
-                    if (data[0] == 129)
+                    if (data[0] == MessageDefs.id_TARGET_ACK)
                     {
                         this.maxWheelPos = data[2];
                         this.vehicle1Size = data[4];
@@ -327,12 +327,12 @@ namespace BelmeLor.Coms
 
             public override bool FromBytes(ref byte[] data, int len, ComLink link)
             {
-                if ((len == rlen && (data[0] == 129 || data[0] == 130) &&
+                if ((len == rlen && (data[0] == MessageDefs.id_TARGET_ACK || data[0] == MessageDefs.id_TARGET_NAK) &&
                     // check address and CRC
                     data[1] == GetProtocolCmd.Command &&
                         DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2), 0xffff)))
                 {
-                    if (data[0] == 129)
+                    if (data[0] == MessageDefs.id_TARGET_ACK)
                     {
                         success = true;
                         protocol = DataConv.Byte2Short(ref data, 2);

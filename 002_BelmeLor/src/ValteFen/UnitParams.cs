@@ -326,9 +326,9 @@ namespace ValteFen {
 				//Find out the Host Type dynamically
 				try {
 					System.Net.IPAddress.Parse(us2.Network.HostName);
-					uprops.RegHostType.Value = 0; //IPADDR
+					uprops.RegHostType.Value = (int)BelmeLor.UnitProperties.RegistrationHostType.RegHostIP;
 				} catch (Exception) {
-					uprops.RegHostType.Value = 1; //DNSNAME
+					uprops.RegHostType.Value = (int)BelmeLor.UnitProperties.RegistrationHostType.RegHostName;
 				}
 				uprops.RegHost.Value = us2.Network.HostName;
 				uprops.RegPort.Value = us2.Network.HostPort;
@@ -466,9 +466,9 @@ namespace ValteFen {
 				//Find out the Host Type dynamically
 				try {
 					System.Net.IPAddress.Parse(us.Network.HostName);
-					uprops.RegHostType.Value = 0; //IPADDR
+					uprops.RegHostType.Value = (int)BelmeLor.UnitProperties.RegistrationHostType.RegHostIP;
 				} catch (Exception) {
-					uprops.RegHostType.Value = 1; //DNSNAME
+					uprops.RegHostType.Value = (int)BelmeLor.UnitProperties.RegistrationHostType.RegHostName;
 				}
 				uprops.RegHost.Value = us.Network.HostName;
 				uprops.RegPort.Value = us.Network.HostPort;

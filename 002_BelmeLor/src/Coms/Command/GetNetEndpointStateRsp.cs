@@ -34,7 +34,7 @@ namespace BelmeLor.Coms.Command
         public override bool FromBytes(ref byte[] data, int len, ComLink link)
         {
             if (len == rlen)
-                if (data[0] == 105)
+                if (data[0] == MessageDefs.TSProxy.PROXY_RESPONSE)
                     if(data[1] == GetNetEndpointStateCmd.Command)
                         if(DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2)))
                         {

@@ -19,7 +19,7 @@ namespace BelmeLor.Coms.Command
             // Accepted only when the length, lead byte 105, the echoed command ID and the CRC in
             // the last two bytes all match.
             if (len == rlen)
-                if (data[0] == 105)
+                if (data[0] == MessageDefs.TSProxy.PROXY_RESPONSE)
                     if (data[1] == GetProxyProtocolCmd.Command)
                         if (DataConv.checkCRC(ref data, len - 2, DataConv.Byte2Short(ref data, len - 2)))
                         {

@@ -6,7 +6,7 @@ namespace BelmeLor.Coms.Command
 {
    public class SetGlobalAlertEnCmd : ComCommand
    {
-      private static readonly byte cmdID = 111;
+      private static readonly byte cmdID = MessageDefs.Gen3.cmd_SET_GLOBAL_ALERT_EN;
       private bool GlobalPressure;
       private bool GlobalTemperature;
       private bool SensorAlert;

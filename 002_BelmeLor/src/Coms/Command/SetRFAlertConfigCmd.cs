@@ -6,7 +6,7 @@ namespace BelmeLor.Coms.Command
 {
    public class SetRFAlertConfigCmd : ComCommand
    {
-      private static readonly byte cmdID = 109;
+      private static readonly byte cmdID = MessageDefs.Gen3.cmd_SET_RFALERT_CONFIG;
       private byte RFTimeout;
 
       public SetRFAlertConfigCmd(byte rftimeout)

@@ -5,7 +5,7 @@ namespace BelmeLor.Coms.Command
 {
    public class SetUnlockStatusCmd : ComCommand
    {
-      private static readonly byte cmdID = 39;
+      private static readonly byte cmdID = MessageDefs.cmd_SET_UNLOCKSTATUS;
       byte Feature;
       bool Lock;
       uint Key;

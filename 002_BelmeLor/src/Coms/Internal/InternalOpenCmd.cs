@@ -10,7 +10,7 @@ namespace BelmeLor.Coms.Internal
         public InternalOpenCmd(Connection c)
         {
             connection = c;
-            cid = 1;
+            cid = cmd_OPEN;
         }
 
         public override bool Cmd()
