@@ -1270,60 +1270,60 @@ namespace BelmeLor
 
         public static string TimeDiff(TimeSpan regspan)
         {
-            string days = Strings.Common_N_A;
+            string text = Strings.Common_N_A;
 
             if ((int)regspan.TotalMinutes < 60)
             {
                 if (regspan.TotalMinutes < 1)
                 {
-                    days = "<1 " + Strings.Unit_Minute;
+                    text = "<1 " + Strings.Unit_Minute;
                 }
                 else if ((int)regspan.TotalMinutes == 1)
                 {
-                    days = ((int)regspan.TotalMinutes).ToString() + " " + Strings.Unit_Minute;
+                    text = ((int)regspan.TotalMinutes).ToString() + " " + Strings.Unit_Minute;
                 }
                 else
                 {
-                    days = ((int)regspan.TotalMinutes).ToString() + " " + Strings.Common_Minutes;
+                    text = ((int)regspan.TotalMinutes).ToString() + " " + Strings.Common_Minutes;
                 }
             }
             else if ((int)regspan.TotalHours < 24)
             {
                 if ((int)regspan.TotalHours == 1)
                 {
-                    days = ((int)regspan.TotalHours).ToString() + " " + Strings.Unit_Hour;
+                    text = ((int)regspan.TotalHours).ToString() + " " + Strings.Unit_Hour;
                 }
                 else
                 {
-                    days = ((int)regspan.TotalHours).ToString() + " " + Strings.Unit_hours;
+                    text = ((int)regspan.TotalHours).ToString() + " " + Strings.Unit_hours;
                 }
                 if (regspan.Minutes != 0)
                 {
-                    days += " " + regspan.Minutes.ToString() + " " + Strings.Common_Minutes;
+                    text += " " + regspan.Minutes.ToString() + " " + Strings.Common_Minutes;
                 }
             }
             else
             {
                 if ((int)regspan.TotalDays == 1)
                 {
-                    days = ((int)regspan.TotalDays).ToString() + " " + Strings.Unit_Day;
+                    text = ((int)regspan.TotalDays).ToString() + " " + Strings.Unit_Day;
                 }
                 else if ((int)regspan.TotalDays <= 365)
                 {
-                    days = ((int)regspan.TotalDays).ToString() + " " + Strings.Unit_Days;
+                    text = ((int)regspan.TotalDays).ToString() + " " + Strings.Unit_Days;
                 }
                 else
                 {
-                    days = ("1+ " + Strings.Unit_year);
-                    return days;
+                    text = ("1+ " + Strings.Unit_year);
+                    return text;
                 }
                 if (regspan.Hours != 0)
                 {
-                    days += " " + regspan.Hours.ToString() + " " + Strings.Unit_hours;
+                    text += " " + regspan.Hours.ToString() + " " + Strings.Unit_hours;
                 }
             }
 
-            return days;
+            return text;
         }
 
         public static int FlagSet(int value, int flags)

@@ -276,7 +276,7 @@ namespace BelmeLor
 			int recordOffset = 0;
 			UInt32 recordTime = 0;
 			UInt32 prevRecordTime = 0;
-			UInt32 a2020Timestamp = DataConv.DateToY2KO(DateTime.UtcNow);
+			UInt32 nowY2KO = DataConv.DateToY2KO(DateTime.UtcNow);
 			UInt32 recordTimeMin = DataConv.DateToY2KO(new DateTime(2012, 01, 01));
 
 			// Filter out Bad Time Stamps
@@ -288,7 +288,7 @@ namespace BelmeLor
 					// now, is zeroed entirely. Clearing byte 15 makes every later pass skip it.
 					// Only accepted records move prevRecordTime, so one bad time does not shift
 					// the baseline.
-					if (tmpRecordTime < prevRecordTime || tmpRecordTime > a2020Timestamp) {
+					if (tmpRecordTime < prevRecordTime || tmpRecordTime > nowY2KO) {
 						override_flag = true;
 					} else {
 						prevRecordTime = tmpRecordTime;
@@ -404,7 +404,7 @@ namespace BelmeLor
                     }
                 }
 
-				UInt32 a2020Timestamp = DataConv.DateToY2KO(DateTime.UtcNow);
+				UInt32 nowY2KO = DataConv.DateToY2KO(DateTime.UtcNow);
 
 				// For Each Record, Update Valid Scopes
 				while (recordOffset < iDataLog.Cache.Length) {
@@ -414,7 +414,7 @@ namespace BelmeLor
 
 						// A rejected record changes nothing, including the ignition and power
 						// timers.
-						if (recordTime < prevRecordTime || recordTime > a2020Timestamp) {
+						if (recordTime < prevRecordTime || recordTime > nowY2KO) {
 							recordOffset += DataLog.DATALOG_ITEM_SIZE;
 							continue;
 						}
@@ -760,7 +760,7 @@ namespace BelmeLor
 				Array.Clear(batteryStatusEnd, 0, batteryStatusEnd.Length);
 				Array.Clear(tmpResume, 0, tmpResume.Length);
 				int sensorDataCnt = 0;
-				UInt32 a2020Timestamp = DataConv.DateToY2KO(DateTime.UtcNow);
+				UInt32 nowY2KO = DataConv.DateToY2KO(DateTime.UtcNow);
 				UInt32 tmpPrevStatusTime = 0;
 				UInt32 badTimeStampCnt = 0;
 
@@ -785,7 +785,7 @@ namespace BelmeLor
 
 						// Times may repeat but not go back. Every accepted record, extended or
 						// not, raises the bar.
-						if (recordTime >= prevRecordTime2 && recordTime <= a2020Timestamp) {
+						if (recordTime >= prevRecordTime2 && recordTime <= nowY2KO) {
 							prevRecordTime2 = recordTime;
 
 							if ((recordFlags & PTYPE_FIELD) == EXTEND_LTYPE) {

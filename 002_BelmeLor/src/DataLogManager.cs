@@ -90,17 +90,17 @@ namespace BelmeLor
         { 
             iLogFiles.Clear();
 
-            string[] teflist = null;
+            string[] logFiles = null;
 
             if (legacysupport)
             {
                 // load legacy format files
-                teflist = Directory.GetFiles(iLogPath, "*.tmd");
+                logFiles = Directory.GetFiles(iLogPath, "*.tmd");
 
                 // Holds one legacy log per unitID, genStamp and startTime.
                 List<DataLogFile> dlfl = new List<DataLogFile>();
 
-                foreach (string file in teflist)
+                foreach (string file in logFiles)
                 {
                     bool ok = true;
                     try
@@ -161,7 +161,7 @@ namespace BelmeLor
 
 
                 // Save all .tmd files to .old, then delete them!
-                foreach (string file in teflist)
+                foreach (string file in logFiles)
                 {
                     // change the file extention and save it.
                     npath = Path.GetDirectoryName(file);
@@ -183,9 +183,9 @@ namespace BelmeLor
             
             // A converted log and an existing .tm2 can share a key; the dedupe below then keeps
             // the later endTime.
-            teflist = Directory.GetFiles(iLogPath, "*.tm2");
+            logFiles = Directory.GetFiles(iLogPath, "*.tm2");
             
-            foreach (string file in teflist)
+            foreach (string file in logFiles)
             {
                 bool ok = false;
                 try

@@ -130,17 +130,17 @@ namespace BelmeLor
             {
                 // LPS support, send them all at once then get the CRC for all of them
 
-                List<byte> bounds = new List<byte>();
+                List<byte> writeFrames = new List<byte>();
                 for (int part = 0; part < chunkParts; part++)
                 {
                     int subsetByteStart = byteStart + (part) * PART_SIZE;
 
                     WriteBinImageCmd wCmd = new WriteBinImageCmd(imgSelect, (ushort)subsetByteStart, ref image, offset+subsetByteStart, protocol < 1060);
    
-                    bounds.AddRange(wCmd.Data());
+                    writeFrames.AddRange(wCmd.Data());
 
                 }
-                GetSectionCRCBulkCmd sCmd = new GetSectionCRCBulkCmd(imgSelect, (ushort)byteStart, (ushort)chunkParts, bounds.ToArray());
+                GetSectionCRCBulkCmd sCmd = new GetSectionCRCBulkCmd(imgSelect, (ushort)byteStart, (ushort)chunkParts, writeFrames.ToArray());
                 sCmd.DisconnectOnError = false;
                 GetSectionCRCRsp sCmdResp = c.sendBlocking(sCmd) as GetSectionCRCRsp;
                 if ((sCmdResp == null) || (!sCmdResp.Success))

@@ -46,7 +46,7 @@ namespace BelmeLor
         SolidBrush brsW = new SolidBrush(Color.White);
         int animImgIdx = 0;
         List<object> Items = new List<object>();
-        ProgressUpdate t;
+        ProgressUpdate progressHandlers;
         bool animate = false;
 
         public int resizeConstant = 1;
@@ -104,8 +104,8 @@ namespace BelmeLor
 
         public event ProgressUpdate onProgress
         {
-            add { t += value; }
-            remove { t -= value; }
+            add { progressHandlers += value; }
+            remove { progressHandlers -= value; }
         }
 
         public delegate void ProgressUpdate();
@@ -196,9 +196,9 @@ namespace BelmeLor
             if (!animate)  // don't pretend complete if you are just performing an animation
 				iItemsCompleted++;
 
-            if (t != null && !animate)
+            if (progressHandlers != null && !animate)
             {
-                t();
+                progressHandlers();
             }
         }
 

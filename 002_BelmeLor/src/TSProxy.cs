@@ -30,7 +30,7 @@ namespace BelmeLor
         /// should be resent. A false answer, or no handler, ends the attempt.
         /// </summary>
         public delegate bool UpdateTunnelState(TUNNEL_STATE state);
-        private UpdateTunnelState r;
+        private UpdateTunnelState tunnelStateHandlers;
         public TSProxy(ILogTrace trace) : base(trace)
         {
         }
@@ -265,9 +265,9 @@ namespace BelmeLor
                     }
 
                     //re-authorise the tunnel
-                    if (r != null)
+                    if (tunnelStateHandlers != null)
                     {
-                        if (r(TUNNEL_STATE.BUSY))
+                        if (tunnelStateHandlers(TUNNEL_STATE.BUSY))
                         {
                             return sendBlocking(targetID, cmd);
                         }
@@ -353,7 +353,7 @@ namespace BelmeLor
                         {
                             // The delegate is copied first so a handler removed between the null
                             // check and the call cannot leave a null to invoke.
-                            UpdateTunnelState temp = r;
+                            UpdateTunnelState temp = tunnelStateHandlers;
 
                             if (temp != null)
                             {
@@ -363,7 +363,7 @@ namespace BelmeLor
                         break;
                     case (Byte)Coms.MessageDefs.TSProxy.RESULT.NET_TUNNEL_DEAUTHORISED: //Not Authorised
                         {
-                            UpdateTunnelState temp = r;
+                            UpdateTunnelState temp = tunnelStateHandlers;
                             if (temp != null)
                             {
                                 if (temp(TUNNEL_STATE.BUSY))
@@ -401,12 +401,12 @@ namespace BelmeLor
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.r += value;
+                this.tunnelStateHandlers += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.r -= value;
+                this.tunnelStateHandlers -= value;
             }
         }
     }

@@ -2695,7 +2695,7 @@ namespace BelmeLor
                             GetWPMegaRsp.WPData[] data;
                             int posMax;
 
-                            int family = 0;
+                            int changedCount = 0;
 
                             // All positions
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY)
@@ -2719,12 +2719,12 @@ namespace BelmeLor
                                 // holds those two entries in the same order, and posMax is 2.
                                 for (int i = 0; i < this.TemplateSize[0].Value; i++)
                                 {
-                                    family += (this.WheelInfo[i].AlertChanged || this.WheelInfo[i].WIDChanged || this.WheelInfo[i].RFAChanged) ? 1 : 0;
+                                    changedCount += (this.WheelInfo[i].AlertChanged || this.WheelInfo[i].WIDChanged || this.WheelInfo[i].RFAChanged) ? 1 : 0;
                                 }
 
-                                positions = new byte[family];
-                                data = new GetWPMegaRsp.WPData[family];
-                                posMax = family;
+                                positions = new byte[changedCount];
+                                data = new GetWPMegaRsp.WPData[changedCount];
+                                posMax = changedCount;
 
                                 int j = 0;
                                 for (int i = 0; i < this.TemplateSize[0].Value; i++)
@@ -3475,7 +3475,7 @@ namespace BelmeLor
                             GetWPMegaRsp.WPData[] data;
                             int posMax;
 
-                            int family = 0;
+                            int changedCount = 0;
 
                             // All positions
                             if ((propMask & UnitProperties.PropertyMask.CHANGED_ONLY) != UnitProperties.PropertyMask.CHANGED_ONLY)
@@ -3496,12 +3496,12 @@ namespace BelmeLor
                                 {
                                     // This selection also counts RFRChanged, which the older path
                                     // does not look at.
-                                    family += (this.WheelInfo[i].AlertChanged || this.WheelInfo[i].WIDChanged || this.WheelInfo[i].RFAChanged || this.WheelInfo[i].RFRChanged) ? 1 : 0;
+                                    changedCount += (this.WheelInfo[i].AlertChanged || this.WheelInfo[i].WIDChanged || this.WheelInfo[i].RFAChanged || this.WheelInfo[i].RFRChanged) ? 1 : 0;
                                 }
 
-                                positions = new byte[family];
-                                data = new GetWPMegaRsp.WPData[family];
-                                posMax = family;
+                                positions = new byte[changedCount];
+                                data = new GetWPMegaRsp.WPData[changedCount];
+                                posMax = changedCount;
 
                                 int j = 0;
                                 for (int i = 0; i < this.TemplateSize[0].Value; i++)

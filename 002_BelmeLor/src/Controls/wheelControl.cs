@@ -691,12 +691,12 @@ namespace BelmeLor.Controls
         {
             this.showShapesInWheels = TSSettings.Instance.ShowWHShapes;
             // This overload starts the new template with every wheel disabled.
-            bool[] howeverWheelsAreEnabled = new bool[in_wht.Wheels.Length];
-            for (int i = 0; i < howeverWheelsAreEnabled.Length; i++)
+            bool[] enabledWheels = new bool[in_wht.Wheels.Length];
+            for (int i = 0; i < enabledWheels.Length; i++)
             {
-                howeverWheelsAreEnabled[i] = false;
+                enabledWheels[i] = false;
             }
-            changeWheelTemplate(in_wht, howeverWheelsAreEnabled);
+            changeWheelTemplate(in_wht, enabledWheels);
         }
 
         public void changeWheelTemplate(WHTemplate in_wht, bool[] enabledWheels)

@@ -21,8 +21,8 @@ namespace BelmeLor.DataGraph
             long period_sec = (int)period;
 
             int count_start = 0;
-            int int_interalcount = 0;
-            long sum_presassureavg = 0;
+            int internalCount = 0;
+            long sum_pressureavg = 0;
             long sum_temperature = 0;
             long sum_coldpressure = 0;
             int i = 0;
@@ -35,34 +35,34 @@ namespace BelmeLor.DataGraph
                 while (iSource[count_start].Time + period_sec < iSource[i].Time)
                 {
                     // Integer division truncates the midpoint. Example: max 33 and min 30 give 31.
-                    sum_presassureavg -= (iSource[count_start].MaxPressure + iSource[count_start].MinPressure) / 2;
+                    sum_pressureavg -= (iSource[count_start].MaxPressure + iSource[count_start].MinPressure) / 2;
                     sum_coldpressure -= iSource[count_start].ColdPressure;
                     if (iSource[count_start].Internal)
                     {
                         sum_temperature -= iSource[count_start].MaxTemperature;
-                        int_interalcount--;
+                        internalCount--;
                     }
 
                     count_start++;
                 }
 
-                sum_presassureavg += (iSource[i].MaxPressure + iSource[i].MinPressure) / 2;
+                sum_pressureavg += (iSource[i].MaxPressure + iSource[i].MinPressure) / 2;
                 sum_coldpressure += iSource[i].ColdPressure;
                 if (iSource[i].Internal)
                 {
                     sum_temperature += iSource[i].MaxTemperature;
-                    int_interalcount++;
+                    internalCount++;
                 }
 
                 sds_new[i] = new DataLogCore.SensorDataSource();
                 // 1 + i - count_start is the number of samples in the window, so it is never zero.
-                sds_new[i].MaxPressure = (byte)(sum_presassureavg / (1 + i - count_start));
+                sds_new[i].MaxPressure = (byte)(sum_pressureavg / (1 + i - count_start));
                 sds_new[i].ColdPressure = (byte)(sum_coldpressure / (1 + i - count_start));
                 if (iSource[i].Internal)
                 {
                     // Temperature is set only on Internal samples. Other entries keep the default
                     // value.
-                    sds_new[i].MaxTemperature = (int)(sum_temperature / int_interalcount);
+                    sds_new[i].MaxTemperature = (int)(sum_temperature / internalCount);
                 }
                 sds_new[i].Internal = iSource[i].Internal;
                 sds_new[i].Resume = iSource[i].Resume;

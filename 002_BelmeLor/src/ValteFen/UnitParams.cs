@@ -413,8 +413,8 @@ namespace ValteFen {
 						uprops.WheelInfo[count].sid = BelmeLor.DataConv.ID2Str((uint) vehicles[i].Wheels[j].SensorID);
 
 						XmlSerializer s2 = new XmlSerializer(typeof(BelmeLor.WheelSettings));
-						System.IO.StringReader writer = new System.IO.StringReader(vehicles[i].Wheels[j].WheelSettings);
-						BelmeLor.WheelSettings wheelSettings = (BelmeLor.WheelSettings)s2.Deserialize(writer);
+						System.IO.StringReader settingsReader = new System.IO.StringReader(vehicles[i].Wheels[j].WheelSettings);
+						BelmeLor.WheelSettings wheelSettings = (BelmeLor.WheelSettings)s2.Deserialize(settingsReader);
 
 						uprops.WheelInfo[count].htaen = (wheelSettings.HighTemperatureEnabled ? (byte)1 : (byte)0);
 						uprops.WheelInfo[count].paen = (wheelSettings.HighPressureEnabled ? (byte)1 : (byte)0);
@@ -550,8 +550,8 @@ namespace ValteFen {
 						uprops.WheelInfo[count].sid = BelmeLor.DataConv.ID2Str((uint) vehicles[i].Wheels[j].SensorID);
 
 						XmlSerializer s2 = new XmlSerializer(typeof(BelmeLor.WheelSettings));
-						System.IO.StringReader writer = new System.IO.StringReader(vehicles[i].Wheels[j].WheelSettings);
-						BelmeLor.WheelSettings wheelSettings = (BelmeLor.WheelSettings)s2.Deserialize(writer);
+						System.IO.StringReader settingsReader = new System.IO.StringReader(vehicles[i].Wheels[j].WheelSettings);
+						BelmeLor.WheelSettings wheelSettings = (BelmeLor.WheelSettings)s2.Deserialize(settingsReader);
 
 						uprops.WheelInfo[count].htaen = (wheelSettings.HighTemperatureEnabled ? (byte)1 : (byte)0);
 						uprops.WheelInfo[count].paen = (wheelSettings.HighPressureEnabled ? (byte)1 : (byte)0);
@@ -580,8 +580,8 @@ namespace ValteFen {
 
         public static UnitParams FromXML(string xml) {
 			XmlSerializer s = new XmlSerializer(typeof(UnitParams));
-			System.IO.StringReader writer = new System.IO.StringReader(xml);
-			UnitParams p = (UnitParams)s.Deserialize(writer);
+			System.IO.StringReader reader = new System.IO.StringReader(xml);
+			UnitParams p = (UnitParams)s.Deserialize(reader);
 			return p;
 		}
 
