@@ -44,10 +44,10 @@ namespace ElroFen
         {
             // Integer scale factor for all thumbnail drawing, never below 1. A width of 480 gives
             // 2, so each thumbnail is 100x100. A width of 240 gives 1.
-            this.rConst = Math.Max(1, ((Control)this).Width / 230);
+            this.rConst = Math.Max(1, this.Width / 230);
             Bitmap image1 = new Bitmap(50 * this.rConst, 50 * this.rConst);
             Bitmap image2 = new Bitmap(50 * this.rConst, 50 * this.rConst);
-            Graphics graphics = (Graphics)null;
+            Graphics graphics = null;
             SolidBrush solidBrush = new SolidBrush(Color.White);
             new Pen(Color.Black, 2f * (float)this.rConst);
             Pen pen1 = new Pen(Color.White, 1f * (float)this.rConst);
@@ -106,31 +106,31 @@ namespace ElroFen
                 // First thumbnail is the normal row image: white fill, the layout, then a white
                 // border. The border runs to 49*rConst so it stays inside the 50*rConst bitmap; at
                 // rConst 2 it reaches 98 in a 100-pixel bitmap.
-                graphics = Graphics.FromImage((Image)image1);
-                graphics.FillRectangle((Brush)solidBrush, 0, 0, 50 * this.rConst, 50 * this.rConst);
+                graphics = Graphics.FromImage(image1);
+                graphics.FillRectangle(solidBrush, 0, 0, 50 * this.rConst, 50 * this.rConst);
                 this.whCTL.DrawControlToGraphics(graphics, new Rectangle(0, 0, 50 * this.rConst, 50 * this.rConst));
                 graphics.DrawRectangle(pen1, 0, 0, 49 * this.rConst, 49 * this.rConst);
                 // Second thumbnail is drawn in the list-down state with a RoyalBlue border, for
                 // the pressed row.
                 this.whCTL.isPPCListDownState = true;
                 this.whCTL.drawWh = new BelmeLor.Controls.wheelControl.drawWheel(this.drawWheel);
-                graphics = Graphics.FromImage((Image)image2);
-                graphics.FillRectangle((Brush)solidBrush, 0, 0, 50 * this.rConst, 50 * this.rConst);
+                graphics = Graphics.FromImage(image2);
+                graphics.FillRectangle(solidBrush, 0, 0, 50 * this.rConst, 50 * this.rConst);
                 this.whCTL.DrawControlToGraphics(graphics, new Rectangle(0, 0, 50 * this.rConst, 50 * this.rConst));
                 graphics.DrawRectangle(pen2, 0, 0, 49 * this.rConst, 49 * this.rConst);
                 // Row layout is name, start, end, file path, normal image, pressed image.
                 // btnView_Click matches the log by the path at index 3, so that position must not
                 // move.
-                this.DLList1.Items.Insert(this.DLList1.Items.Count, (object)new object[6]{ (object) iDataFile.iDataLog.LogInfo.name, (object) startTime, (object) endTime, (object) iDataFile.iFilePath, (object) image1, (object) image2 });
+                this.DLList1.Items.Insert(this.DLList1.Items.Count, new object[6]{ iDataFile.iDataLog.LogInfo.name, startTime, endTime, iDataFile.iFilePath, image1, image2 });
                 // New bitmaps for the next log, because the row keeps references to the ones just
                 // drawn. Drawing into them again would repaint earlier rows.
                 image1 = new Bitmap(50 * this.rConst, 50 * this.rConst);
                 image2 = new Bitmap(50 * this.rConst, 50 * this.rConst);
             }
             // Only the local references are dropped. The bitmaps stay referenced by the list rows.
-            image1 = (Bitmap)null;
-            image2 = (Bitmap)null;
-            graphics = (Graphics)null;
+            image1 = null;
+            image2 = null;
+            graphics = null;
         }
 
         /// <summary>
@@ -228,9 +228,9 @@ namespace ElroFen
             this.DLList1 = new ElroFen.Controls.dLList();
             this.panel4.SuspendLayout();
             this.panel1.SuspendLayout();
-            ((Control)this).SuspendLayout();
+            this.SuspendLayout();
             this.panel4.BackColor = Color.RoyalBlue;
-            this.panel4.Controls.Add((Control)this.label9);
+            this.panel4.Controls.Add(this.label9);
             this.panel4.Location = new Point(1, 1);
             this.panel4.Name = "panel4";
             this.panel4.Size = new Size(238, 17);
@@ -241,7 +241,7 @@ namespace ElroFen
             this.label9.Size = new Size(160, 17);
             this.label9.Text = "Datalog Browser";
             this.panel1.BackColor = Color.RoyalBlue;
-            this.panel1.Controls.Add((Control)this.btnBack);
+            this.panel1.Controls.Add(this.btnBack);
             this.panel1.Location = new Point(1, 19);
             this.panel1.Name = "panel1";
             this.panel1.Size = new Size(238, 31);
@@ -271,10 +271,10 @@ namespace ElroFen
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.ClientSize = new Size(638, 455);
             this.ControlBox = false;
-            this.Controls.Add((Control)this.btnView);
-            this.Controls.Add((Control)this.DLList1);
-            this.Controls.Add((Control)this.panel4);
-            this.Controls.Add((Control)this.panel1);
+            this.Controls.Add(this.btnView);
+            this.Controls.Add(this.DLList1);
+            this.Controls.Add(this.panel4);
+            this.Controls.Add(this.panel1);
             this.Location = new Point(0, 0);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -285,7 +285,7 @@ namespace ElroFen
             this.Load += new EventHandler(this.DatalogBrowser_Load);
             this.panel4.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
-            ((Control)this).ResumeLayout(false);
+            this.ResumeLayout(false);
         }
 
         /// <summary>
@@ -304,9 +304,9 @@ namespace ElroFen
             this.panel4.SuspendLayout();
             this.panel1.SuspendLayout();
             this.strechPanel.SuspendLayout();
-            ((Control)this).SuspendLayout();
+            this.SuspendLayout();
             this.panel4.BackColor = Color.RoyalBlue;
-            this.panel4.Controls.Add((Control)this.label9);
+            this.panel4.Controls.Add(this.label9);
             this.panel4.Location = new Point(0, 0);
             this.panel4.Name = "panel4";
             this.panel4.Size = new Size(238, 17);
@@ -317,7 +317,7 @@ namespace ElroFen
             this.label9.Size = new Size(160, 17);
             this.label9.Text = "Datalog Browser";
             this.panel1.BackColor = Color.RoyalBlue;
-            this.panel1.Controls.Add((Control)this.btnBack);
+            this.panel1.Controls.Add(this.btnBack);
             this.panel1.Location = new Point(0, 18);
             this.panel1.Name = "panel1";
             this.panel1.Size = new Size(238, 31);
@@ -328,10 +328,10 @@ namespace ElroFen
             this.btnBack.StrImgDn = "backDown.bmp";
             this.btnBack.StrImgUp = "back.bmp";
             this.btnBack.Click += new EventHandler(this.btnBack_click);
-            this.strechPanel.Controls.Add((Control)this.panel4);
-            this.strechPanel.Controls.Add((Control)this.btnView);
-            this.strechPanel.Controls.Add((Control)this.panel1);
-            this.strechPanel.Controls.Add((Control)this.DLList1);
+            this.strechPanel.Controls.Add(this.panel4);
+            this.strechPanel.Controls.Add(this.btnView);
+            this.strechPanel.Controls.Add(this.panel1);
+            this.strechPanel.Controls.Add(this.DLList1);
             this.strechPanel.Location = new Point(1, 1);
             this.strechPanel.Name = "strechPanel";
             this.strechPanel.Size = new Size(238, 320);
@@ -355,7 +355,7 @@ namespace ElroFen
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.ClientSize = new Size(638, 455);
             this.ControlBox = false;
-            this.Controls.Add((Control)this.strechPanel);
+            this.Controls.Add(this.strechPanel);
             this.Location = new Point(0, 0);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -366,7 +366,7 @@ namespace ElroFen
             this.panel4.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             this.strechPanel.ResumeLayout(false);
-            ((Control)this).ResumeLayout(false);
+            this.ResumeLayout(false);
         }
     }
 }

@@ -357,9 +357,9 @@ namespace ElroFen
             instance = this;
             // The resource name must match the embedded path of homeBG.png inside this assembly,
             // or the stream is missing and the bitmap cannot be built.
-            pictureBox1.Image = (Image)new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ElroFen.GFX.homeBG.png"));
+            pictureBox1.Image = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ElroFen.GFX.homeBG.png"));
 
-            BelmeLor.Fullscreen.StartFSOnForm((HomeFrm)this);
+            BelmeLor.Fullscreen.StartFSOnForm(this);
 
             connMgr = new BTConnMgr();
             mainFrm = new MainFrm();
@@ -525,7 +525,7 @@ namespace ElroFen
                 connMgr.BT_Close(false);
                 // This pause separates BT_Close from leaving fullscreen and exiting.
                 System.Threading.Thread.Sleep(200);
-                Fullscreen.StopFSOnForm((HomeFrm)this);
+                Fullscreen.StopFSOnForm(this);
                 System.Windows.Forms.Application.Exit();
             }
         }

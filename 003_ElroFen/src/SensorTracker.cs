@@ -1225,7 +1225,7 @@ namespace ElroFen
                     sDataHead = new STRFPacketHead(incomingPkt, atmosphere, incomingPkt.version);
                     sDataHead.storeData(incomingPkt, atmosphere);
                     sDataHead.pktCount = incomingPkt.pktCount;
-                    SensorLists[SensorLists.Count - 1].Add((RFPacket)sDataHead);
+                    SensorLists[SensorLists.Count - 1].Add(sDataHead);
 
                     if (incomingPkt.pktType == PacketType.DATA)
                     {

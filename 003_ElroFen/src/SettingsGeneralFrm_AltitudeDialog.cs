@@ -569,7 +569,7 @@ namespace ElroFen {
 		private void btnElevation_Click(object sender, System.EventArgs e) {
 			// The input limits match the slider's end values in m or ft. Any accepted elevation
 			// therefore maps into 30..120 kPa and a valid slider value.
-			TextInputDialog tid = new TextInputDialog("Elevation(" + (isMeters ? "m)" : "ft)"), (isMeters ? 4 : 5), Restriction_mode.SIGNED_INT, iskPa, (isMeters ? (int)-1227 : (int)-4026), (isMeters ? (int)8104 : (int)26590), "");
+			TextInputDialog tid = new TextInputDialog("Elevation(" + (isMeters ? "m)" : "ft)"), (isMeters ? 4 : 5), Restriction_mode.SIGNED_INT, iskPa, (isMeters ? -1227 : -4026), (isMeters ? 8104 : 26590), "");
 			Fullscreen.openingNewForm = true;
 			if (tid.ShowDialog(this) == DialogResult.Yes) {
 				// Inverse of the elevation formula: kPa = 10^(5 - h/15500) / 1000. Adding 0.5

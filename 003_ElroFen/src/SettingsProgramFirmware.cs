@@ -617,7 +617,7 @@ namespace ElroFen
                 BelmeLor.FirmwareFileMerged.FirmwareImage[] imgList = ValidImageList(ff);
                 for (int i = 0; i < imgList.Length; i++)
                 {
-                    iBuildCombo.Items.Add((BelmeLor.FirmwareFileMerged.FirmwareImage)imgList[i]);
+                    iBuildCombo.Items.Add(imgList[i]);
                 }
                 if (iBuildCombo.Items.Count > 0)
                 {

@@ -906,7 +906,7 @@ namespace ElroFen.Controls
                                 }
                                 region[ySeg - 1].Y = crect.Height;
 
-                                bGFX.FillPolygon(pWAlert ? sBrush : brsNoAlertEnabled, ((Point[])region));
+                                bGFX.FillPolygon(pWAlert ? sBrush : brsNoAlertEnabled, region);
 
                                 ySeg = 0;
                             }
@@ -975,7 +975,7 @@ namespace ElroFen.Controls
                                 }
                                 ySeg = 0;
 
-                                bGFX.FillPolygon(pWAlert ? sBrush : brsNoAlertEnabled, ((Point[])region));
+                                bGFX.FillPolygon(pWAlert ? sBrush : brsNoAlertEnabled, region);
                                 if (theLine.sensorData[jj + 1].Resume)
                                 {
                                     region[ySeg].X = x;
@@ -1004,7 +1004,7 @@ namespace ElroFen.Controls
                                 region[ySeg].Y = y;
                             }
                             region[region.Length - 1].Y = crect.Height;
-                            bGFX.FillPolygon(pWAlert ? sBrush : brsNoAlertEnabled, ((Point[])region));
+                            bGFX.FillPolygon(pWAlert ? sBrush : brsNoAlertEnabled, region);
                             ySeg = 0;
                         }
                     }

@@ -46,8 +46,8 @@ namespace ElroFen.Controls
 
         private void InitializeComponent()
         {
-            ((Control)this).SuspendLayout();
-            ((Control)this).ResumeLayout(false);
+            this.SuspendLayout();
+            this.ResumeLayout(false);
         }
 
         public int ListSize
@@ -109,9 +109,9 @@ namespace ElroFen.Controls
         /// </summary>
         public void resetVScrollBarHeight()
         {
-            ((ScrollBar)this.VScrollBar).Maximum = 0;
-            ((Control)this.VScrollBar).Visible = false;
-            ((Control)this.VScrollBar).Refresh();
+            this.VScrollBar.Maximum = 0;
+            this.VScrollBar.Visible = false;
+            this.VScrollBar.Refresh();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -124,27 +124,27 @@ namespace ElroFen.Controls
             if (this.rConst > 1 && !this.doneNomadHack)
             {
                 this.pBlack = new Pen(Color.Black, 2.5f);
-                ((Control)this.VScrollBar).Left -= ((Control)this.VScrollBar).Width * this.rConst - ((Control)this.VScrollBar).Width;
-                ((Control)this.VScrollBar).Width = ((Control)this.VScrollBar).Width * this.rConst;
+                this.VScrollBar.Left -= this.VScrollBar.Width * this.rConst - this.VScrollBar.Width;
+                this.VScrollBar.Width = this.VScrollBar.Width * this.rConst;
                 this.doneNomadHack = true;
             }
             // Maximum only grows here, to Count+1. LargeChange pages by listSize rows.
-            if (((ScrollBar)this.VScrollBar).Maximum < this.Items.Count + 1)
+            if (this.VScrollBar.Maximum < this.Items.Count + 1)
             {
-                ((ScrollBar)this.VScrollBar).SmallChange = 1;
-                ((ScrollBar)this.VScrollBar).LargeChange = this.listSize;
-                ((ScrollBar)this.VScrollBar).Maximum = this.Items.Count + 1;
+                this.VScrollBar.SmallChange = 1;
+                this.VScrollBar.LargeChange = this.listSize;
+                this.VScrollBar.Maximum = this.Items.Count + 1;
             }
             string str1 = "";
             string[] strArray = (string[])null;
             string s = "";
-            this.gOffScreen.FillRectangle((Brush)new SolidBrush(this.BackColor), 0, 0, ((Control)this).ClientRectangle.Width, ((Control)this).ClientRectangle.Height);
+            this.gOffScreen.FillRectangle(new SolidBrush(this.BackColor), 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height);
             int num1 = 0;
             int index;
             // Paints from the scroll position for up to drawCount rows, stopping at the last item.
             // All drawing goes to the off-screen buffer, which is copied in one DrawImage.
             // OnPaintBackground does nothing because this fill covers the whole area.
-            for (index = ((ScrollBar)this.VScrollBar).Value; index < Math.Min(((ScrollBar)this.VScrollBar).Value + this.drawCount, this.Items.Count); ++index)
+            for (index = this.VScrollBar.Value; index < Math.Min(this.VScrollBar.Value + this.drawCount, this.Items.Count); ++index)
             {
                 strArray = (string[])this.Items[index];
                 string str2 = this.isPrsAbsolute ? strArray[5] : strArray[4];
@@ -152,16 +152,16 @@ namespace ElroFen.Controls
                 if (this.Selected && index == this.SelectedIndex)
                 {
                     this.refBrs = this.brsW;
-                    this.gOffScreen.FillRectangle((Brush)this.brsHi, this.rConst, num1, ((Control)this).ClientSize.Width - this.rConst * 10, this.ItemHeight);
+                    this.gOffScreen.FillRectangle(this.brsHi, this.rConst, num1, this.ClientSize.Width - this.rConst * 10, this.ItemHeight);
                     if (!this.isHistoryList)
-                        this.gOffScreen.DrawImage((Image)this.bmpItmDn, new Rectangle(this.rConst, num1 + this.rConst, 50 * this.rConst, 17 * this.rConst), new Rectangle(0, 0, 50, 17), GraphicsUnit.Pixel);
+                        this.gOffScreen.DrawImage(this.bmpItmDn, new Rectangle(this.rConst, num1 + this.rConst, 50 * this.rConst, 17 * this.rConst), new Rectangle(0, 0, 50, 17), GraphicsUnit.Pixel);
                 }
                 else
                 {
                     this.refBrs = this.brsB;
                     if (!this.isHistoryList)
-                        this.gOffScreen.DrawImage((Image)this.bmpItmUp, new Rectangle(this.rConst, num1 + this.rConst, 50 * this.rConst, 17 * this.rConst), new Rectangle(0, 0, 50, 17), GraphicsUnit.Pixel);
-                    this.gOffScreen.FillRectangle((Brush)this.brsHi, new Rectangle(this.rConst, num1 + this.rConst, ((Control)this).ClientSize.Width - this.rConst * 10, this.rConst));
+                        this.gOffScreen.DrawImage(this.bmpItmUp, new Rectangle(this.rConst, num1 + this.rConst, 50 * this.rConst, 17 * this.rConst), new Rectangle(0, 0, 50, 17), GraphicsUnit.Pixel);
+                    this.gOffScreen.FillRectangle(this.brsHi, new Rectangle(this.rConst, num1 + this.rConst, this.ClientSize.Width - this.rConst * 10, this.rConst));
                 }
                 bool flag = false;
                 // When index 6 contains "-39" or "-40", neither value is drawn.
@@ -173,16 +173,16 @@ namespace ElroFen.Controls
                     str3 = str3.Replace("  X", "");
                     // Right-aligned by length: at rConst 1, "32" starts at 9+120-24 = 105. The
                     // pressure column ends near 229, so "100" starts at 9+220-36 = 193.
-                    this.gOffScreen.DrawString(str3, this.fntBLg, (Brush)this.refBrs, (float)(this.DRAW_OFFSET + 120 * this.rConst - str3.Length * 12 * this.rConst), (float)(num1 + 6 * this.rConst));
-                    this.gOffScreen.DrawString(str2, this.fntBLg, (Brush)this.refBrs, (float)(this.DRAW_OFFSET + 220 * this.rConst - str2.Length * 12 * this.rConst), (float)(num1 + 6 * this.rConst));
+                    this.gOffScreen.DrawString(str3, this.fntBLg, this.refBrs, (float)(this.DRAW_OFFSET + 120 * this.rConst - str3.Length * 12 * this.rConst), (float)(num1 + 6 * this.rConst));
+                    this.gOffScreen.DrawString(str2, this.fntBLg, this.refBrs, (float)(this.DRAW_OFFSET + 220 * this.rConst - str2.Length * 12 * this.rConst), (float)(num1 + 6 * this.rConst));
                 }
                 if (this.rConst > 1 && !flag)
                     this.gOffScreen.DrawLine(this.pG, this.DRAW_OFFSET + 125 * this.rConst + 1, num1 + 3 * this.rConst, this.DRAW_OFFSET + 125 * this.rConst + 1, num1 + 30 * this.rConst);
                 else if (flag)
-                    this.gOffScreen.DrawString("Xt", this.fntBLgX, (Brush)this.brsG, (float)(this.DRAW_OFFSET + 110 * this.rConst + 1), (float)(num1 + 6 * this.rConst));
+                    this.gOffScreen.DrawString("Xt", this.fntBLgX, this.brsG, (float)(this.DRAW_OFFSET + 110 * this.rConst + 1), (float)(num1 + 6 * this.rConst));
                 if (this.isHistoryList)
                 {
-                    this.gOffScreen.DrawString(strArray[2], this.ftnSm, (Brush)this.refBrs, (float)(this.DRAW_OFFSET - 5 * this.rConst), (float)(num1 + 15 * this.rConst));
+                    this.gOffScreen.DrawString(strArray[2], this.ftnSm, this.refBrs, (float)(this.DRAW_OFFSET - 5 * this.rConst), (float)(num1 + 15 * this.rConst));
                 }
                 else
                 {
@@ -211,13 +211,13 @@ namespace ElroFen.Controls
                                 s = "<1 min";
                         }
                     }
-                    this.gOffScreen.DrawString(strArray[1], this.fntBMed, (Brush)this.refBrs, (float)(this.DRAW_OFFSET - 2 * this.rConst), (float)num1);
-                    this.gOffScreen.DrawString(s, this.ftnSm, (Brush)this.refBrs, (float)(this.DRAW_OFFSET - 2 * this.rConst), (float)(num1 + 15 * this.rConst));
+                    this.gOffScreen.DrawString(strArray[1], this.fntBMed, this.refBrs, (float)(this.DRAW_OFFSET - 2 * this.rConst), (float)num1);
+                    this.gOffScreen.DrawString(s, this.ftnSm, this.refBrs, (float)(this.DRAW_OFFSET - 2 * this.rConst), (float)(num1 + 15 * this.rConst));
                 }
                 num1 += this.ItemHeight;
             }
             this.drawScrollBarIndicator(this.gOffScreen);
-            e.Graphics.DrawImage((Image)this.OffScreen, 0, 0);
+            e.Graphics.DrawImage(this.OffScreen, 0, 0);
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
@@ -241,7 +241,7 @@ namespace ElroFen.Controls
 
         public void doRedraw()
         {
-            ((Control)this).Update();
+            this.Update();
         }
 
         public void doDispose()
@@ -251,11 +251,11 @@ namespace ElroFen.Controls
             {
                 this.items.Clear();
                 if (this.offScreen != null)
-                    ((Image)this.offScreen).Dispose();
-                this.offScreen = (Bitmap)null;
+                    this.offScreen.Dispose();
+                this.offScreen = null;
                 if (this.gOffScreen != null)
                     this.gOScreen.Dispose();
-                this.gOScreen = (Graphics)null;
+                this.gOScreen = null;
                 base.doDispose();
             }
             this.iDisposed = true;

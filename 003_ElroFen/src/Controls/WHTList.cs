@@ -84,7 +84,7 @@ namespace ElroFen.Controls
 			// drawn.
 			imgAttr.SetColorKey(Color.FromArgb(255, 173, 214), Color.FromArgb(255, 173, 214));
 
-			((ScrollBar)this.VScrollBar).LargeChange = 4;
+			this.VScrollBar.LargeChange = 4;
 		}
 
 		public string SelectedFaceName {
@@ -114,8 +114,8 @@ namespace ElroFen.Controls
 		}
 
 		public void resetVScrollBarHeight() {
-			((ScrollBar)this.VScrollBar).LargeChange = 4;
-			((ScrollBar)this.VScrollBar).Maximum = 0; //setting the maximum resets the thumbsize
+			this.VScrollBar.LargeChange = 4;
+			this.VScrollBar.Maximum = 0; //setting the maximum resets the thumbsize
 			this.VScrollBar.Visible = false;
 			this.VScrollBar.Refresh();
 
@@ -141,10 +141,10 @@ namespace ElroFen.Controls
 			rConst = Math.Max(1,Screen.PrimaryScreen.Bounds.Height / 319);
 
 			// Maximum only grows here, to Items.Count. resetVScrollBarHeight sets it back to -1.
-			if ( ((ScrollBar)this.VScrollBar).Maximum < Items.Count) {
-				((ScrollBar)this.VScrollBar).SmallChange = 1;
-				((ScrollBar)this.VScrollBar).LargeChange = 4;
-				((ScrollBar)this.VScrollBar).Maximum = Items.Count;
+			if ( this.VScrollBar.Maximum < Items.Count) {
+				this.VScrollBar.SmallChange = 1;
+				this.VScrollBar.LargeChange = 4;
+				this.VScrollBar.Maximum = Items.Count;
 			}
 
 			//Draw the background
@@ -168,7 +168,7 @@ namespace ElroFen.Controls
 				}
 				// Source and destination are both 55*rConst square, so the icon is copied 1:1 from
 				// its top-left corner.
-				gOffScreen.DrawImage((Bitmap)bmpDrawn, new Rectangle(4*rConst, top + 4*rConst, 55*rConst, 55*rConst), 0, 0, 55*rConst, 55*rConst, System.Drawing.GraphicsUnit.Pixel, this.imgAttr);
+				gOffScreen.DrawImage(bmpDrawn, new Rectangle(4*rConst, top + 4*rConst, 55*rConst, 55*rConst), 0, 0, 55*rConst, 55*rConst, System.Drawing.GraphicsUnit.Pixel, this.imgAttr);
 
 				//Draw the text last
 				gOffScreen.DrawString((string)((object[])Items[i])[2], fntTName, refBrs, new RectangleF(65F*rConst, top + 20 * rConst, this.Width - ((FONT_SIZE * rConst) + 65F*rConst), 40F*rConst));

@@ -621,7 +621,7 @@ namespace ElroFen.Dialogs
                     string strC;
                     // Slider values stand for currVal - 100 °F, so 0 is -100 °F. The Celsius
                     // figure is rounded to one decimal before formatting.
-                    double tempC = (double)Math.Round((double)DataConv.F2C((float)(currVal - 100)), 1);
+                    double tempC = Math.Round((double)DataConv.F2C((float)(currVal - 100)), 1);
                     strC = tempC.ToString("N");
                     // "N" adds group separators and the culture's decimal digits, for example
                     // "132.20" in en-US. The cut keeps one digit after the first '.', giving
@@ -635,7 +635,7 @@ namespace ElroFen.Dialogs
                 {
                     string strC;
                     //Distance conversion
-                    strC = ((double)Math.Round(currVal * 10 * 0.3048, 1)).ToString("N");
+                    strC = Math.Round(currVal * 10 * 0.3048, 1).ToString("N");
                     strC = strC.IndexOf(".") > 0 ? strC.Substring(0, strC.IndexOf(".") + 2) : strC; //The 2 variable indicates the number of decimal digit that the variable will be able to has
                     // The slider works in 10 ft steps, so the feet value is currVal x 10.
                     int dist = (currVal * 10);
