@@ -127,7 +127,7 @@ namespace Tests.Program
         [Fact]
         public void VehicleSearchListsTheRunningUnitAndConnectShowsItsNameSerialFirmwareAndClock()
         {
-            using (var unit = new StandIn("CJ12", "00:11:22:33:12:01"))
+            using (var unit = new StandIn("SEARCH", "00:11:22:33:12:01"))
             using (var home = Home(unit))
             {
                 string name = null, serial = null, firmware = null, clock = null;
@@ -139,8 +139,8 @@ namespace Tests.Program
                     clock = Field<Label>("lblClock").Text;
                     Disconnect(main);
                 });
-                Assert.Equal("CJ12", listed[1]);
-                Assert.Equal("CJ12", name);
+                Assert.Equal("SEARCH", listed[1]);
+                Assert.Equal("SEARCH", name);
                 Assert.Equal("00331201", serial);
                 // The stand-in's firmware version word 0x8412: hardware 8, version 4.18.
                 Assert.Equal("8-4.18", firmware);
@@ -155,7 +155,7 @@ namespace Tests.Program
         {
             using (var home = Home())
             {
-                home.connMgr.addConnectedDeviceToXML("CJ12B", "001122331202");
+                home.connMgr.addConnectedDeviceToXML("OFFLINE", "001122331202");
                 string state = null;
                 App.When(() => Row("001122331202") != null, () =>
                 {
@@ -178,7 +178,7 @@ namespace Tests.Program
         {
             using (var home = Home())
             {
-                home.connMgr.addConnectedDeviceToXML("CJ13", "001122331301");
+                home.connMgr.addConnectedDeviceToXML("FORGET", "001122331301");
                 string asked = null;
                 bool gone = false;
                 App.When(() => Row("001122331301") != null, () =>
@@ -191,10 +191,10 @@ namespace Tests.Program
                     App.Call(MainFrm.btChooser, "btnHome_Click", MainFrm.btChooser, EventArgs.Empty);
                 });
                 App.Call(home, "btnBTSearch_Click", home, EventArgs.Empty);
-                Assert.Contains("Remove unit \"CJ13\" from selection list?", asked);
+                Assert.Contains("Remove unit \"FORGET\" from selection list?", asked);
                 Assert.True(gone);
                 Assert.DoesNotContain("001122331301", TSSettings.Instance.DeviceAddresses);
-                Assert.DoesNotContain("CJ13", TSSettings.Instance.DeviceNames);
+                Assert.DoesNotContain("FORGET", TSSettings.Instance.DeviceNames);
                 home.connMgr.stopSearch();
             }
         }
@@ -233,7 +233,7 @@ namespace Tests.Program
         [Fact]
         public void ThePTTabShowsEachWheelsReadingsCyclesThemAndColoursAWheelPastItsThreshold()
         {
-            using (var unit = new StandIn("CJ14", "00:11:22:33:14:01"))
+            using (var unit = new StandIn("PTTAB", "00:11:22:33:14:01"))
             using (var home = Home(unit))
             {
                 var viewed = new System.Collections.Generic.List<wheelControl.RTDViewingState>();
@@ -298,7 +298,7 @@ namespace Tests.Program
         [Fact]
         public void TheInfoTabShowsNameSerialClockAuxModuleFirmwareAndHardware()
         {
-            using (var unit = new StandIn("CJ15", "00:11:22:33:15:01"))
+            using (var unit = new StandIn("INFOTAB", "00:11:22:33:15:01"))
             using (var home = Home(unit))
             {
                 bool shown = false;
@@ -312,7 +312,7 @@ namespace Tests.Program
                     Disconnect(main);
                 });
                 Assert.True(shown);
-                Assert.Equal("CJ15", texts[0]);
+                Assert.Equal("INFOTAB", texts[0]);
                 Assert.Equal("00331501", texts[1]);
                 Assert.Contains(DateTime.Now.ToShortDateString(), texts[2]);
                 Assert.Equal("None", texts[3]);
@@ -326,12 +326,12 @@ namespace Tests.Program
         [Fact]
         public void DisconnectAsksThenReturnsHomeWithTheLinkClosed()
         {
-            using (var unit = new StandIn("CJ22", "00:11:22:33:22:01"))
+            using (var unit = new StandIn("DISCONNECT", "00:11:22:33:22:01"))
             using (var home = Home(unit))
             {
                 Func<string> asked = null;
                 Search(home, unit, main => asked = Disconnect(main));
-                Assert.Contains("This will disconnect you from CJ22", asked());
+                Assert.Contains("This will disconnect you from DISCONNECT", asked());
                 Assert.Null(App.Field<MainFrm>(home, "mainFrm"));
                 Assert.Null(home.connMgr.link);
                 Assert.False(home.connMgr.BT_IsConnected());
@@ -343,8 +343,8 @@ namespace Tests.Program
         [Fact]
         public void ALostLinkIsReconnectedWhileTheUnitIsBackAndPastTheLimitTheQuestionComes()
         {
-            using (var unit = new StandIn("CJ23", "00:11:22:33:23:01"))
-            using (var again = new StandIn("CJ23", "00:11:22:33:23:01"))
+            using (var unit = new StandIn("RECONNECT", "00:11:22:33:23:01"))
+            using (var again = new StandIn("RECONNECT", "00:11:22:33:23:01"))
             using (var home = Home(unit))
             {
                 bool back = false;
@@ -357,7 +357,7 @@ namespace Tests.Program
                     Poll(main);
                     App.When(() => Field<Timer>("wheelTimer").Enabled, () =>
                     {
-                        back = home.connMgr.BT_IsConnected() && Field<Label>("lblName").Text == "CJ23";
+                        back = home.connMgr.BT_IsConnected() && Field<Label>("lblName").Text == "RECONNECT";
                         again.Dispose();
                         asked = App.Answer(DialogResult.No);
                         Poll(main);
@@ -376,7 +376,7 @@ namespace Tests.Program
             string folder = Path.Combine(Path.GetTempPath(), "tests-logs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
             TSSettings.Instance.LogFolderPath = folder;
-            using (var unit = new StandIn("CJ16", "00:11:22:33:16:01", "--log-interval", "1"))
+            using (var unit = new StandIn("CUTSYNC", "00:11:22:33:16:01", "--log-interval", "1"))
             using (var link = new CutLink(unit))
             using (var home = Home())
             {

@@ -119,7 +119,7 @@ namespace Tests.Program
         [Fact]
         public void EthernetAddressGatewayMaskAndPortAreKeptByTheUnitAndAnOctetOver255IsRefused()
         {
-            using (var unit = new StandIn("NW31", "00:11:22:33:31:01", "--aux", "ethernet"))
+            using (var unit = new StandIn("NWETHER", "00:11:22:33:31:01", "--aux", "ethernet"))
             using (var home = Home(unit))
             {
                 string refused = null;
@@ -169,7 +169,7 @@ namespace Tests.Program
         [Fact]
         public void PrimaryAndSecondaryDnsAreKeptByTheUnit()
         {
-            using (var unit = new StandIn("NW32", "00:11:22:33:32:01", "--aux", "ethernet"))
+            using (var unit = new StandIn("NWDNS", "00:11:22:33:32:01", "--aux", "ethernet"))
             using (var home = Home(unit))
             {
                 string[] shown = null;
@@ -203,7 +203,7 @@ namespace Tests.Program
         [Fact]
         public void AFailedDnsCommitPutsBackTheUnitsOwnDnsAndTheUnitKeepsIt()
         {
-            using (var unit = new StandIn("NW32B", "00:11:22:33:32:02", "--aux", "ethernet"))
+            using (var unit = new StandIn("NWDNSFAIL", "00:11:22:33:32:02", "--aux", "ethernet"))
             using (var home = Home(unit))
             {
                 string error = null, restored = null;
@@ -276,7 +276,7 @@ namespace Tests.Program
         [Fact]
         public void CellularApnUserPasswordPortAndRoamingAreKeptByTheUnit()
         {
-            using (var unit = new StandIn("NW33", "00:11:22:33:33:01", "--aux", "cellular"))
+            using (var unit = new StandIn("NWCELL", "00:11:22:33:33:01", "--aux", "cellular"))
             using (var home = Home(unit))
             {
                 string[] shown = null;
@@ -316,7 +316,7 @@ namespace Tests.Program
         [Fact]
         public void ServerRegistrationModePortIntervalAndAddressAreKeptByTheUnit()
         {
-            using (var unit = new StandIn("NW34", "00:11:22:33:34:01", "--aux", "cellular"))
+            using (var unit = new StandIn("NWREG", "00:11:22:33:34:01", "--aux", "cellular"))
             using (var home = Home(unit))
             {
                 string[] shown = null;
@@ -361,7 +361,7 @@ namespace Tests.Program
         [Fact]
         public void AnIntervalOfOverNinetyNineMinutesIsKeptWhenTheScreenIsConfirmed()
         {
-            using (var unit = new StandIn("NW34B", "00:11:22:33:34:02", "--aux", "cellular"))
+            using (var unit = new StandIn("NWREGLONG", "00:11:22:33:34:02", "--aux", "cellular"))
             using (var home = Home(unit))
             {
                 string shown = null;
@@ -398,7 +398,7 @@ namespace Tests.Program
         [Fact]
         public void TheInfoTabShowsTheUnitsRegistrationCellularStateSignalAndMessage()
         {
-            using (var unit = new StandIn("NW15", "00:11:22:33:15:11", "--aux", "cellular"))
+            using (var unit = new StandIn("NWSTATUS", "00:11:22:33:15:11", "--aux", "cellular"))
             using (var home = Home(unit))
             {
                 string[] disabled = null, registered = null;
@@ -424,7 +424,7 @@ namespace Tests.Program
         [Fact]
         public void AUnitWithoutANetworkModuleHasNoNetworkStatus()
         {
-            using (var unit = new StandIn("NW15B", "00:11:22:33:15:12"))
+            using (var unit = new StandIn("NWNONE", "00:11:22:33:15:12"))
             using (var home = Home(unit))
             {
                 string[] status = null;

@@ -115,7 +115,7 @@ namespace Tests.Program
         {
             App.Init();
             TSSettings.Instance.IsKPA = false;
-            using (var unit = new StandIn("ST18", "00:11:22:33:18:01"))
+            using (var unit = new StandIn("TRACKER", "00:11:22:33:18:01"))
             using (var home = new HomeFrm())
             {
                 Connection c = Attach(home, unit);
@@ -158,7 +158,7 @@ namespace Tests.Program
         public void SortingByAColumnOrdersTheListBothWaysAndDetailsShowOneSensorsHistory()
         {
             App.Init();
-            using (var unit = new StandIn("ST18B", "00:11:22:33:18:02"))
+            using (var unit = new StandIn("TRACKSORT", "00:11:22:33:18:02"))
             using (var home = new HomeFrm())
             {
                 Connection c = Attach(home, unit);
@@ -210,7 +210,7 @@ namespace Tests.Program
         public void ALostLinkClosesTheTrackerWithNo()
         {
             App.Init();
-            using (var unit = new StandIn("ST18C", "00:11:22:33:18:03"))
+            using (var unit = new StandIn("TRACKLOST", "00:11:22:33:18:03"))
             using (var home = new HomeFrm())
             {
                 Connection c = Attach(home, unit);
@@ -234,7 +234,7 @@ namespace Tests.Program
         public void MaintPressTurnsMaintenanceModeOnWithTheTabIconAndASecondPressTurnsItOff()
         {
             App.Init();
-            using (var unit = new StandIn("MM19", "00:11:22:33:19:01"))
+            using (var unit = new StandIn("MAINT", "00:11:22:33:19:01"))
             using (var home = new HomeFrm())
             {
                 Connection c = Attach(home, unit);

@@ -117,7 +117,7 @@ namespace Tests.Program
         [Fact]
         public void WithTheVehicleSettingsProtectedAWrongPasswordIsRefusedAndTheRightOneOpensTheHub()
         {
-            using (var unit = new StandIn("VS24", "00:11:22:33:24:01"))
+            using (var unit = new StandIn("VSLOCKED", "00:11:22:33:24:01"))
             {
                 TSSettings.Instance.ScreenPassword = "4321";
                 TSSettings.Instance.screenPassEnabled = true;
@@ -167,7 +167,7 @@ namespace Tests.Program
         [Fact]
         public void GeneralSettingsReachTheUnitAndShowAgainWhenTheScreenReopens()
         {
-            using (var unit = new StandIn("VS25", "00:11:22:33:25:01"))
+            using (var unit = new StandIn("VSGENERAL", "00:11:22:33:25:01"))
             {
                 UnitProperties held = null;
                 string slider = null;
@@ -254,7 +254,7 @@ namespace Tests.Program
         [Fact]
         public void TheChosenAuxModuleModeReachesTheUnitAndTheDialogReopensOnIt()
         {
-            using (var unit = new StandIn("VS26", "00:11:22:33:26:01"))
+            using (var unit = new StandIn("VSAUX", "00:11:22:33:26:01"))
             {
                 int held = -1, offered = -1;
                 Connected(unit, main => Hub(main, hub =>
@@ -277,7 +277,7 @@ namespace Tests.Program
         [Fact]
         public void TheChosenDisplayAccessLevelReachesTheUnit()
         {
-            using (var unit = new StandIn("VS35", "00:11:22:33:35:01"))
+            using (var unit = new StandIn("VSACCESS", "00:11:22:33:35:01"))
             {
                 int held = -1;
                 Connected(unit, main => Hub(main, hub =>

@@ -141,7 +141,7 @@ namespace Tests.Program
         [Fact]
         public void TheWheelScreenTurnsTheUnitsPressureAndTemperatureAlertsOffAndOnAgain()
         {
-            OnMainScreen("WH27", "00:11:22:33:27:01", (main, c) =>
+            OnMainScreen("WHALERTS", "00:11:22:33:27:01", (main, c) =>
             {
                 string pressure = null, temperature = null;
                 WheelSettings(main, w =>
@@ -166,7 +166,7 @@ namespace Tests.Program
         [Fact]
         public void TheWheelListProgramsDeletesAndDisablesSensorsAndApplyOrSavingOnBackSendsThem()
         {
-            OnMainScreen("WH28", "00:11:22:33:28:01", (main, c) =>
+            OnMainScreen("WHLIST", "00:11:22:33:28:01", (main, c) =>
             {
                 string deleted = null, applied = null, saving = null;
                 WheelSettings(main, w => WheelList(w, l =>
@@ -207,7 +207,7 @@ namespace Tests.Program
         [Fact]
         public void AlertLevelsMovedOnTheSliderAndTypedInReachTheUnitWithTheWheelListsApply()
         {
-            OnMainScreen("WH29", "00:11:22:33:29:01", (main, c) =>
+            OnMainScreen("WHLEVELS", "00:11:22:33:29:01", (main, c) =>
             {
                 int original = MainFrm.m_unitProps.WheelInfo[2].hpa1, high = 0, temperature = 0, kept = 0;
                 bool shown = false;
@@ -317,7 +317,7 @@ namespace Tests.Program
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "trailer.tstmp"), XMLWheelTemplate.ToXML(trailer));
 
-            OnMainScreen("WH30", "00:11:22:33:30:01", (main, c) =>
+            OnMainScreen("WHTEMPLATE", "00:11:22:33:30:01", (main, c) =>
             {
                 string numeric = null, custom = null, standard = null;
                 int[] numericLayout = null;
@@ -353,7 +353,7 @@ namespace Tests.Program
         [Fact]
         public void ASensorIDTakesAsManyDigitsAsTheUnitAllowsAndOneInUseIsRefused()
         {
-            OnMainScreen("WH28B", "00:11:22:33:28:02", (main, c) =>
+            OnMainScreen("WHSENSORID", "00:11:22:33:28:02", (main, c) =>
             {
                 string typed = null;
                 using (var l = new SettingsWheelListFrm())
@@ -401,7 +401,7 @@ namespace Tests.Program
         [Fact]
         public void TheAlertSlidersKeepLevelTwoBeyondLevelOneAndWithinTheUnitsLimits()
         {
-            OnMainScreen("WH29B", "00:11:22:33:29:02", (main, c) =>
+            OnMainScreen("WHSLIDERS", "00:11:22:33:29:02", (main, c) =>
             {
                 UnitProperties unit = MainFrm.m_unitProps;
                 using (var cal = new SettingsWheelCalibrationFrm("1"))
