@@ -665,8 +665,7 @@ namespace ElroFen
 
         private void populateFields()
         {
-            DateTime compTime = DateTime.Now;
-            codeClockNow = compTime.ToUniversalTime();
+            codeClockNow = DateTime.Now.ToUniversalTime();
 
             // The unit clock was read at RTCstamp, so the local time elapsed since then is added.
             // For example, RTC 10:00 read at 12:00 UTC and shown at 12:05 UTC gives 10:05.

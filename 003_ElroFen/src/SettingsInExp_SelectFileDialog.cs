@@ -290,8 +290,7 @@ namespace ElroFen
                 if (TSSettings.Instance.XMLSettingsPath == "")
                     TSSettings.Instance.XMLSettingsPath = "defaultPath";
 
-                bool a = (tsMessage.Show(this, "The setting files folder was not set.  A default folder has been set.  Would you like to change the location?", "Settings files folder", MessageBoxButtons.YesNo, tsMessage.WarningLevel.BLUE) == DialogResult.Yes);
-                if (a)
+                if (tsMessage.Show(this, "The setting files folder was not set.  A default folder has been set.  Would you like to change the location?", "Settings files folder", MessageBoxButtons.YesNo, tsMessage.WarningLevel.BLUE) == DialogResult.Yes)
                 {
                     ElroFen.Dialogs.FolderBrowserForm fb = new FolderBrowserForm(FolderBrowserForm.FolderType.SETTING_FILES, TSSettings.Instance.XMLSettingsPath);
                     Fullscreen.openingNewForm = true;

@@ -34,10 +34,9 @@ namespace ElroFen
         {
             if (MainFrm.m_unitProps != null)
             {
-                int imode = MainFrm.m_unitProps.RegMode.Value;
                 // Only modes 0, 1 and 3 are handled. Any other value leaves the mode button and
                 // the enabled states as the designer set them.
-                switch (imode)
+                switch (MainFrm.m_unitProps.RegMode.Value)
                 {
                     case (int)UnitProperties.RegistrationMode.RegModeDisabled:
                         btnRegMode.BtnText = "Disabled";

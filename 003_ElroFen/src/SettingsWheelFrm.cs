@@ -339,10 +339,9 @@ namespace ElroFen
         private void btnTemplateMode_Click(object sender, EventArgs e)
         {
             SettingsWheel_TemplateMode tempFrm = new SettingsWheel_TemplateMode(); 
-            DialogResult srlf = tempFrm.ShowDialog(this); 
 
             // Only Abort is passed on. Any other result keeps this screen open.
-            if (srlf == DialogResult.Abort)
+            if (tempFrm.ShowDialog(this) == DialogResult.Abort)
                 this.DialogResult = DialogResult.Abort; 
             
         }
