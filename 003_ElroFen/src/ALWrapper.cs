@@ -348,13 +348,13 @@ namespace ElroFen
 
         public unsafe int spp_connect(BT_DEVICE bt2Connect)
         {
-            BT_SERVICE serene = new BT_SERVICE();
-            serene.protocolDescriptor = RFCOMM;	//  UUID_RFCOMM
-            serene.profileDescriptor = SPP;	//  UUID_SPP
+            BT_SERVICE sppService = new BT_SERVICE();
+            sppService.protocolDescriptor = RFCOMM;	//  UUID_RFCOMM
+            sppService.profileDescriptor = SPP;	//  UUID_SPP
 
-            serene.identifier = 0x0100;
+            sppService.identifier = 0x0100;
             // Null-terminated service name passed with the RFCOMM/SPP service descriptor.
-            serene.serviceName = new byte[] { (byte)'B', (byte)'l', (byte)'u', (byte)'e'
+            sppService.serviceName = new byte[] { (byte)'B', (byte)'l', (byte)'u', (byte)'e'
                             , (byte)'w', (byte)'a', (byte)'v', (byte)'e', (byte)'\0' };
 
             // Passed by address to SPP_Connect.
@@ -366,7 +366,7 @@ namespace ElroFen
             portName[3] = (byte)(outgoingCOMPort.ToString())[0];
 
             byte[] device = bt2Connect.ToArray();
-            byte[] service = serene.ToArray();
+            byte[] service = sppService.ToArray();
 
             Thread.Sleep(200);
 

@@ -30,12 +30,12 @@ namespace ElroFen
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				u += value;
+				updateDeviceListHandlers += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				u -= value;
+				updateDeviceListHandlers -= value;
 			}
 		}
 
@@ -355,7 +355,7 @@ namespace ElroFen
 		ButtonWImgBg btnRefresh1;
 		System.Windows.Forms.ImageList animImgs;
 		private int animImgIdx = 0;
-		private UpdatingListFromSearchThread u;
+		private UpdatingListFromSearchThread updateDeviceListHandlers;
 		private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.Label label5;
 		
@@ -410,7 +410,7 @@ namespace ElroFen
 			HomeFrm.instance.connMgr.m_BTErrorHdlr += new BTConnMgr.BTErrorHdlr(handleBlueToothErrors);
 			m_handleBlueToothErrorsDlgt = new handleBlueToothErrorsDlgt(handleBlueToothErrorsDelegate);
 
-			u = new UpdatingListFromSearchThread(updateDeviceList);			
+			updateDeviceListHandlers = new UpdatingListFromSearchThread(updateDeviceList);			
 			tmrRedraw.Enabled = false;		
 			tmrRedraw.Interval = 300;		
 			tmrRedraw.Tick += new EventHandler(tmrRedraw_Tick);

@@ -132,16 +132,16 @@ namespace ElroFen
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                r += value;
+                btErrorHandlers += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                r -= value;
+                btErrorHandlers -= value;
             }
         }
 
-        private BTErrorHdlr r;
+        private BTErrorHdlr btErrorHandlers;
         #endregion
 
         #region BTConnMgr methods - Init/Constructor/Connect/Disconnect
@@ -286,7 +286,7 @@ namespace ElroFen
 
             public State state;
             private MsgQOptions options;
-            private PowerEvent s;
+            private PowerEvent powerEventHandlers;
 
             private Thread t;
             private bool done = false;
@@ -311,12 +311,12 @@ namespace ElroFen
                 [MethodImpl(MethodImplOptions.Synchronized)]
                 add
                 {
-                    this.s += value;
+                    this.powerEventHandlers += value;
                 }
                 [MethodImpl(MethodImplOptions.Synchronized)]
                 remove
                 {
-                    this.s -= value;
+                    this.powerEventHandlers -= value;
                 }
             }
 
@@ -386,8 +386,8 @@ namespace ElroFen
                         try { this.state = (State)state; }
                         catch (Exception) { this.state = State.POWER_STATE_UNKNOWN; }
                         
-                        if (this.s != null)
-                            this.s(this.state);
+                        if (this.powerEventHandlers != null)
+                            this.powerEventHandlers(this.state);
                     }
                 }
             }
@@ -1175,8 +1175,8 @@ namespace ElroFen
                 if (k == 8 && Searching)
                 {
                     Searching = false;
-                    if(r != null)
-                    r(bluetoothErrors.microsoftStackCrappedOutDuringSearch);
+                    if(btErrorHandlers != null)
+                    btErrorHandlers(bluetoothErrors.microsoftStackCrappedOutDuringSearch);
                 }
 
                 if (!Searching)

@@ -378,7 +378,7 @@ namespace ElroFen
 
             // PowerOff is the default so that, off the Microsoft stack, this value never satisfies
             // the Microsoft branch of the search condition below.
-            btRadioMode btRadioVer = btRadioMode.PowerOff;
+            btRadioMode radioMode = btRadioMode.PowerOff;
             if (connMgr.BTType == BTConnMgr.StackType.Widcomm)
             {
                 if (BTConnMgr.m_btStack == null)
@@ -394,14 +394,14 @@ namespace ElroFen
 
             if (connMgr.BTType == BTConnMgr.StackType.MSStack)
             {
-                BtStackWM5.BthGetMode(out btRadioVer);
-                btOn = !(btRadioVer == btRadioMode.PowerOff);
+                BtStackWM5.BthGetMode(out radioMode);
+                btOn = !(radioMode == btRadioMode.PowerOff);
 
                 if (btOn)
                 {
                     // The mode is stored only while the radio is on, so a later power-on in
                     // btnBTOnOff_Click restores the last non-off mode rather than PowerOff.
-                    BelmeLor.TSSettings.Instance.BTState = (int)btRadioVer;
+                    BelmeLor.TSSettings.Instance.BTState = (int)radioMode;
                 }
             }
 
@@ -475,7 +475,7 @@ namespace ElroFen
             // Because && binds tighter than ||, the search starts in three cases: on the Microsoft
             // stack with the radio not powered off, on Widcomm with a stack object present, or on
             // BBStack with no further check.
-            if (connMgr.BTType == BTConnMgr.StackType.MSStack && btRadioVer != btRadioMode.PowerOff || (connMgr.BTType == BTConnMgr.StackType.Widcomm && BTConnMgr.m_btStack != null || connMgr.BTType == BTConnMgr.StackType.BBStack))
+            if (connMgr.BTType == BTConnMgr.StackType.MSStack && radioMode != btRadioMode.PowerOff || (connMgr.BTType == BTConnMgr.StackType.Widcomm && BTConnMgr.m_btStack != null || connMgr.BTType == BTConnMgr.StackType.BBStack))
             {
                 connMgr.startSearch();
             }
@@ -624,7 +624,7 @@ namespace ElroFen
 
         private void btnBTSearch_Click(object sender, EventArgs e)
         {
-            BtDevice tmpODISDev = null;
+            BtDevice retryDevice = null;
 
             Fullscreen.openingNewForm = true;  //this is added for test purpose
 			
@@ -681,13 +681,13 @@ namespace ElroFen
                     // accepted retry adds one more nested call.
                     case DialogResult.Retry:
 
-                        tmpODISDev = HomeFrm.instance.connMgr.ConnectedDev;
+                        retryDevice = HomeFrm.instance.connMgr.ConnectedDev;
 
                         if (ElroFen.Controls.tsMessage.Show(this, "Connection error.  Attempt to Reconnect?", "Reconnect?", MessageBoxButtons.YesNo, ElroFen.Controls.tsMessage.WarningLevel.ORANGE) == DialogResult.Yes)
                         {
                             mainFrm = new MainFrm();
                             Fullscreen.openingNewForm = true;
-                            HomeFrm.instance.connMgr.ConnectedDev = tmpODISDev;
+                            HomeFrm.instance.connMgr.ConnectedDev = retryDevice;
 
                             mainFrm.reloading = true;
                             btnBTSearch_Click(sender, e);

@@ -122,7 +122,7 @@ namespace ElroFen
 			try
 			{
 				//Enable/disable screens
-				String foo = "";
+				String checkedTags = "";
 				for (int x = 0; x < screenList.Items.Count; x++)
 				{
 					if (screenList.Items[x].Checked)
@@ -131,15 +131,15 @@ namespace ElroFen
 						// below. For example, checking HOME_DATALOG_FOLDER and WHEEL_IDS gives
 						// "HOME_DATALOG_FOLDER*WHEEL_IDS*", which is saved as
 						// "HOME_DATALOG_FOLDER*WHEEL_IDS".
-						foo += screenList.Items[x].Tag.ToString() + '*';
+						checkedTags += screenList.Items[x].Tag.ToString() + '*';
 					}
 				}
-				// Guards the trim. With nothing checked, foo stays empty, Substring(0, -1) would
+				// Guards the trim. With nothing checked, checkedTags stays empty, Substring(0, -1) would
 				// throw, and the empty string is stored instead.
-				if (foo != "")
-					foo = foo.Substring(0, foo.Length - 1);
+				if (checkedTags != "")
+					checkedTags = checkedTags.Substring(0, checkedTags.Length - 1);
 
-				BelmeLor.TSSettings.Instance.ScreensProtected = foo;
+				BelmeLor.TSSettings.Instance.ScreensProtected = checkedTags;
 				// Must run after the setting is assigned, so that protectedScreens is rebuilt from
 				// the list just saved.
 				ScreenSecurity.loadProtectedScreenNames();

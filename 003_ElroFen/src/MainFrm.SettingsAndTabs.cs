@@ -261,7 +261,7 @@ namespace ElroFen
             bool unitIdChanged;
             int[] oldTemplate;
             int z;
-            String eNum = null;
+            String errMsg = null;
             if (import_form.ShowDialog(this) == DialogResult.Yes && nuProps != null)
             {
                 // Template types other than 0 and 1 are rejected when the protocol value is below
@@ -318,7 +318,7 @@ namespace ElroFen
                 }
                 // Writes every property to the unit. On failure the link is re-established and
                 // nothing below runs.
-                if (!m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.ALL_SETTINGS, out eNum)) 
+                if (!m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, UnitProperties.PropertyMask.ALL_SETTINGS, out errMsg)) 
                 {
                     tsMessage.Show(this, "Error loading settings.", "Error",
                         MessageBoxButtons.OK, tsMessage.WarningLevel.ORANGE); 

@@ -759,7 +759,7 @@ namespace ElroFen
         private void btnName_click(object sender, EventArgs e)
         {
             // Set name of the unit!
-            String nameOffThere = MainFrm.m_unitProps.Name.Value;
+            String oldName = MainFrm.m_unitProps.Name.Value;
 
             // Landscape is held before the text input dialog opens, since that keyboard is wider
             // than tall. The large layout's Resize handler holds portrait again.
@@ -782,7 +782,7 @@ namespace ElroFen
                 // the commit then sends nothing, as the name's Changed flag stays clear.
                 String tmpUnitName = dlgCapt.returnText.Replace("&", "&&");
                 
-                if (tmpUnitName != nameOffThere)
+                if (tmpUnitName != oldName)
                 {
                     // The new name is written into m_unitProps before CommitProps, which receives
                     // only a property mask, not the value.

@@ -268,16 +268,16 @@ namespace ElroFen.Controls
                     selIdx = 0;
                     for (int j4 = 0; j4 < selWhlList.Count; j4++)
                     {
-                        int theINT = (int)selWhlList[j4];
+                        int listedWheel = (int)selWhlList[j4];
 
-                        if (theLine.wheelIndex == theINT)
+                        if (theLine.wheelIndex == listedWheel)
                         {
                             positionFound = true;
                             break;
                         }
                         // Inserting before the first larger entry keeps the list sorted, and equal
                         // entries are skipped above.
-                        if (theLine.wheelIndex < theINT)
+                        if (theLine.wheelIndex < listedWheel)
                         {
                             positionFound = true;
                             selWhlList.Insert(selIdx, theLine.wheelIndex);

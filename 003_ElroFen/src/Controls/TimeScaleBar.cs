@@ -74,7 +74,7 @@ namespace ElroFen.Controls
         bool drawFirstTick;
 
         public bool isWindowLeftDn, isWindowRightDn, isWindowDn, isWindowJumpLeft, isWindowJumpRight, isSlideLeft, isSlideRight;
-        private RangeChanged m, n;
+        private RangeChanged slideWindowHandlers, resizeWindowHandlers;
         /// <summary>
         /// Zone for tick labels. UTC leaves the times unshifted.
         /// </summary>
@@ -86,8 +86,8 @@ namespace ElroFen.Controls
         /// </summary>
         public event RangeChanged iSlideWindow
         {
-            add { m += value; }
-            remove { m -= value; }
+            add { slideWindowHandlers += value; }
+            remove { slideWindowHandlers -= value; }
         }
 
         /// <summary>
@@ -95,8 +95,8 @@ namespace ElroFen.Controls
         /// </summary>
         public event RangeChanged iResizeWindow
         {
-            add { n += value; }
-            remove { n -= value; }
+            add { resizeWindowHandlers += value; }
+            remove { resizeWindowHandlers -= value; }
         }
 
         public bool doChangeDynScale, isMouseDown;
@@ -830,7 +830,7 @@ namespace ElroFen.Controls
                             }
                             // iResizeWindow fires on every move while a handle is held, not only
                             // when the window changes.
-                            if (n != null) n(tWindowBegin, tWindowEnd);
+                            if (resizeWindowHandlers != null) resizeWindowHandlers(tWindowBegin, tWindowEnd);
                         }
                         else if (isWindowLeftDn && this.isDynamicRange)
                         {
@@ -851,14 +851,14 @@ namespace ElroFen.Controls
                             else
                                 setWindow(tBegin, tWindowEnd);
 
-                            if (n != null) n(tWindowBegin, tWindowEnd);
+                            if (resizeWindowHandlers != null) resizeWindowHandlers(tWindowBegin, tWindowEnd);
                         }
                         else if (isWindowDn || !this.isDynamicRange)
                         {
                             // The window is not moved here, only the shifted range is reported.
                             // Because xSlideDiff is negated, moving the pointer right by d px
                             // reports a range earlier by timeDiffFromX(d).
-                            if (m != null) m(tWindowBegin + timeDiffFromX(xSlideDiff), tWindowEnd + timeDiffFromX(xSlideDiff));
+                            if (slideWindowHandlers != null) slideWindowHandlers(tWindowBegin + timeDiffFromX(xSlideDiff), tWindowEnd + timeDiffFromX(xSlideDiff));
                         }
                         // Resetting the start point makes the next move report only the new delta.
                         xSlideInitial = e.X;
@@ -890,7 +890,7 @@ namespace ElroFen.Controls
                         setWindow(tEnd - jumpSize, tEnd);
                 }
                 // iResizeWindow fires on every release inside the bar, even when nothing jumped.
-                if (n != null) n(tWindowBegin, tWindowEnd);
+                if (resizeWindowHandlers != null) resizeWindowHandlers(tWindowBegin, tWindowEnd);
                 isMouseDown = false;
                 isWindowJumpLeft = isWindowJumpRight = isWindowDn = isWindowLeftDn = isWindowRightDn = false;
                 Invalidate();

@@ -500,21 +500,21 @@ namespace ElroFen.Dialogs
         private void btnIPAddy_Click(object sender, EventArgs e)
         {
             string inipaddy = ipAddy[0] + "." + ipAddy[1] + "." + ipAddy[2] + "." + ipAddy[3];
-            TextInputDialog Addy = new TextInputDialog("IP Address", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, inipaddy);
+            TextInputDialog dlg = new TextInputDialog("IP Address", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, inipaddy);
 
             BelmeLor.Fullscreen.openingNewForm = true;
-            if (Addy.ShowDialog(this) == DialogResult.Yes)
+            if (dlg.ShowDialog(this) == DialogResult.Yes)
             {
                 // Needs the dialog to return exactly four dot-separated parts. With fewer,
                 // indexing past the end throws IndexOutOfRangeException. byte.Parse throws
                 // FormatException on an empty part and OverflowException above 255, so this relies
                 // on FOUR_OCTET mode with the 0–255 bounds.
-                string[] octets = Addy.returnText.Split('.');
+                string[] octets = dlg.returnText.Split('.');
                 ipAddy[0] = byte.Parse(octets[0]);
                 ipAddy[1] = byte.Parse(octets[1]);
                 ipAddy[2] = byte.Parse(octets[2]);
                 ipAddy[3] = byte.Parse(octets[3]);
-                btnIPAddy.BtnText = Addy.returnText;
+                btnIPAddy.BtnText = dlg.returnText;
             }
         }
 
@@ -524,18 +524,18 @@ namespace ElroFen.Dialogs
         private void btnGateway_Click(object sender, EventArgs e)
         {
             string ingateway = gateway[0] + "." + gateway[1] + "." + gateway[2] + "." + gateway[3];
-            TextInputDialog Addy = new TextInputDialog("Gateway", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, ingateway);
+            TextInputDialog dlg = new TextInputDialog("Gateway", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, ingateway);
 
             BelmeLor.Fullscreen.openingNewForm = true;
-            if (Addy.ShowDialog(this) == DialogResult.Yes)
+            if (dlg.ShowDialog(this) == DialogResult.Yes)
             {
                 // Same preconditions as the IP address parse: four parts, each 0–255.
-                string[] octets = Addy.returnText.Split('.');
+                string[] octets = dlg.returnText.Split('.');
                 gateway[0] = byte.Parse(octets[0]);
                 gateway[1] = byte.Parse(octets[1]);
                 gateway[2] = byte.Parse(octets[2]);
                 gateway[3] = byte.Parse(octets[3]);
-                btnGateway.BtnText = Addy.returnText;
+                btnGateway.BtnText = dlg.returnText;
             }
         }
 
@@ -545,18 +545,18 @@ namespace ElroFen.Dialogs
         private void btnSubnet_Click(object sender, EventArgs e)
         {
             string insubnet = subnet[0] + "." + subnet[1] + "." + subnet[2] + "." + subnet[3];
-            TextInputDialog Addy = new TextInputDialog("Subnet Mask", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, insubnet);
+            TextInputDialog dlg = new TextInputDialog("Subnet Mask", 3, Restriction_mode.FOUR_OCTET, false, 0, 255, insubnet);
 
             BelmeLor.Fullscreen.openingNewForm = true;
-            if (Addy.ShowDialog(this) == DialogResult.Yes)
+            if (dlg.ShowDialog(this) == DialogResult.Yes)
             {
                 // Same preconditions as the IP address parse: four parts, each 0–255.
-                string[] octets = Addy.returnText.Split('.');
+                string[] octets = dlg.returnText.Split('.');
                 subnet[0] = byte.Parse(octets[0]);
                 subnet[1] = byte.Parse(octets[1]);
                 subnet[2] = byte.Parse(octets[2]);
                 subnet[3] = byte.Parse(octets[3]);
-                btnSubnet.BtnText = Addy.returnText;
+                btnSubnet.BtnText = dlg.returnText;
             }
         }
 
