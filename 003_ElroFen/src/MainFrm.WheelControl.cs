@@ -21,6 +21,32 @@ namespace ElroFen
         #region Wheel Control Methods
 
         /// <summary>
+        /// Keeps the wheel template that the unit properties and this screen hold now; the returned
+        /// action puts it back, for a template dialog whose write to the unit failed.
+        /// </summary>
+        public static Action KeepTemplate()
+        {
+            UnitProperties props = m_unitProps;
+            var rtd = props.WheelRTD;
+            var info = props.WheelInfo;
+            var size = props.TemplateSize;
+            var index = props.TemplateIndex;
+            bool changed = props.TemplateChanged.Value;
+            int type = props.TemplateType[0].Value;
+            WHTemplate template = wht;
+            return delegate
+            {
+                props.WheelRTD = rtd;
+                props.WheelInfo = info;
+                props.TemplateSize = size;
+                props.TemplateIndex = index;
+                props.TemplateChanged.Value = changed;
+                props.TemplateType[0].Value = type;
+                wht = template;
+            };
+        }
+
+        /// <summary>
         /// Paint callback for wheelControl: it fills the wheel by alert level, draws its reading
         /// and outlines it when selected. Brushes and light colours are created once, on the first
         /// call.

@@ -77,12 +77,7 @@ namespace ElroFen
                 sizes[0].Value = count;
                 // The existing per-wheel arrays are replaced outright, so any previous readings
                 // and settings are dropped.
-                var oldRTD = MainFrm.m_unitProps.WheelRTD;
-                var oldInfo = MainFrm.m_unitProps.WheelInfo;
-                var oldSize = MainFrm.m_unitProps.TemplateSize;
-                var oldIndex = MainFrm.m_unitProps.TemplateIndex;
-                var oldChanged = MainFrm.m_unitProps.TemplateChanged.Value;
-                var oldType = MainFrm.m_unitProps.TemplateType[0].Value;
+                Action putBack = MainFrm.KeepTemplate();
                 MainFrm.m_unitProps.WheelRTD = new BelmeLor.Coms.Command.GetSensorDataRsp.WheelRTD[count];
                 MainFrm.m_unitProps.WheelInfo = new BelmeLor.Coms.Command.GetWPMegaRsp.WPData[count];
                 BelmeLor.INT[] idx = new BelmeLor.INT[count];
@@ -125,12 +120,7 @@ namespace ElroFen
 				// template. On failure the dialog closes with Abort and whTemplate is set to "".
 				if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.WHEEL_TEMPLATE, out errorStr))
                 {
-                    MainFrm.m_unitProps.WheelRTD = oldRTD;
-                    MainFrm.m_unitProps.WheelInfo = oldInfo;
-                    MainFrm.m_unitProps.TemplateSize = oldSize;
-                    MainFrm.m_unitProps.TemplateIndex = oldIndex;
-                    MainFrm.m_unitProps.TemplateChanged.Value = oldChanged;
-                    MainFrm.m_unitProps.TemplateType[0].Value = oldType;
+                    putBack();
                     tsMessage.Show(this, "Error writing wheel template.", "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
                     this.DialogResult = DialogResult.Abort;
                     whTemplate = "";

@@ -246,13 +246,7 @@ namespace ElroFen
 				templateSize[0] = new BelmeLor.INT();
 				templateSize[0].Value = nTemplateSize;
 
-				var oldRTD = MainFrm.m_unitProps.WheelRTD;
-				var oldInfo = MainFrm.m_unitProps.WheelInfo;
-				var oldSize = MainFrm.m_unitProps.TemplateSize;
-				var oldIndex = MainFrm.m_unitProps.TemplateIndex;
-				var oldChanged = MainFrm.m_unitProps.TemplateChanged.Value;
-				var oldType = MainFrm.m_unitProps.TemplateType[0].Value;
-				var oldWht = MainFrm.wht;
+				Action putBack = MainFrm.KeepTemplate();
 				MainFrm.m_unitProps.WheelRTD = new BelmeLor.Coms.Command.GetSensorDataRsp.WheelRTD[nTemplateSize];
 				for (int i = 0; i < nTemplateSize; ++i)
 					MainFrm.m_unitProps.WheelRTD[i] = new BelmeLor.Coms.Command.GetSensorDataRsp.WheelRTD();
@@ -269,13 +263,7 @@ namespace ElroFen
 				string msg = null;
 				if (!MainFrm.m_unitProps.CommitProps(this, true, HomeFrm.instance.connMgr.link, BelmeLor.UnitProperties.PropertyMask.WHEEL_TEMPLATE, out msg))
 				{
-					MainFrm.m_unitProps.WheelRTD = oldRTD;
-					MainFrm.m_unitProps.WheelInfo = oldInfo;
-					MainFrm.m_unitProps.TemplateSize = oldSize;
-					MainFrm.m_unitProps.TemplateIndex = oldIndex;
-					MainFrm.m_unitProps.TemplateChanged.Value = oldChanged;
-					MainFrm.m_unitProps.TemplateType[0].Value = oldType;
-					MainFrm.wht = oldWht;
+					putBack();
 					ElroFen.Controls.tsMessage.Show(this, "Error writing wheel template.", "Error", MessageBoxButtons.OK, ElroFen.Controls.tsMessage.WarningLevel.ORANGE);
 					base.DialogResult = DialogResult.Abort;
 				}
