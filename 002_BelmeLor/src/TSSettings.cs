@@ -450,6 +450,23 @@ namespace BelmeLor
 		// Screen and Preference Settings (Protection, password)
 
 		private string screenPassword = "";
+
+		/// <summary>
+		/// Reads the stored value, decoded, when none is held yet, so that a setter changes only its
+		/// own part of it; it stays "" when nothing is stored.
+		/// </summary>
+		private void loadScreenPassword()
+		{
+			if(screenPassword =="")
+			{
+				screenPassword = appSettings.getValue("SID");
+				if(screenPassword != "" && screenPassword.IndexOf("0x") != 0) // is in Base64 so convert it first
+				{
+					screenPassword = DataConv.B64toString(screenPassword);
+				}
+			}
+		}
+
 		public string ScreenPassword
 		{
 			get
@@ -472,14 +489,7 @@ namespace BelmeLor
 			}
 			set
 			{
-				if(screenPassword =="")
-				{
-					screenPassword = appSettings.getValue("SID");
-					if(screenPassword != "" && screenPassword.IndexOf("0x") != 0) // is in Base64 so convert it first
-					{
-						screenPassword = DataConv.B64toString(screenPassword);
-					}
-				}
+				loadScreenPassword();
 				if(screenPassword =="")
 				{
 					screenPassword = "0x1";
@@ -513,14 +523,7 @@ namespace BelmeLor
 			}
 			set
 			{
-				if(screenPassword =="")
-				{
-					screenPassword = appSettings.getValue("SID");
-					if(screenPassword != "" && screenPassword.IndexOf("0x") != 0) // is in Base64 so convert it first
-					{
-						screenPassword = DataConv.B64toString(screenPassword);
-					}
-				}
+				loadScreenPassword();
 				if(screenPassword =="")
 				{
 					screenPassword = "0x0RESET";
