@@ -221,10 +221,10 @@ namespace ElroFen
 	            		// whatever flags the earlier wheels left set.
 	            		if( w < nuProps.WheelInfo.Length && w < oldProps.WheelInfo.Length  ) {
 		            		wheelWidChanged = false; wheelAlertChanged = false; wheelRfaChanged = false; settingsChanged = false;
-		            		if( wheelWidChanged || nuProps.WheelInfo.Length != oldProps.WheelInfo.Length || nuProps.WheelInfo[w].sid != oldProps.WheelInfo[w].sid || overide ) {
+		            		if( nuProps.WheelInfo.Length != oldProps.WheelInfo.Length || nuProps.WheelInfo[w].sid != oldProps.WheelInfo[w].sid || overide ) {
 		            			wheelWidChanged = true;
 		            		}
-		            		if( wheelAlertChanged || nuProps.WheelInfo[w].lpa1 != oldProps.WheelInfo[w].lpa1
+		            		if( nuProps.WheelInfo[w].lpa1 != oldProps.WheelInfo[w].lpa1
 		            					|| nuProps.WheelInfo[w].lpa2 != oldProps.WheelInfo[w].lpa2
 		            					|| nuProps.WheelInfo[w].hpa1 != oldProps.WheelInfo[w].hpa1
 		            					|| nuProps.WheelInfo[w].hpa2 != oldProps.WheelInfo[w].hpa2
@@ -239,7 +239,7 @@ namespace ElroFen
 						    if( nuProps.WheelInfo[w].en != oldProps.WheelInfo[w].en ) {
 						    	settingsChanged = true;
 						    }
-		            		if( wheelRfaChanged || nuProps.WheelInfo[w].rfaen != oldProps.WheelInfo[w].rfaen || overide) {
+		            		if( nuProps.WheelInfo[w].rfaen != oldProps.WheelInfo[w].rfaen || overide) {
 		            			wheelRfaChanged = true;
 		            		}
         				}
