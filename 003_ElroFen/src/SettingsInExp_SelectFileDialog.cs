@@ -128,6 +128,7 @@ namespace ElroFen
             this.Name = "SettingsInExp_SelectFileDialog";
             this.Text = "BelmeLor Mobile";
             this.WindowState = FormWindowState.Maximized;
+            this.Load += new EventHandler(this.SettingsInExp_SelectFileDialog_Load);
             this.Resize += new EventHandler(this.SettingsInExp_SelectFileDialog_Resize);
             this.panel4.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
@@ -218,8 +219,8 @@ namespace ElroFen
             this.Name = "SettingsInExp_SelectFileDialog";
             this.Text = "BelmeLor Mobile";
             this.WindowState = FormWindowState.Maximized;
-            // Only this layout attaches Load and its screen security check. The 800 layout
-            // attaches Resize instead.
+            // Both layouts attach Load and its screen security check; only the 800 layout attaches
+            // Resize.
             this.Load += new EventHandler(this.SettingsInExp_SelectFileDialog_Load);
             this.panel4.ResumeLayout(false);
             this.panel1.ResumeLayout(false);

@@ -209,7 +209,8 @@ namespace Tests.Program
                     On<Form>(m => m.GetType().Name == "MessageBoxForm", m => m.DialogResult = DialogResult.OK);
                     On<HomeSettingsFrm_SecurityScreenSelect>(s => true, s =>
                     {
-                        App.Field<ListView>(s, "screenList").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == "HOME_DATALOG_BROWSER").Checked = true;
+                        foreach (ListViewItem i in App.Field<ListView>(s, "screenList").Items)
+                            i.Checked |= (string)i.Tag == "HOME_DATALOG_BROWSER" || (string)i.Tag == "VEHICLE_SETTINGS_IMPORT";
                         Click(s, "btnOK_click");
                     });
                     Click(f, "btnScreenLevelSecurity_Click");
@@ -231,6 +232,15 @@ namespace Tests.Program
                 browser.Show();
                 Assert.True(asked());
                 Assert.Equal(DialogResult.None, browser.DialogResult);
+            }
+            // So does the settings file list, which the tall layout opens too.
+            Lock();
+            asked = Prompt("2468");
+            TSSettings.Instance.XMLSettingsPath = Folder("files") + Path.DirectorySeparatorChar;
+            using (var files = new SettingsInExp_SelectFileDialog())
+            {
+                files.Show();
+                Assert.True(asked());
             }
 
             // Turning it off asks for no password.
