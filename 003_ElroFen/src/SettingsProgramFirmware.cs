@@ -1199,7 +1199,7 @@ namespace ElroFen
                     msgBox.Text = warningNotes + txt;
 
                     // we are highlighting what the effects of updating with this firmware will have on the unit.
-                    if (programmingFFI == null)
+                    if (ff == null)
                     {
                         return;
                     }

@@ -238,8 +238,9 @@ namespace Tests.Program
             length[0] = (byte)c;
             length[1] = (byte)(c >> 8);
             byte[] other = FirmwareFile(Image(5000, 0x8300, 0x83FF, 0x841E, 0));
+            byte[] older = FirmwareFile(Image(5000, 0x8000, 0x82FF, 0x8410, 0));
             string folder = AppFolder(Tuple.Create("good.bin", good), Tuple.Create("crc.bin", crc),
-                                      Tuple.Create("length.bin", length), Tuple.Create("other.bin", other));
+                                      Tuple.Create("length.bin", length), Tuple.Create("other.bin", other), Tuple.Create("older.bin", older));
             TSSettings.Instance.AppFolderPath = folder;
 
             Assert.Contains("File CRC check failed", Assert.ThrowsAny<Exception>(() => new FirmwareFileMerged(folder + "Firmware/crc.bin")).Message);
@@ -253,14 +254,20 @@ namespace Tests.Program
                 for (int i = 0; i < 100 && link.State != Connection.ComState.OPEN; i++)
                     Thread.Sleep(50);
                 MainFrm.m_unitProps = Load(link);
+                typeof(BTConnMgr).GetField("m_connection", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(home.connMgr, link);
                 using (var fw = new SettingsProgramFirmware())
                 {
                     var files = App.Field<ComboBox>(fw, "iFirmwareCombo");
                     var builds = App.Field<ComboBox>(fw, "iBuildCombo");
-                    Assert.Equal(new[] { "good.bin", "other.bin" }, files.Items.Cast<string>().OrderBy(n => n));
+                    Assert.Equal(new[] { "good.bin", "older.bin", "other.bin" }, files.Items.Cast<string>().OrderBy(n => n));
                     // The newer file is for other hardware, so the one for this unit is chosen.
                     Assert.Equal("good.bin", files.Text);
                     Assert.Equal(1, builds.Items.Count);
+                    // A build older than the unit's (8-4.18) can't be put on it, and the screen says
+                    // what a downgrade would clear.
+                    files.SelectedItem = "older.bin";
+                    Assert.False(App.Field<Control>(fw, "btnProgram").Enabled);
+                    Assert.Contains("The datalog will be cleared", App.Field<Label>(fw, "msgBox").Text);
                     files.SelectedItem = "other.bin";
                     Assert.Equal(0, builds.Items.Count);
                 }
