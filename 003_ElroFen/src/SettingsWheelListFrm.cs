@@ -709,8 +709,10 @@ namespace ElroFen
 					if (res == DialogResult.Yes)
 					{
 						// Saving commits through the same path as the Apply button, then the form
-						// closes with Yes.
+						// closes with Yes, or with the Retry that a failed commit set.
 						btnApply_Click(new object(), new System.EventArgs());
+						if (this.DialogResult == DialogResult.Retry)
+							return;
 					
 						break; // break out of the for loop
 					}

@@ -201,6 +201,20 @@ namespace Tests.Program
                 Assert.Equal(0, unit.WheelInfo[1].en);
                 Assert.Equal(0, unit.WheelInfo[2].en);
                 Assert.Equal(1, unit.WheelInfo[3].en);
+
+                // A save on Back that can't reach the unit leaves the list with Retry, as Apply does.
+                DialogResult left = DialogResult.None;
+                WheelSettings(main, w => WheelList(w, l =>
+                {
+                    Tick(l, 3);
+                    Click(l, "btnProgram_Click");
+                    c.close();
+                    var asked = App.Answer(DialogResult.Yes);
+                    App.When(() => asked() != null, () => App.Answer(DialogResult.OK));
+                    Click(l, "btnBack_click");
+                    left = l.DialogResult;
+                }));
+                Assert.Equal(DialogResult.Retry, left);
             });
         }
 
