@@ -74,8 +74,6 @@ namespace ElroFen
 
         BelmeLor.Connection connection;
 
-        BelmeLor.FirmwareFileMerged programmingFFI;
-
         /// <summary>
         /// Set by firmware selection when keep-settings is in effect, and from the box again when
         /// Program is confirmed; read by secTimer_Tick.
